@@ -1,0 +1,18 @@
+using DoorAndroid.DL;
+using DoorAndroid.DL.SQLite;
+namespace DoorAndroid.BL.Contracts
+{
+    /// <summary>
+    /// Base for entities whose ID is an auto-incremented SQLite primary key.
+    /// </summary>
+    public abstract class BusinessEntityBase : IBusinessEntity
+    {
+        public BusinessEntityBase ()
+        {
+        }
+
+        [PrimaryKey]
+        [AutoIncrement]
+        public int ID { get; set; }
+    }
+}

@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.Json;
+using Android.OS;
+using Android.Widget;
+using Android.Util;
+
+namespace DoorAndroid
+{
+	[global::Android.App.ActivityAttribute (Label="FindPasswordActivity"
+		, Theme="@android:style/Theme.NoTitleBar")]
+	public class FindPasswordActivity : global::Android.App.Activity
+	{
+		const string TAG = "[FindPasswordActivity]";
+
+		protected override void OnCreate (Bundle bundle)
+		{
+			base.OnCreate (bundle);
+			SetContentView (Resource.Layout.find_passord);
+
+			// email
+			EditText ed_email = FindViewById<EditText>(Resource.Id.EditEmail);
+			Button btn_send = FindViewById<Button>(Resource.Id.btnSend);
+			btn_send.Click += (object sender, EventArgs e) => { 
+				var email = ed_email.Text;
+
+				if(string.IsNullOrEmpty(email)) {
+					RunOnUiThread (() => { 
+						Toast.MakeText(this, "请输入有效邮箱地址", ToastLength.Short).Show();
+					});
+
+					return;
+				}
+
+				var result = fxUtil.DoRestful (email, "", "/api/lock/sendCodeEmail", new Dictionary<string, string> {
+					{ "email", email }
+				}, RestSharp.Method.POST, 30500); 
+
+				if (!string.IsNullOrEmpty(result)) {
+					try {
+						JsonValue res_json = fxUtil.ParseResponseStr(result);
+
+						string msg = "发送验证码成功，请登录查收";
+
+						if((bool)res_json["success"] == false) {
+							msg = (string)res_json["message"];
+						}
+
+						RunOnUiThread (() => { 
+							Toast.MakeText(this, msg ?? "", ToastLength.Short).Show();
+						});
+
+					} catch(SystemException ex) {
+						Log.Error("DoorDroid", TAG + ex.Message);
+					}
+				} else {
+					RunOnUiThread (() => { 
+						Toast.MakeText(this, "请稍候重试", ToastLength.Short).Show();
+					});
+				}
+			};
+
+			// verify_code
+			EditText ed_verify_code = FindViewById<EditText>(Resource.Id.EditTextVerifyCode);
+			Button btn_verify = FindViewById<Button>(Resource.Id.btnVerify);
+			btn_verify.Click += (object sender, EventArgs e) => { 
+				var verifyCode = ed_verify_code.Text;
+
+				if(string.IsNullOrEmpty(verifyCode)) {
+					RunOnUiThread (() => { 
+						Toast.MakeText(this, "请输入有效验证码", ToastLength.Short).Show();
+					});
+
+					return;
+				}
+
+				var email = ed_email.Text;
+
+				var result = fxUtil.DoRestful (email, "", "/api/lock/verifyEmail", new Dictionary<string, string> {
+					{ "Code", verifyCode },
+					{ "email", ed_email.Text }
+				}, RestSharp.Method.POST, 30500); 
+
+				if (!string.IsNullOrEmpty(result)) {
+					try {
+						JsonValue res_json = fxUtil.ParseResponseStr(result);
+						if((bool)res_json["success"] == true) {
+							var intent = new Android.Content.Intent(this, typeof (NewModifyPasswordActivity));
+							intent.PutExtra("Code", verifyCode);
+							intent.PutExtra("email", ed_email.Text);
+							StartActivity (intent);
+
+						} else {
+							RunOnUiThread (() => { 
+								Toast.MakeText(this, (string)res_json["message"] ?? "", ToastLength.Short).Show();
+							});
+						}
+					
+					} catch(SystemException ex) {
+						Log.Error("DoorDroid", TAG + ex.Message);
+					}
+				} else {
+					RunOnUiThread (() => { 
+						Toast.MakeText(this, "请稍候重试", ToastLength.Short).Show();
+					});
+				}
+			};
+		}
+	}
+}

@@ -1,0 +1,208 @@
+using System;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using System.Collections.Generic;
+using RestSharp;
+using Android.Util;
+using System.Json;
+using System.Threading;
+using DoorAndroid;
+using Android.Widget;
+namespace DoorAndroid.FxService
+{
+	[Service]
+    public class CheckProgressService : Service
+    {
+        private const string TAG = "[CheckProgressService]";
+        private static object locker = new object();
+        System.Threading.Timer _timer;
+        UserManager _um;
+        string _userMobile;
+        string showTips = "";
+		public CheckProgressService ()
+		{
+		}
+		/// <summary>
+		/// Without a "um" extra, _um stays null, so the approval branch below is skipped, but
+		/// finished pending checks are still cleared.
+		/// </summary>
+		public override void OnStart (Intent intent, int startId)
+		{
+			base.OnStart (intent, startId);
+			Android.Util.Log.Debug ("DoorDroid", "[CheckProgressService]Check Service start");
+			string um = intent.GetStringExtra ("um");
+			if (!string.IsNullOrEmpty (um)) {
+				_um = new UserManager ();
+				_um.Restore (um);
+			}
+			// The first tick runs at once (due time 0), then every 30000 ms.
+			CheckProgress ();
+		}
+		public override void OnDestroy ()
+		{
+			base.OnDestroy ();
+			// StopSelf below leads here, which ends the polling timer.
+			_timer.Dispose ();
+            Log.Debug("DoorDroid", "[CheckProgressService]Check Service stopped");
+		}
+        public void CheckProgress()
+        {
+
+            // Timer callbacks run on a thread-pool thread, not the UI thread, which is why the
+            // toast is posted through Application.SynchronizationContext.
+            _timer = new System.Threading.Timer((o) =>
+            {
+                Log.Debug("DoorDroid", "[CheckProgressService]Check from simple service");
+                // No request is sent while the mobile number is empty; the tick only logs.
+                if (string.IsNullOrEmpty(_userMobile))
+                {
+                    Log.Warn("DoorDroid", "[CheckProgressService]User mobile empty");
+                    return;
+                }
+                try
+                {
+                    string test1 = "";
+                    string test2 = "";
+                    string test3 = "/api/lock/progress";
+                    Dictionary<string, string> dic = new Dictionary<string, string>();
+                    dic.Add("mobile", _userMobile);
+                    string ret = fxUtil.DoRestful(test1, test2, test3, dic, Method.GET, 30500);
+                    // An empty reply is treated as a timeout, and nothing else happens this tick.
+                    if (string.IsNullOrEmpty(ret))
+                    {
+                        Log.Warn("DoorDroid", "[CheckProgressService] progress time out");
+                    }
+                    else
+                    {
+                        try
+                        {
+                            JsonObject json = fxUtil.ParseResponseStr(ret);
+                            // A missing or non-boolean "success" throws here, and the
+                            // SystemException catch below logs it.
+                            if (json != null && (bool)json["success"])
+                            {
+                                JsonValue data = json["data"];
+                                foreach (JsonValue i in data)
+                                {
+                                    JsonValue community = i["community"];
+                                    JsonValue unit = community["unit"];
+                                    foreach (JsonValue myunit in unit)
+                                    {
+                                        // Once the flag is set, later units skip this branch, so
+                                        // the profile is fetched at most once while the flag stays
+                                        // true.
+                                        if (_um != null && !_um.IsContainVerifyPassed)
+                                        {
+
+                                            if (fxUtil.RemoveDQ(myunit["state"].ToString()) == "物业审核通过")
+                                            {
+                                                showTips = "审核通过";
+                                                // The flag and IsNeedReload are set before the
+                                                // download, so they stay set even if the download
+                                                // below throws.
+                                                _um.SetIsContainVerifyPassed(true);
+                                                Log.Debug("DoorDroid", "[CheckProgressService]set need true");
+                                                Locker.IsNeedReload = true;
+
+                                                //getInfo
+                                                string ret2 = fxUtil.DoRestful("", "", "/api/user/info", null, Method.GET, 30500);
+                                                if (string.IsNullOrEmpty(ret2))
+                                                {
+                                                    Log.Warn("DoorDroid", "[CheckProgressService]Download Info timeout");
+                                                    // Throwing here leaves the unit loop, so the
+                                                    // remaining units are not processed this tick.
+                                                    throw new DoorException(ERR.INDEX);
+                                                }
+                                                string abc = ret2;
+                                                JsonObject obj = fxUtil.ParseResponseStr(abc);
+                                                // Unlike the progress reply, "success" is checked
+                                                // for presence before the cast.
+                                                if (((JsonValue)obj).ContainsKey("success") && (bool)((JsonValue)obj)["success"])
+                                                {
+                                                    JsonValue ret3 = ((JsonValue)obj)["data"];
+                                                    // If one setter throws ArgumentException, the fields
+                                                    // set before it keep their new values.
+                                                    try
+                                                    {
+                                                        _um.SetEmail((string)ret3["email"]);
+                                                        _um.SetPhone((string)ret3["mobile"]);
+                                                        _um.SetID((string)ret3["idNumber"]);
+                                                        _um.SetName((string)ret3["name"]);
+                                                    }
+                                                    catch (ArgumentException e)
+                                                    {
+                                                        Log.Debug("DoorDroid", "[CheckProgressService]Login response download data:" + e.Message);
+                                                    }
+                                                }
+                                                else
+                                                {
+                                                    // Both spellings of the message key count as an auth
+                                                    // error. With neither key present, nothing is thrown
+                                                    // and the loop goes on.
+                                                    if (((JsonValue)obj).ContainsKey("Message"))
+                                                    {
+                                                        throw new DoorException(ERR.AUTH);
+                                                    }
+                                                    else if (((JsonValue)obj).ContainsKey("message"))
+                                                    {
+                                                        throw new DoorException(ERR.AUTH);
+                                                    }
+                                                }
+                                            }
+                                        }
+
+                                        // Every state other than the one compared here counts as
+                                        // finished, approved or not. Matching pending tasks are
+                                        // dropped by community id and unit name.
+                                        if (fxUtil.RemoveDQ((string)myunit["state"]) != "审核中")
+                                        {
+                                            if (BaseTaskManager<CPTaskManager>.Instance.Contains(community["id"].ToString(), (string)myunit["name"]))
+                                            {
+                                                BaseTaskManager<CPTaskManager>.Instance.RemoveAll(community["id"].ToString(), (string)myunit["name"]);
+                                                // The service stops only after the last pending task
+                                                // is removed.
+                                                if (BaseTaskManager<CPTaskManager>.Instance.Count == 0)
+                                                {
+                                                    StopSelf();
+                                                }
+                                            }
+                                        }
+                                    }
+
+                                }
+                            }
+                        }
+                        catch (SystemException e)
+                        {
+                            Log.Error("DoorDroid", "[CheckProgressService]STATUS:" + e.Message);
+                        }
+                    }
+                }
+                catch (SystemException ee)
+                {
+                    Log.Warn("DoorDroid", TAG + ee.Message);
+                }
+                // The tip is shown at most once per tick, after all units have been processed.
+                if (!string.IsNullOrEmpty(showTips))
+                {
+                    // This copy is needed because showTips is cleared before the posted delegate
+                    // runs.
+                    string tips = showTips;
+					Application.SynchronizationContext.Post(delegate {
+                    Toast.MakeText(this, tips, ToastLength.Long).Show(); }, null);
+                    showTips = "";
+                }
+            }, null, 0, 30000);
+        }
+
+        /// <summary>
+        /// Binding is not supported; returning null refuses clients.
+        /// </summary>
+        public override IBinder OnBind(Intent intent)
+        {
+            Log.Error("DoorDroid", "[CheckProgressService]NotImplemented");
+            return null;
+        }
+    }
+}

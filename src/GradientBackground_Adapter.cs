@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Generic;
+using Android.Animation;
+using Android.Views;
+using Android.Webkit;
+using Android.Widget;
+using Android.OS;
+using Android.Content;
+using Android.Runtime;
+using Android.App;
+using Android.Database;
+using Android.Util;
+
+namespace DoorAndroid
+{
+    public class GradientBackground_Adapter : ArrayAdapter<Tuple<string, string, int>>
+    {
+        private Activity context;
+
+        public GradientBackground_Adapter(Activity context, IList<Tuple<string, string, int>> objects) : base(context, (global::Android.Resource.Id.Text1), objects)
+        {
+            this.context = context;
+        }
+
+        public override View GetView(int position, View convertView, ViewGroup parent)
+        {
+            var view = context.LayoutInflater.Inflate(global::Android.Resource.Layout.SimpleListItem1, (ViewGroup)null);
+            var t = base.GetItem(position);
+            view.FindViewById<TextView>(global::Android.Resource.Id.Text1).Text = t.Item1;
+            return view;
+        }
+    }
+
+}

@@ -1,0 +1,7 @@
+namespace DoorAndroid
+{
+    public interface ICallbackResult
+    {
+        void OnBackResult(object result);
+    }
+}

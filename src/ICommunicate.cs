@@ -1,0 +1,9 @@
+namespace DoorAndroid
+{
+    public interface ICommunicate
+    {
+        void Send(string message);
+
+        string Recv();
+    }
+}

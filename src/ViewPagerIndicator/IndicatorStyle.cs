@@ -1,0 +1,9 @@
+namespace ViewPagerIndicator
+{
+	public enum IndicatorStyle
+    {
+        None,
+        Triangle,
+        Underline
+    }
+}

@@ -1,0 +1,7 @@
+namespace ViewPagerIndicator
+{
+    public interface TitleProvider
+    {
+        string GetTitle(int position);
+    }
+}
