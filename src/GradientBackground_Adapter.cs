@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Android.Animation;
 using Android.Views;
-using Android.Webkit;
 using Android.Widget;
 using Android.OS;
 using Android.Content;
 using Android.Runtime;
 using Android.App;
-using Android.Database;
 using Android.Util;
 
 namespace DoorAndroid

@@ -4,9 +4,7 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Java.IO;
-using Android.Views.InputMethods;
 using Android.Support.V4.App;
-using Android.Support.V4.Widget;
 
 namespace DoorAndroid
 {

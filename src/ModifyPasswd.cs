@@ -8,6 +8,7 @@ using Android.Widget;
 using Android.OS;
 using DoorAndroid.BL.Managers;
 using System.Json;
+using JsonObject = System.Json.JsonObject;
 using RestSharp;
 using Android.Util;
 

@@ -3,6 +3,7 @@ using Android.Widget;
 using Android.OS;
 using RestSharp;
 using System.Json;
+using JsonObject = System.Json.JsonObject;
 using System.Collections.Generic;
 using System;
 using Android.Views;

@@ -9,6 +9,7 @@ using Android.Widget;
 using Android.OS;
 using DoorAndroid.BL;
 using System.Json;
+using JsonObject = System.Json.JsonObject;
 using RestSharp;
 using DoorAndroid.BL.Managers;
 using Android.Telephony;

@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+[assembly: global::Android.Runtime.ResourceDesignerAttribute("DoorAndroid.Resource", IsApplication=true)]
 
 namespace DoorAndroid
 {
@@ -214,6 +215,9 @@ namespace DoorAndroid
 			// aapt resource value: 0x7f040006
 			public const int all_white = 2130968582;
 			
+			// aapt resource value: 0x7f04001d
+			public const int door_text = 2130968605;
+			
 			static Color()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -292,6 +296,9 @@ namespace DoorAndroid
 			
 			// aapt resource value: 0x7f050008
 			public const int TitleHightWithContent = 2131034120;
+			
+			// aapt resource value: 0x7f050016
+			public const int btngo_margintop = 2131034134;
 			
 			static Dimension()
 			{
@@ -623,6 +630,117 @@ namespace DoorAndroid
 			
 			// aapt resource value: 0x7f020062
 			public const int vpi__tab_unselected_pressed_holo = 2130837602;
+			
+			// aapt resource value: 0x7f02006a
+			public const int a = 2130837610;
+			
+			// aapt resource value: 0x7f02006b
+			public const int b = 2130837611;
+			
+			// aapt resource value: 0x7f02006c
+			public const int c = 2130837612;
+			
+			// aapt resource value: 0x7f02006d
+			public const int cssimgbad = 2130837613;
+			
+			// aapt resource value: 0x7f02006e
+			public const int cssimggood = 2130837614;
+			
+			// aapt resource value: 0x7f02006f
+			public const int cssindexbgon = 2130837615;
+			
+			// aapt resource value: 0x7f020070
+			public const int door_cell_normal = 2130837616;
+			
+			// aapt resource value: 0x7f020071
+			public const int door_cell_press = 2130837617;
+			
+			// aapt resource value: 0x7f020072
+			public const int go = 2130837618;
+			
+			// aapt resource value: 0x7f020073
+			public const int hr = 2130837619;
+			
+			// aapt resource value: 0x7f020074
+			public const int kuso_btn_bg = 2130837620;
+			
+			// aapt resource value: 0x7f020075
+			public const int kuso_btn_disable = 2130837621;
+			
+			// aapt resource value: 0x7f020076
+			public const int kuso_btn_left_disable = 2130837622;
+			
+			// aapt resource value: 0x7f020077
+			public const int kuso_btn_left_normal = 2130837623;
+			
+			// aapt resource value: 0x7f020078
+			public const int kuso_btn_left_press = 2130837624;
+			
+			// aapt resource value: 0x7f020079
+			public const int kuso_btn_long_none = 2130837625;
+			
+			// aapt resource value: 0x7f02007a
+			public const int kuso_btn_middle_disable = 2130837626;
+			
+			// aapt resource value: 0x7f02007b
+			public const int kuso_btn_middle_normal = 2130837627;
+			
+			// aapt resource value: 0x7f02007c
+			public const int kuso_btn_middle_press = 2130837628;
+			
+			// aapt resource value: 0x7f02007d
+			public const int kuso_btn_normal = 2130837629;
+			
+			// aapt resource value: 0x7f02007e
+			public const int kuso_btn_press = 2130837630;
+			
+			// aapt resource value: 0x7f02007f
+			public const int kuso_btn_right_disable = 2130837631;
+			
+			// aapt resource value: 0x7f020080
+			public const int kuso_btn_right_normal = 2130837632;
+			
+			// aapt resource value: 0x7f020081
+			public const int kuso_btn_right_press = 2130837633;
+			
+			// aapt resource value: 0x7f020082
+			public const int me_doorrequest = 2130837634;
+			
+			// aapt resource value: 0x7f020083
+			public const int me_info = 2130837635;
+			
+			// aapt resource value: 0x7f020084
+			public const int me_modify_passwd = 2130837636;
+			
+			// aapt resource value: 0x7f020085
+			public const int mypermission = 2130837637;
+			
+			// aapt resource value: 0x7f020086
+			public const int notice_main = 2130837638;
+			
+			// aapt resource value: 0x7f020087
+			public const int notice_main_w = 2130837639;
+			
+			// aapt resource value: 0x7f020088
+			public const int notification_item_number_bg = 2130837640;
+			
+			// aapt resource value: 0x7f020089
+			public const int notification_item_number_no_bg = 2130837641;
+			
+			// aapt resource value: 0x7f02008a
+			public const int notify_electric = 2130837642;
+			
+			// aapt resource value: 0x7f02008b
+			public const int notify_other = 2130837643;
+			
+			// aapt resource value: 0x7f02008c
+			public const int notify_water = 2130837644;
+			
+			// aapt resource value: 0x7f02008d
+			public const int press_button_backgroud = 2130837645;
+			
+			// aapt resource value: 0x7f02008e
+			public const int telephone = 2130837646;
 			
 			static Drawable()
 			{
@@ -1245,6 +1363,207 @@ namespace DoorAndroid
 			// aapt resource value: 0x7f0b0025
 			public const int view2 = 2131427365;
 
+			// aapt resource value: 0x7f0b00cc
+			public const int ConstactLoad = 2131427532;
+
+			// aapt resource value: 0x7f0b00cd
+			public const int EditEmail = 2131427533;
+
+			// aapt resource value: 0x7f0b00ce
+			public const int EditPassword1 = 2131427534;
+
+			// aapt resource value: 0x7f0b00cf
+			public const int EditPassword2 = 2131427535;
+
+			// aapt resource value: 0x7f0b00d0
+			public const int EditTextVerifyCode = 2131427536;
+
+			// aapt resource value: 0x7f0b00d1
+			public const int ListViewMe = 2131427537;
+
+			// aapt resource value: 0x7f0b00d2
+			public const int ModifyCancelBtn = 2131427538;
+
+			// aapt resource value: 0x7f0b00d3
+			public const int ModifyConfirmBtn = 2131427539;
+
+			// aapt resource value: 0x7f0b00d4
+			public const int btnSend = 2131427540;
+
+			// aapt resource value: 0x7f0b00d5
+			public const int btnVerify = 2131427541;
+
+			// aapt resource value: 0x7f0b00d6
+			public const int btn_address_city = 2131427542;
+
+			// aapt resource value: 0x7f0b00d7
+			public const int btn_address_followth = 2131427543;
+
+			// aapt resource value: 0x7f0b00d8
+			public const int btn_address_provice = 2131427544;
+
+			// aapt resource value: 0x7f0b00d9
+			public const int btn_address_town = 2131427545;
+
+			// aapt resource value: 0x7f0b00da
+			public const int btn_address_village = 2131427546;
+
+			// aapt resource value: 0x7f0b00db
+			public const int btn_check = 2131427547;
+
+			// aapt resource value: 0x7f0b00dc
+			public const int btn_request = 2131427548;
+
+			// aapt resource value: 0x7f0b00dd
+			public const int btn_select_address = 2131427549;
+
+			// aapt resource value: 0x7f0b00de
+			public const int btreg = 2131427550;
+
+			// aapt resource value: 0x7f0b00df
+			public const int button_add = 2131427551;
+
+			// aapt resource value: 0x7f0b00e0
+			public const int buttonlogout = 2131427552;
+
+			// aapt resource value: 0x7f0b00e1
+			public const int contact_img = 2131427553;
+
+			// aapt resource value: 0x7f0b00e2
+			public const int contact_name = 2131427554;
+
+			// aapt resource value: 0x7f0b00e3
+			public const int ed_id = 2131427555;
+
+			// aapt resource value: 0x7f0b00e4
+			public const int edemail = 2131427556;
+
+			// aapt resource value: 0x7f0b00e5
+			public const int edpassword = 2131427557;
+
+			// aapt resource value: 0x7f0b00e6
+			public const int edphonenum = 2131427558;
+
+			// aapt resource value: 0x7f0b00e7
+			public const int edrepeatpawd = 2131427559;
+
+			// aapt resource value: 0x7f0b00e8
+			public const int iconnotify = 2131427560;
+
+			// aapt resource value: 0x7f0b00e9
+			public const int imgcheckemail = 2131427561;
+
+			// aapt resource value: 0x7f0b00ea
+			public const int imgcheckpasswd = 2131427562;
+
+			// aapt resource value: 0x7f0b00eb
+			public const int imgcheckphonenum = 2131427563;
+
+			// aapt resource value: 0x7f0b00ec
+			public const int imgview_newid = 2131427564;
+
+			// aapt resource value: 0x7f0b00ed
+			public const int indicatorXML = 2131427565;
+
+			// aapt resource value: 0x7f0b00ee
+			public const int linear_child = 2131427566;
+
+			// aapt resource value: 0x7f0b00ef
+			public const int listview_subItems = 2131427567;
+
+			// aapt resource value: 0x7f0b00f0
+			public const int ll_noDoors = 2131427568;
+
+			// aapt resource value: 0x7f0b00f1
+			public const int loadNotify = 2131427569;
+
+			// aapt resource value: 0x7f0b00f2
+			public const int lv_often = 2131427570;
+
+			// aapt resource value: 0x7f0b00f3
+			public const int modify_password_cancel = 2131427571;
+
+			// aapt resource value: 0x7f0b00f4
+			public const int modify_password_new_pwd = 2131427572;
+
+			// aapt resource value: 0x7f0b00f5
+			public const int modify_password_no = 2131427573;
+
+			// aapt resource value: 0x7f0b00f6
+			public const int modify_password_ok = 2131427574;
+
+			// aapt resource value: 0x7f0b00f7
+			public const int modify_password_old_pwd = 2131427575;
+
+			// aapt resource value: 0x7f0b00f8
+			public const int modify_password_repeat_pwd = 2131427576;
+
+			// aapt resource value: 0x7f0b00f9
+			public const int modify_password_yes = 2131427577;
+
+			// aapt resource value: 0x7f0b00fa
+			public const int notify_btn_quit = 2131427578;
+
+			// aapt resource value: 0x7f0b00fb
+			public const int notify_listitem_title = 2131427579;
+
+			// aapt resource value: 0x7f0b00fc
+			public const int notify_listitems = 2131427580;
+
+			// aapt resource value: 0x7f0b00fd
+			public const int notify_txt_title = 2131427581;
+
+			// aapt resource value: 0x7f0b00fe
+			public const int permission_expandableListView = 2131427582;
+
+			// aapt resource value: 0x7f0b00ff
+			public const int progressBarM = 2131427583;
+
+			// aapt resource value: 0x7f0b0100
+			public const int titlebarname = 2131427584;
+
+			// aapt resource value: 0x7f0b0101
+			public const int tl_twoDoors = 2131427585;
+
+			// aapt resource value: 0x7f0b0102
+			public const int tv_notify_message_content = 2131427586;
+
+			// aapt resource value: 0x7f0b0103
+			public const int tv_notify_message_created = 2131427587;
+
+			// aapt resource value: 0x7f0b0104
+			public const int tv_notify_message_title = 2131427588;
+
+			// aapt resource value: 0x7f0b0105
+			public const int txtPW_email = 2131427589;
+
+			// aapt resource value: 0x7f0b0106
+			public const int txtPW_id = 2131427590;
+
+			// aapt resource value: 0x7f0b0107
+			public const int txtPW_name = 2131427591;
+
+			// aapt resource value: 0x7f0b0108
+			public const int txtPW_phone = 2131427592;
+
+			// aapt resource value: 0x7f0b0109
+			public const int txt_comName = 2131427593;
+
+			// aapt resource value: 0x7f0b010a
+			public const int txt_content = 2131427594;
+
+			// aapt resource value: 0x7f0b010b
+			public const int txt_group_content = 2131427595;
+
+			// aapt resource value: 0x7f0b010c
+			public const int txt_houseid = 2131427596;
+
+			// aapt resource value: 0x7f0b010d
+			public const int txt_note = 2131427597;
+
+			// aapt resource value: 0x7f0b010e
+			public const int viewpagerXML = 2131427598;
+
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1423,6 +1742,81 @@ namespace DoorAndroid
 			
 			// aapt resource value: 0x7f030030
 			public const int vpi__tab = 2130903088;
+			
+			// aapt resource value: 0x7f030031
+			public const int ContactsViewCell = 2130903089;
+			
+			// aapt resource value: 0x7f030032
+			public const int ExpandAuthGroupItemLayout = 2130903090;
+			
+			// aapt resource value: 0x7f030033
+			public const int ExpandAuthListItemLayout = 2130903091;
+			
+			// aapt resource value: 0x7f030034
+			public const int HomeActivity = 2130903092;
+			
+			// aapt resource value: 0x7f030035
+			public const int MeViewCell = 2130903093;
+			
+			// aapt resource value: 0x7f030036
+			public const int NotifyMainViewCell = 2130903094;
+			
+			// aapt resource value: 0x7f030037
+			public const int NotifyMessageListItem = 2130903095;
+			
+			// aapt resource value: 0x7f030038
+			public const int Tab_item_home = 2130903096;
+			
+			// aapt resource value: 0x7f030039
+			public const int Tab_item_me = 2130903097;
+			
+			// aapt resource value: 0x7f03003a
+			public const int Tab_item_notify = 2130903098;
+			
+			// aapt resource value: 0x7f03003b
+			public const int Tab_item_often = 2130903099;
+			
+			// aapt resource value: 0x7f03003c
+			public const int doors = 2130903100;
+			
+			// aapt resource value: 0x7f03003d
+			public const int find_passord = 2130903101;
+			
+			// aapt resource value: 0x7f03003e
+			public const int freeUUIDLayout = 2130903102;
+			
+			// aapt resource value: 0x7f03003f
+			public const int itrequest = 2130903103;
+			
+			// aapt resource value: 0x7f030040
+			public const int melist = 2130903104;
+			
+			// aapt resource value: 0x7f030041
+			public const int modifyInfo = 2130903105;
+			
+			// aapt resource value: 0x7f030042
+			public const int newapplyrequest = 2130903106;
+			
+			// aapt resource value: 0x7f030043
+			public const int notify = 2130903107;
+			
+			// aapt resource value: 0x7f030044
+			public const int notifyListItrem = 2130903108;
+			
+			// aapt resource value: 0x7f030045
+			public const int oftenlist = 2130903109;
+			
+			// aapt resource value: 0x7f030046
+			public const int permission_list = 2130903110;
+			
+			// aapt resource value: 0x7f030047
+			public const int reset_password_layout2 = 2130903111;
+			
+			// aapt resource value: 0x7f030048
+			public const int selectaddress = 2130903112;
+			
+			// aapt resource value: 0x7f030049
+			public const int viewpagerIndicator = 2130903113;
 			
 			static Layout()
 			{

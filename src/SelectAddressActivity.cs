@@ -9,8 +9,8 @@ using Android.Runtime;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using Android.Webkit;
 using System.Json;
+using JsonObject = System.Json.JsonObject;
 
 using RestSharp;
 using DoorAndroid.Config;

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Collections.Generic;
 using System.Json;
+using JsonObject = System.Json.JsonObject;
 using System.Security;
 using Android.App;
 using Android.Content;
@@ -13,7 +14,6 @@ using Java.IO;
 using RestSharp;
 using Uri = System.Uri;
 using System.Text;
-using LanroVex.Droid;
 using DoorAndroid.BL.Managers;
 
 namespace DoorAndroid
@@ -211,11 +211,12 @@ namespace DoorAndroid
                                        Method method = Method.GET,
                                        int timeout = 30500)
         {
-            // The host is fixed here; uri is resolved against it as the request resource.
-            var client = new RestSharp.RestClient("http://www.appserver.example");
+            // The host is fixed here, unless the DOOR_SERVER setting names another; the request is
+            // built from uri's path and query.
+            var client = new RestSharp.RestClient(Server("http://www.appserver.example"));
             client.Authenticator = new DigestAuthenticator(name, password);
             client.Timeout = timeout;
-            var request = new RestRequest(uri);
+            var request = new RestRequest(uri.PathAndQuery);
             if (dic != null)
             {
                 // Any method other than GET is treated as a form post.
@@ -255,7 +256,7 @@ namespace DoorAndroid
 		                                  string domain = "http://www.appserver.example",
 		                                  int timeout = 30500)
 		{
-			var client = new RestClient(domain);
+			var client = new RestClient(Server(domain));
 			client.Authenticator = new DigestAuthenticator(name, password);
 			client.Timeout = timeout;
 			var request = new RestRequest(uri);
@@ -281,6 +282,14 @@ namespace DoorAndroid
 			// With a null callback the request still runs and its response is dropped.
 			client.ExecuteAsync(request, callback);
 		}
+
+        /// <summary>
+        /// The DOOR_SERVER setting, read at each call, or else the host that the caller names.
+        /// </summary>
+        private static string Server(string host)
+        {
+            return System.Environment.GetEnvironmentVariable("DOOR_SERVER") ?? host;
+        }
 
         /// <summary>
         /// Packs the first four characters little-endian, one per byte: "ABCD" gives 0x44434241.

@@ -1,5 +1,6 @@
 using DoorAndroid.DL;
 using DoorAndroid.DL.SQLite;
+using SQLite;
 using DoorAndroid.BL.Contracts;
 namespace DoorAndroid.BL
 {

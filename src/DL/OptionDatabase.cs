@@ -4,6 +4,7 @@ using System.Linq;
 using DoorAndroid.BL;
 using DoorAndroid.BL.Contracts;
 using DoorAndroid.DL.SQLite;
+using SQLite;
 namespace DoorAndroid.DL
 {
     /// <summary>

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using RestSharp;
 using Android.Util;
 using System.Json;
+using JsonObject = System.Json.JsonObject;
 using System.Threading;
 using DoorAndroid;
 using Android.Widget;

@@ -6,6 +6,7 @@ using Android.Content;
 using Android.OS;
 using Android.Graphics;
 using Android.Views;
+using DoorAndroid;
 
 namespace ViewPagerIndicator
 { 

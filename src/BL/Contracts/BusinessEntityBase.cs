@@ -1,5 +1,6 @@
 using DoorAndroid.DL;
 using DoorAndroid.DL.SQLite;
+using SQLite;
 namespace DoorAndroid.BL.Contracts
 {
     /// <summary>

@@ -1,5 +1,5 @@
 using System;
-using SQLite3 = Community.CsharpSqlite.SQLiteClient.Sqlite3;
+using SQLite3 = SQLite.SQLite3;
 
 namespace DoorAndroid.DL.SQLite
 {
