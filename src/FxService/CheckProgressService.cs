@@ -25,8 +25,7 @@ namespace DoorAndroid.FxService
 		{
 		}
 		/// <summary>
-		/// Without a "um" extra, _um stays null, so the approval branch below is skipped, but
-		/// finished pending checks are still cleared.
+		/// Without a "um" extra, _um and the mobile number stay unset, so each tick only logs.
 		/// </summary>
 		public override void OnStart (Intent intent, int startId)
 		{
@@ -36,6 +35,7 @@ namespace DoorAndroid.FxService
 			if (!string.IsNullOrEmpty (um)) {
 				_um = new UserManager ();
 				_um.Restore (um);
+				_userMobile = _um.UserMobile;
 			}
 			// The first tick runs at once (due time 0), then every 30000 ms.
 			CheckProgress ();
@@ -107,7 +107,7 @@ namespace DoorAndroid.FxService
                                                 Locker.IsNeedReload = true;
 
                                                 //getInfo
-                                                string ret2 = fxUtil.DoRestful("", "", "/api/user/info", null, Method.GET, 30500);
+                                                string ret2 = fxUtil.DoRestful(_um.UserMobile, _um.Password, "/api/user/info", null, Method.GET, 30500);
                                                 if (string.IsNullOrEmpty(ret2))
                                                 {
                                                     Log.Warn("DoorDroid", "[CheckProgressService]Download Info timeout");

@@ -32,7 +32,7 @@ namespace DoorAndroid.FxService
             Log.Debug("DoorDroid", TAG + "OnHandleIntent");
 
             if (!String.IsNullOrEmpty(UserName) && !String.IsNullOrEmpty(Password) &&
-            String.IsNullOrEmpty(CommunityId))
+            !String.IsNullOrEmpty(CommunityId))
             {
                 notifies = UpdateNotifies(UserName, Password, CommunityId);
                 if (notifies != null)

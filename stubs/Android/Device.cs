@@ -315,18 +315,21 @@ namespace StandIn
             return activity;
         }
 
-        /// <summary>Queued on the UI thread, as Android starts an activity after the current call.</summary>
+        /// <summary>
+        /// An intent for something outside the app is recorded at once; an activity of the app is
+        /// started from the UI thread after the current call, as on Android.
+        /// </summary>
         internal static void StartActivity(Context from, Intent intent, int requestCode)
         {
+            var type = Resolve(intent, typeof(Activity));
+            if (type == null)
+            {
+                lock (OutsideStarts) OutsideStarts.Add(intent);
+                Console.Error.WriteLine("[outside] " + intent);
+                return;
+            }
             Looper.MainLooper.Post(() =>
             {
-                var type = Resolve(intent, typeof(Activity));
-                if (type == null)
-                {
-                    lock (OutsideStarts) OutsideStarts.Add(intent);
-                    Console.Error.WriteLine("[outside] " + intent);
-                    return;
-                }
                 var top = Top;
                 var existing = (intent.Flags & ActivityFlags.ReorderToFront) != 0 ? Stack.LastOrDefault(a => a.GetType() == type) : null;
                 if (existing == top && existing != null) { existing.NewIntent(intent.Copy()); return; }

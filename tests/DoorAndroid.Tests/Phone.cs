@@ -16,11 +16,12 @@ namespace DoorAndroid.Tests
         public const string Mobile = "13800000001";
         public const string Password = "123456";
         protected static readonly DoorServer Server;
+        protected static readonly byte[] Package = Enumerable.Range(0, 20000).Select(i => (byte)(i * 7)).ToArray();
 
         static Phone()
         {
             var port = DoorServer.FreePort();
-            Server = new DoorServer(DoorServer.DefaultSeed, new byte[] { 1, 2, 3, 4, 5 }) { Output = new StringWriter() };
+            Server = new DoorServer(DoorServer.DefaultSeed, Package) { Output = new StringWriter() };
             Server.Start("http://127.0.0.1:" + port + "/");
             Environment.SetEnvironmentVariable("DOOR_SERVER", "http://127.0.0.1:" + port);
             var data = Path.Combine(Path.GetTempPath(), "door-tests-" + Guid.NewGuid().ToString("N"));

@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using DoorAndroid.FxService;
+using StandIn;
+using Xunit;
+
+namespace DoorAndroid.Tests
+{
+    public class ServiceTests : Phone
+    {
+        class Connection : Java.Lang.Object, IServiceConnection, ICallbackResult
+        {
+            public IBinder Binder;
+            public readonly List<int> Rates = new List<int>();
+            public void OnServiceConnected(ComponentName name, IBinder service) { Binder = service; }
+            public void OnServiceDisconnected(ComponentName name) { }
+            public void OnBackResult(object result) { lock (Rates) Rates.Add((int)result); }
+        }
+
+        static Connection Bind(string action)
+        {
+            var connection = new Connection();
+            Assert.True(Application.Context.BindService(new Intent(action), connection, Android.Content.Bind.AutoCreate));
+            Assert.True(Device.WaitFor(() => connection.Binder != null, 5000));
+            return connection;
+        }
+
+        [Fact]
+        public void Job14_NoticePollingNotifiesAndOpensTheNotifyTab()
+        {
+            LogIn();
+            See("iconnotify bg=notice_main_w");
+            Device.FireAlarms();
+            Assert.True(Device.WaitFor(() => Device.Notifications.Contains("阳光花园新通知: 咔咔开门新通知"), 5000));
+
+            Device.Click("我的");
+            Device.Click("buttonlogout");
+            See("btn_login");
+            int handled = Device.Log.Count(l => l.Contains("get count from handle"));
+            Device.FireAlarms();
+            Assert.True(Device.WaitFor(() => Device.Log.Count(l => l.Contains("[DoorNotifyService]OnHandleIntent")) >= 2, 5000));
+            Assert.Equal(handled, Device.Log.Count(l => l.Contains("get count from handle")));
+
+            Device.OpenNotification(0);
+            See("titlebarname \"通知\"");
+            See("\"停水通知\"");
+        }
+
+        [Fact]
+        public void Job15_NotifyServiceBroadcastsUnreadNotices()
+        {
+            var connection = Bind("com.telvilin.NotifyService");
+            var service = ((NotifyServiceBinder)connection.Binder).GetNotifyService();
+            service.UserName = Mobile;
+            service.Password = Password;
+            service.CommunityId = "1";
+            Application.Context.StartService(new Intent("com.telvilin.NotifyService"));
+            Assert.True(Device.WaitFor(() => Device.Log.Any(l => l.Contains("NotificationReceiverOnReceive")), 5000));
+            Assert.Equal(new[] { 2, 1, 0 }, service.GetNotifies().Select(n => n.Count));
+            Application.Context.UnbindService(connection);
+        }
+
+        [Fact]
+        public void Job16_CheckProgressFindsTheApprovedUnit()
+        {
+            BaseTaskManager<CPTaskManager>.Instance.Clean();
+            BaseTaskManager<CPTaskManager>.Instance.Add(new CPTask { CommunityID = "2", UnitName = "1单元" });
+            Locker.IsNeedReload = false;
+            Start(typeof(CheckProgressService), "um", new UserManager("13800000002", "654321").ToString());
+            Toast("审核通过");
+            Assert.True(Locker.IsNeedReload);
+            Assert.True(Device.WaitFor(() => Device.Log.Any(l => l.Contains("Check Service stopped")), 5000));
+            Assert.Equal(0, BaseTaskManager<CPTaskManager>.Instance.Count);
+
+            Device.Reset();
+            Start(typeof(CheckProgressService));
+            Assert.True(Device.WaitFor(() => Device.Log.Any(l => l.Contains("User mobile empty")), 5000));
+            Assert.DoesNotContain(Device.Log, l => l.Contains("stopped"));
+        }
+
+        [Fact]
+        public void Job17_DownloadServiceSavesThePackage()
+        {
+            var connection = Bind("com.telvilin.DownloadService");
+            var binder = (DownloadServiceBinder)connection.Binder;
+            binder.addCallback(connection);
+            binder.startDownload(System.Environment.GetEnvironmentVariable("DOOR_SERVER") + "/api/lock/droidVersion");
+            Assert.True(Device.WaitFor(() => { lock (connection.Rates) return connection.Rates.Contains(100); }, 5000));
+            Assert.True(connection.Rates.Count > 1);
+            Assert.Equal(connection.Rates.OrderBy(r => r), connection.Rates);
+            var file = Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "download", "kaka.apk");
+            Assert.Equal(Package, File.ReadAllBytes(file));
+        }
+
+        static string RunLauncher(string command)
+        {
+            var launcher = Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "..", "examples", "Launcher", "bin", "Debug", "net10.0", "Launcher.dll");
+            var info = new ProcessStartInfo("dotnet", "\"" + launcher + "\" --data \"" + Path.Combine(Path.GetTempPath(), "door-launcher-" + Guid.NewGuid().ToString("N")) + "\"")
+            {
+                RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
+            };
+            using (var process = Process.Start(info))
+            {
+                var output = process.StandardError.ReadToEndAsync();
+                process.StandardOutput.ReadToEndAsync();
+                process.StandardInput.WriteLine(command);
+                process.StandardInput.WriteLine("quit");
+                Assert.True(process.WaitForExit(60000));
+                return output.Result;
+            }
+        }
+
+        [Fact]
+        public void Job18_InstallActivityHandsThePackageToTheInstaller()
+        {
+            var log = RunLauncher("start InstallActivity name=kaka.apk");
+            var start = log.Split('\n').Single(l => l.StartsWith("[outside]"));
+            Assert.Contains("act=android.intent.action.VIEW", start);
+            Assert.Contains("/sdcard/download/kaka.apk", start);
+            Assert.Contains("typ=application/vnd.android.package-archive", start);
+
+            Assert.DoesNotContain("[outside]", RunLauncher("start InstallActivity name=../x.apk"));
+        }
+    }
+}
