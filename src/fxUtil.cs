@@ -368,22 +368,23 @@ namespace DoorAndroid
                 string[] srcArray = src.Split('.');
                 string[] dstArray = dst.Split('.');
 
-                int i = 0;
-                // Only the first part decides: the result is 1 when src's first number is greater,
-                // otherwise -1, even if src is larger in a later part. Throws if dst has fewer
-                // parts than src or a part is not an integer.
+                // Parts are compared in order and the first that differs decides. Throws if dst
+                // has fewer parts than src or a part is not an integer.
                 for (int index = 0; index < srcArray.Length; index ++)
                 {
                     int partial_src = int.Parse(srcArray[index]);
                     int partial_dst = int.Parse(dstArray[index]);
 
-                    if ( i == 0 && partial_src > partial_dst)
+                    if (partial_src > partial_dst)
                     {
                         return 1;
                     }
-                    ++i;
+                    if (partial_src < partial_dst)
+                    {
+                        return -1;
+                    }
                 }
-                return -1;
+                return srcArray.Length < dstArray.Length ? -1 : 0;
             }
         }
 
