@@ -59,7 +59,7 @@ static class Program
     static Intent StartIntent(string[] words)
     {
         var type = typeof(DoorAndroid.Main).Assembly.GetTypes().First(t => t.Name == words[1] || t.FullName == words[1]);
-        var intent = new Intent { Component = type };
+        var intent = new Intent(Android.App.Application.Context, type);
         foreach (var pair in words.Skip(2).Select(w => w.Split('=', 2)))
             intent.PutExtra(pair[0], pair.Length > 1 ? pair[1] : "");
         return intent;

@@ -35,9 +35,9 @@ namespace Android
 namespace Android.App
 {
     public enum Result { Canceled = 0, Ok = -1 }
-    public enum StartCommandResult { NotSticky = 2, Sticky = 1 }
-    [Flags] public enum StartCommandFlags { Redelivery = 1, Retry = 2 }
-    [Flags] public enum PendingIntentFlags { NoCreate = 0x20000000, CancelCurrent = 0x10000000, UpdateCurrent = 0x08000000 }
+    public enum StartCommandResult { Sticky = 1 }
+    [Flags] public enum StartCommandFlags { }
+    [Flags] public enum PendingIntentFlags { NoCreate = 0x20000000, CancelCurrent = 0x10000000 }
     public enum AlarmType { Rtc = 1 }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -96,7 +96,6 @@ namespace Android.App
         public LayoutInflater LayoutInflater { get { return LayoutInflater.From(this); } }
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
-        protected virtual void OnRestart() { }
         protected virtual void OnStart() { }
         protected virtual void OnResume() { }
         protected virtual void OnPause() { }
@@ -144,7 +143,6 @@ namespace Android.App
             if (target == State.Resumed || target == State.Started)
             {
                 if (LifeState == State.Resumed) { OnPause(); LifeState = State.Started; }
-                if (LifeState == State.Stopped) OnRestart();
                 if (LifeState == State.Created || LifeState == State.Stopped) { OnStart(); LifeState = State.Started; }
                 if (target == State.Resumed) { OnResume(); LifeState = State.Resumed; }
                 return;
@@ -394,7 +392,7 @@ namespace Android.App
             if (Cancelled) return;
             if (Kind == 'a') Application.Context.StartActivity(Intent.Copy());
             else if (Kind == 's') Application.Context.StartService(Intent.Copy());
-            else Application.Context.SendBroadcast(Intent.Copy());
+            else Device.SendBroadcast(Intent.Copy(), false);
         }
     }
 
@@ -409,10 +407,8 @@ namespace Android.App
     public class Notification : Java.Lang.Object
     {
         internal string Title, Text;
-        public Notification(int icon, string tickerText) { Icon = icon; TickerText = tickerText; }
-        public int Icon { get; set; }
-        public string TickerText { get; set; }
-        public PendingIntent ContentIntent { get; set; }
+        internal PendingIntent ContentIntent;
+        public Notification(int icon, string tickerText) { }
 
         public void SetLatestEventInfo(Android.Content.Context context, string contentTitle, string contentText, PendingIntent contentIntent)
         {

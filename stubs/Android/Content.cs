@@ -11,7 +11,6 @@ namespace Android.Content
     public enum ActivityFlags
     {
         NewTask = 0x10000000,
-        ClearTop = 0x04000000,
         ReorderToFront = 0x00020000,
         BroughtToFront = 0x00400000,
     }
@@ -37,13 +36,9 @@ namespace Android.Content
 
         public ComponentName StartService(Intent service) { return Device.StartService(service); }
 
-        public bool StopService(Intent service) { return Device.StopService(service); }
-
         public bool BindService(Intent service, IServiceConnection conn, Bind flags) { return Device.BindService(service, conn); }
 
         public void UnbindService(IServiceConnection conn) { Device.UnbindService(conn); }
-
-        public void SendBroadcast(Intent intent) { Device.SendBroadcast(intent, false); }
 
         public void SendOrderedBroadcast(Intent intent, string receiverPermission) { Device.SendBroadcast(intent, true); }
 
@@ -52,9 +47,7 @@ namespace Android.Content
 
     public class ComponentName : Java.Lang.Object
     {
-        public ComponentName(string pkg, string cls) { PackageName = pkg; ClassName = cls; }
-        public string PackageName { get; private set; }
-        public string ClassName { get; private set; }
+        public ComponentName(string pkg, string cls) { }
     }
 
     public interface IServiceConnection
@@ -75,7 +68,7 @@ namespace Android.Content
         public const string ActionMain = "android.intent.action.MAIN";
         public const string ActionView = "android.intent.action.VIEW";
         public const string CategoryHome = "android.intent.category.HOME";
-        public const string CategoryLauncher = "android.intent.category.LAUNCHER";
+        internal const string CategoryLauncher = "android.intent.category.LAUNCHER";
 
         Bundle _extras = new Bundle();
 
@@ -84,22 +77,20 @@ namespace Android.Content
         public Intent(string action, Android.Net.Uri uri) { Action = action; Data = uri; }
         public Intent(Context packageContext, Type type) { Component = type; }
 
-        public string Action { get; set; }
-        public Android.Net.Uri Data { get; private set; }
-        public string Type { get; private set; }
-        public string Package { get; private set; }
-        public ActivityFlags Flags { get; private set; }
-        public IList<string> Categories { get; } = new List<string>();
+        internal string Action;
+        internal Android.Net.Uri Data;
+        internal string Type;
+        internal ActivityFlags Flags;
+        internal readonly IList<string> Categories = new List<string>();
         /// <summary>The app class this intent names, when it is explicit.</summary>
-        public Type Component { get; set; }
-        public Bundle Extras { get { return _extras; } }
+        internal Type Component;
 
         public Intent PutExtra(string name, string value) { _extras.PutString(name, value); return this; }
         public string GetStringExtra(string name) { return _extras.GetString(name); }
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
         public Intent AddCategory(string category) { Categories.Add(category); return this; }
-        public Intent SetPackage(string packageName) { Package = packageName; return this; }
+        public Intent SetPackage(string packageName) { return this; }
         public Intent SetDataAndType(Android.Net.Uri data, string type) { Data = data; Type = type; return this; }
 
         internal Intent Copy()

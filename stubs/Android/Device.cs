@@ -412,15 +412,6 @@ namespace StandIn
             return new ComponentName(PackageName, type.FullName);
         }
 
-        internal static bool StopService(Intent intent)
-        {
-            var type = Resolve(intent, typeof(Service));
-            ServiceRecord record;
-            lock (Services) if (type == null || !Services.TryGetValue(type, out record)) return false;
-            StopSelf(record.Instance, -1);
-            return true;
-        }
-
         internal static void StopSelf(Service service, int startId)
         {
             Looper.MainLooper.Post(() =>

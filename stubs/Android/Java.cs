@@ -50,7 +50,7 @@ namespace Java.IO
     public class File : Java.Lang.Object
     {
         public File(string path) { AbsolutePath = path; }
-        public string AbsolutePath { get; private set; }
+        internal string AbsolutePath { get; private set; }
         public override string ToString() { return AbsolutePath; }
     }
 }

@@ -6,14 +6,14 @@ using System.Threading;
 namespace Android.OS
 {
     /// <summary>The UI thread: runs posted actions in time order, one at a time.</summary>
-    public class Looper
+    internal class Looper
     {
         readonly List<Tuple<long, long, Action>> _queue = new List<Tuple<long, long, Action>>();
         long _seq;
         bool _running;
         Thread _thread;
 
-        public static Looper MainLooper { get; private set; }
+        internal static Looper MainLooper { get; private set; }
 
         internal static void StartMain()
         {
@@ -84,8 +84,6 @@ namespace Android.OS
 
         public virtual void HandleMessage(Message msg) { }
 
-        public bool Post(Action action) { Looper.Post(action); return true; }
-
         public bool PostDelayed(Action action, long delayMillis) { Looper.Post(action, delayMillis); return true; }
 
         public Message ObtainMessage() { var m = Message.Obtain(); m.Target = this; return m; }
@@ -103,9 +101,8 @@ namespace Android.OS
         Bundle _data;
         public int What { get; set; }
         public int Arg1 { get; set; }
-        public int Arg2 { get; set; }
         public Messenger ReplyTo { get; set; }
-        public Handler Target { get; set; }
+        internal Handler Target { get; set; }
         public Bundle Data { get { return _data ?? (_data = new Bundle()); } set { _data = value; } }
 
         public static Message Obtain() { return new Message(); }

@@ -24,9 +24,7 @@ namespace Android.Views
 
     public class KeyEvent : Java.Lang.Object
     {
-        public KeyEvent(KeyEventActions action, Keycode code) { Action = action; KeyCode = code; }
-        public KeyEventActions Action { get; private set; }
-        public Keycode KeyCode { get; private set; }
+        public KeyEvent(KeyEventActions action, Keycode code) { }
     }
 
     public interface IViewParent { }
@@ -35,8 +33,7 @@ namespace Android.Views
     {
         public class FocusChangeEventArgs : EventArgs
         {
-            public FocusChangeEventArgs(bool hasFocus) { HasFocus = hasFocus; }
-            public bool HasFocus { get; private set; }
+            public FocusChangeEventArgs(bool hasFocus) { }
         }
 
         public View(Context context) { Context = context; }
@@ -49,7 +46,7 @@ namespace Android.Views
         public ViewStates Visibility { get; set; }
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
         public IViewParent Parent { get; internal set; }
-        public bool IsFocused { get { return Device.FocusedView == this; } }
+        internal bool IsFocused { get { return Device.FocusedView == this; } }
         internal int BackgroundResource;
 
         public event EventHandler Click;
@@ -93,15 +90,13 @@ namespace Android.Views
             public const int MatchParent = -1;
             public const int WrapContent = -2;
 
-            public LayoutParams(int width, int height) { Width = width; Height = height; }
-            public int Width { get; set; }
-            public int Height { get; set; }
+            public LayoutParams(int width, int height) { }
         }
 
         public class MarginLayoutParams : LayoutParams
         {
             public MarginLayoutParams(int width, int height) : base(width, height) { }
-            public MarginLayoutParams(LayoutParams source) : base(source.Width, source.Height) { }
+            public MarginLayoutParams(LayoutParams source) : base(0, 0) { }
             public int BottomMargin { get; set; }
             public void SetMargins(int left, int top, int right, int bottom) { BottomMargin = bottom; }
         }
@@ -170,8 +165,7 @@ namespace Android.Text
 
     public class TextChangedEventArgs : EventArgs
     {
-        public TextChangedEventArgs(IEnumerable<char> text) { Text = text; }
-        public IEnumerable<char> Text { get; private set; }
+        public TextChangedEventArgs(IEnumerable<char> text) { }
     }
 
     public static class Html

@@ -369,8 +369,6 @@ namespace Android.Widget
             }
         }
 
-        public int SelectedItemPosition { get { return _selected; } }
-
         public void SetSelection(int position)
         {
             _selected = position;

@@ -37,7 +37,7 @@ namespace DoorAndroid.Tests
 
         protected static void Start(Type activity, params string[] extras)
         {
-            var intent = new Intent { Component = activity };
+            var intent = new Intent(Android.App.Application.Context, activity);
             for (int i = 0; i + 1 < extras.Length; i += 2) intent.PutExtra(extras[i], extras[i + 1]);
             Device.Launch(intent);
         }

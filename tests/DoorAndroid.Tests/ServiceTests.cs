@@ -94,7 +94,7 @@ namespace DoorAndroid.Tests
             Assert.True(Device.WaitFor(() => { lock (connection.Rates) return connection.Rates.Contains(100); }, 5000));
             Assert.True(connection.Rates.Count > 1);
             Assert.Equal(connection.Rates.OrderBy(r => r), connection.Rates);
-            var file = Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "download", "kaka.apk");
+            var file = Path.Combine(Android.OS.Environment.ExternalStorageDirectory.ToString(), "download", "kaka.apk");
             Assert.Equal(Package, File.ReadAllBytes(file));
         }
 

@@ -16,7 +16,7 @@ namespace DoorAndroid.Tests
             See("\"075588880001\"");
             Device.Click("075588880001");
             Assert.True(Device.WaitFor(() => Device.OutsideStarts.Count == 1, 5000));
-            Assert.Equal("tel:075588880001", Device.OutsideStarts[0].Data.ToString());
+            Assert.Contains("act=android.intent.action.VIEW dat=tel:075588880001", Device.OutsideStarts[0].ToString());
         }
 
         [Fact]
