@@ -43,9 +43,13 @@ namespace StandIn
         };
         static List<View> _numbered = new List<View>();
 
-        public static readonly List<string> Toasts = new List<string>();
-        public static readonly List<string> Log = new List<string>();
-        public static readonly List<Intent> OutsideStarts = new List<Intent>();
+        static readonly List<string> Shown = new List<string>();
+        static readonly List<string> Logged = new List<string>();
+        static readonly List<Intent> Outside = new List<Intent>();
+
+        public static List<string> Toasts { get { lock (Shown) return Shown.ToList(); } }
+        public static List<string> Log { get { lock (Logged) return Logged.ToList(); } }
+        public static List<Intent> OutsideStarts { get { lock (Outside) return Outside.ToList(); } }
 
         /// <summary>The notifications shown, each as its title and text.</summary>
         public static List<string> Notifications
@@ -194,9 +198,9 @@ namespace StandIn
                 lock (Alarms) { foreach (var a in Alarms) a.Item2.Dispose(); Alarms.Clear(); }
                 lock (PendingIntents) PendingIntents.Clear();
                 lock (Posted) Posted.Clear();
-                lock (Toasts) Toasts.Clear();
-                lock (Log) Log.Clear();
-                lock (OutsideStarts) OutsideStarts.Clear();
+                lock (Shown) Shown.Clear();
+                lock (Logged) Logged.Clear();
+                lock (Outside) Outside.Clear();
                 FocusedView = null;
                 return 0;
             });
@@ -280,13 +284,13 @@ namespace StandIn
 
         internal static void AddToast(string text)
         {
-            lock (Toasts) Toasts.Add(text);
+            lock (Shown) Shown.Add(text);
             Console.Error.WriteLine("[toast] " + text);
         }
 
         internal static void AddLog(string line)
         {
-            lock (Log) Log.Add(line);
+            lock (Logged) Logged.Add(line);
             Console.Error.WriteLine(line);
         }
 
@@ -324,7 +328,7 @@ namespace StandIn
             var type = Resolve(intent, typeof(Activity));
             if (type == null)
             {
-                lock (OutsideStarts) OutsideStarts.Add(intent);
+                lock (Outside) Outside.Add(intent);
                 Console.Error.WriteLine("[outside] " + intent);
                 return;
             }

@@ -16,12 +16,19 @@ namespace StandIn
     {
         static readonly XNamespace AndroidNs = "http://schemas.android.com/apk/res/android";
         static Dictionary<string, Type> _viewTypes;
+        static readonly Dictionary<string, Dictionary<int, string>> _names = new Dictionary<string, Dictionary<int, string>>();
 
         static readonly Dictionary<string, int> FrameworkIds = typeof(Android.Resource.Id)
             .GetFields().ToDictionary(f => f.Name.ToLowerInvariant(), f => (int)f.GetValue(null));
 
         /// <summary>Constants of the app's Resource.{kind}, found through its ResourceDesigner attribute.</summary>
         internal static Dictionary<int, string> Names(string kind)
+        {
+            lock (_names)
+                return _names.TryGetValue(kind, out var known) ? known : (_names[kind] = ReadNames(kind));
+        }
+
+        static Dictionary<int, string> ReadNames(string kind)
         {
             var designer = Device.App.GetCustomAttribute<Android.Runtime.ResourceDesignerAttribute>();
             var type = Device.App.GetType(designer.FullName + "+" + kind);
