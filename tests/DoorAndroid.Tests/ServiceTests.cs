@@ -50,6 +50,15 @@ namespace DoorAndroid.Tests
             Device.OpenNotification(0);
             See("titlebarname \"通知\"");
             See("\"停水通知\"");
+
+            Device.Reset();
+            LogIn("13800000002", "654321");
+            Assert.True(Device.WaitFor(() => Device.Log.Any(l => l.Contains("get count from SetCommunity")), 5000));
+            Device.FireAlarms();
+            Assert.True(Device.WaitFor(() => Device.Log.Any(l => l.Contains("[DoorNotifyService]OnHandleIntent")), 5000));
+            System.Threading.Thread.Sleep(500);
+            Assert.Empty(Device.Notifications);
+            Assert.Contains("iconnotify bg=notice_main\n", Device.Screen());
         }
 
         [Fact]
