@@ -345,9 +345,9 @@ namespace StandIn
                 }
                 else
                 {
-                    existing = NewActivity(new Intent { Component = type }.Copy());
-                    existing.Intent = intent.Copy();
-                    existing.Intent.Component = type;
+                    var explicitIntent = intent.Copy();
+                    explicitIntent.Component = type;
+                    existing = NewActivity(explicitIntent);
                     existing.ResultTo = requestCode >= 0 ? from as Activity : null;
                     existing.RequestCode = requestCode;
                     lock (Stack) Stack.Add(existing);
@@ -394,13 +394,14 @@ namespace StandIn
 
         static ServiceRecord Record(Type type)
         {
+            ServiceRecord record;
             lock (Services)
             {
-                if (Services.TryGetValue(type, out var record)) return record;
+                if (Services.TryGetValue(type, out record)) return record;
                 record = Services[type] = new ServiceRecord { Instance = (Service)Activator.CreateInstance(type) };
             }
-            Services[type].Instance.OnCreate();
-            return Services[type];
+            record.Instance.OnCreate();
+            return record;
         }
 
         internal static ComponentName StartService(Intent intent)

@@ -17,7 +17,7 @@ namespace DoorAndroid.Tests
             See("img=a");
             Device.Pick("viewpagerXML", 2);
             See("img=go");
-            Device.Click(ButtonOf("img=go"));
+            Device.Click(NumberOf("img=go"));
             See("btn_login");
             Assert.Equal("1", OptionManager.GetOption("TIPS").Content);
 
@@ -29,11 +29,6 @@ namespace DoorAndroid.Tests
             Device.Reset();
             Device.Launch();
             See("btn_forget_passwd");
-        }
-
-        static string ButtonOf(string mark)
-        {
-            return Device.Screen().Split('\n').First(l => l.Contains(mark)).Trim().Split(' ')[0];
         }
 
         [Fact]

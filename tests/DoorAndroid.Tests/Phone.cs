@@ -52,6 +52,12 @@ namespace DoorAndroid.Tests
             Assert.True(Device.WaitFor(() => Device.Toasts.Contains(text), 5000), "no toast " + text + " in: " + string.Join(" | ", Device.Toasts));
         }
 
+        /// <summary>`#N` of the first view whose screen line holds the mark.</summary>
+        protected static string NumberOf(string mark)
+        {
+            return Device.Screen().Split('\n').First(l => l.Contains(mark)).Trim().Split(' ')[0];
+        }
+
         /// <summary>The button drawn just before the label of a door or sub ID.</summary>
         protected static string ButtonBefore(string label)
         {

@@ -119,22 +119,17 @@ namespace DoorAndroid.Tests
             Device.Click("button_add");
             Toast("您最多能添加5个子ID");
 
-            Device.Click(FirstDelete());
+            Device.Click(NumberOf("\"删除\""));
             See("删除子ID权限");
             Device.Type("#3", "bad");
             Device.Click("确定");
             Toast("密码错误");
-            Device.Click(FirstDelete());
+            Device.Click(NumberOf("\"删除\""));
             See("删除子ID权限");
             Device.Type("#3", Password);
             Device.Click("确定");
             Assert.True(Device.WaitFor(() => !Device.Screen().Contains("\"A101-1\""), 5000));
             Assert.DoesNotContain("A101-1", Server.SubIdsOf("101"));
-        }
-
-        static string FirstDelete()
-        {
-            return Device.Screen().Split('\n').First(l => l.Contains("\"删除\"")).Trim().Split(' ')[0];
         }
 
         [Fact]
