@@ -7,12 +7,16 @@ using Android.Util;
 using Android.Widget;
 using DoorAndroid.BL.Managers;
 using DoorAndroid.Config;
+using DoorAndroid.Helper;
+using RestSharp;
+using JsonObject = System.Json.JsonObject;
 
 namespace DoorAndroid
 {
     /// <summary>
     /// Log-in screen. The fields start with the last user's saved name and password; a good log in
-    /// saves them and the profile, and opens Home with the reply of the index call.
+    /// downloads the user's info, saves them and the profile, and opens Home with the reply of the
+    /// index call. On start it asks for the app's version and, when it is higher, downloads the update.
     /// </summary>
     [Activity(Label = "Login", Theme = "@android:style/Theme.NoTitleBar")]
     public class Login : Activity
@@ -24,6 +28,7 @@ namespace DoorAndroid
             base.OnCreate(bundle);
             SetContentView(Resource.Layout.Login);
             FillFields();
+            fxUtil.DoRestfulAsync("", "", API.VERSION, null, Method.GET, CheckVersion, WEBSITE.VERSIONCHECKWEBSITE);
 
             var ed_username = FindViewById<EditText>(Resource.Id.ed_username);
             var ed_password = FindViewById<EditText>(Resource.Id.ed_password);
@@ -47,6 +52,7 @@ namespace DoorAndroid
                     JsonObject json = fxUtil.ParseResponseStr(res);
                     if ((bool)json["success"])
                     {
+                        DownloadInfo(um);
                         um.Save();
                         fxUtil.SaveOption(USER.LASTUSERNAME, um.UserMobile);
                         fxUtil.SaveOption(USER.LASTPASSWORD, um.Password);
@@ -84,6 +90,84 @@ namespace DoorAndroid
             base.OnNewIntent(intent);
             Intent = intent;
             FillFields();
+        }
+
+        void DownloadInfo(UserManager um)
+        {
+            try
+            {
+                JsonObject json = fxUtil.ParseResponseStr(fxUtil.DoRestful(um.UserMobile, um.Password, API.DOWNINFO));
+                if (!(bool)json["success"])
+                {
+                    Log.Warn("DoorDroid", TAG + "Download Info failed");
+                    return;
+                }
+                JsonValue data = json["data"];
+                // If one setter throws ArgumentException, the fields set before it keep their new values.
+                try
+                {
+                    um.SetEmail((string)data["email"]);
+                    um.SetPhone((string)data["mobile"]);
+                    um.SetID((string)data["idNumber"]);
+                    um.SetName((string)data["name"]);
+                }
+                catch (ArgumentException e)
+                {
+                    Log.Debug("DoorDroid", TAG + "Login response download data:" + e.Message);
+                }
+            }
+            catch (SystemException ex)
+            {
+                Log.Warn("DoorDroid", TAG + "Download Info " + ex.Message);
+            }
+        }
+
+        // Runs on a RestSharp worker thread.
+        void CheckVersion(IRestResponse response, RestRequestAsyncHandle handle)
+        {
+            try
+            {
+                JsonObject json = fxUtil.ParseResponseStr(response.Content);
+                if ((bool)json["success"] && fxUtil.CompareVersion((string)json["data"]["version"], WEBSITE.VERSION) > 0)
+                {
+                    ApplicationContext.BindService(new Intent("com.telvilin.DownloadService"), new DownloadServiceConnection(this), Bind.AutoCreate);
+                }
+            }
+            catch (SystemException ex)
+            {
+                Log.Warn("DoorDroid", TAG + "Version check " + ex.Message);
+            }
+        }
+
+        class DownloadServiceConnection : Java.Lang.Object, IServiceConnection, ICallbackResult
+        {
+            Login activity;
+
+            public DownloadServiceConnection(Login activity)
+            {
+                this.activity = activity;
+            }
+
+            public void OnServiceConnected(ComponentName name, IBinder service)
+            {
+                var binder = (DownloadServiceBinder)service;
+                binder.addCallback(this);
+                binder.startDownload(fxUtil.Server(WEBSITE.VERSIONCHECKWEBSITE) + API.UPDATEVERSION);
+            }
+
+            public void OnServiceDisconnected(ComponentName name)
+            {
+            }
+
+            public void OnBackResult(object result)
+            {
+                if ((int)result == 100)
+                {
+                    var intent = new Intent(activity, typeof(InstallActivity));
+                    intent.PutExtra("name", DownloadHelper.FileName);
+                    activity.StartActivity(intent);
+                }
+            }
         }
 
         void FillFields()

@@ -286,7 +286,7 @@ namespace DoorAndroid
         /// <summary>
         /// The DOOR_SERVER setting, read at each call, or else the host that the caller names.
         /// </summary>
-        private static string Server(string host)
+        public static string Server(string host)
         {
             return System.Environment.GetEnvironmentVariable("DOOR_SERVER") ?? host;
         }

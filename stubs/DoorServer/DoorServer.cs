@@ -28,6 +28,7 @@ namespace StandIn
         {
             "/api/user/checkMobile", "/api/user/checkEmail", "/api/user/reg", "/api/lock/sendCodeEmail",
             "/api/lock/verifyEmail", "/api/lock/newPassword", "/api/lock/progress", "/api/lock/droidVersion",
+            "/api/lock/version",
         };
 
         readonly object _gate = new object();
@@ -83,6 +84,7 @@ namespace StandIn
                 }),
                 ["/api/lock/progress"] = Progress,
                 ["/api/user/info"] = (u, p) => Ok(new { email = u.email ?? "", mobile = u.mobile, idNumber = u.idNumber ?? "", name = u.name ?? "" }),
+                ["/api/lock/version"] = (u, p) => Ok(new { version = _s.version }),
             };
         }
 

@@ -5,6 +5,7 @@ namespace StandIn
 {
     internal class Seed
     {
+        public string version;
         public List<District> districts = new List<District>();
         public List<Category> categories = new List<Category>();
         public List<Community> communities = new List<Community>();

@@ -58,6 +58,7 @@ namespace DoorAndroid.Tests
             See("\"南大门\"");
             Assert.DoesNotContain("\"东大门\"", Device.Screen());
             See("\"2单元门\"");
+            Assert.DoesNotContain(Device.Log, l => l.Contains("startDownload")); // the seed's version is the app's own
 
             Device.Reset();
             Start(typeof(Login));

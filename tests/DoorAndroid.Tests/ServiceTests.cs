@@ -14,13 +14,11 @@ namespace DoorAndroid.Tests
 {
     public class ServiceTests : Phone
     {
-        class Connection : Java.Lang.Object, IServiceConnection, ICallbackResult
+        class Connection : Java.Lang.Object, IServiceConnection
         {
             public IBinder Binder;
-            public readonly List<int> Rates = new List<int>();
             public void OnServiceConnected(ComponentName name, IBinder service) { Binder = service; }
             public void OnServiceDisconnected(ComponentName name) { }
-            public void OnBackResult(object result) { lock (Rates) Rates.Add((int)result); }
         }
 
         static Connection Bind(string action)
@@ -94,33 +92,50 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job17_DownloadServiceSavesThePackage()
+        public void Job17_LoginDownloadsAHigherVersion()
         {
-            var connection = Bind("com.telvilin.DownloadService");
-            var binder = (DownloadServiceBinder)connection.Binder;
-            binder.addCallback(connection);
-            binder.startDownload(System.Environment.GetEnvironmentVariable("DOOR_SERVER") + "/api/lock/droidVersion");
-            Assert.True(Device.WaitFor(() => { lock (connection.Rates) return connection.Rates.Contains(100); }, 5000));
-            Assert.True(connection.Rates.Count > 1);
-            Assert.Equal(connection.Rates.OrderBy(r => r), connection.Rates);
-            var file = Path.Combine(Android.OS.Environment.ExternalStorageDirectory.ToString(), "download", "kaka.apk");
-            Assert.Equal(Package, File.ReadAllBytes(file));
+            var seed = Path.Combine(Path.GetTempPath(), "door-seed-" + Guid.NewGuid().ToString("N") + ".json");
+            File.WriteAllText(seed, File.ReadAllText(DoorServer.DefaultSeed).Replace("\"version\": \"1.0\"", "\"version\": \"1.1\""));
+            var server = new DoorServer(seed, Package);
+            var url = "http://127.0.0.1:" + DoorServer.FreePort();
+            server.Start(url + "/");
+            try
+            {
+                var data = NewDataFolder();
+                var log = RunLauncher(url, data, "pick viewpagerXML 2", "click #6");
+                Assert.Equal(Package, File.ReadAllBytes(Path.Combine(data, "sdcard", "download", "kaka.apk")));
+                var start = log.Split('\n').Single(l => l.StartsWith("[outside]"));
+                Assert.Contains("act=android.intent.action.VIEW", start);
+                Assert.Contains(Path.Combine(data, "sdcard", "download", "kaka.apk"), start);
+            }
+            finally
+            {
+                server.Stop();
+            }
         }
 
-        static string RunLauncher(string command)
+        static string NewDataFolder()
+        {
+            return Path.Combine(Path.GetTempPath(), "door-launcher-" + Guid.NewGuid().ToString("N"));
+        }
+
+        /// <summary>Runs the launcher as a child process until it exits, and returns what it logged.</summary>
+        static string RunLauncher(string server, string data, params string[] commands)
         {
             var launcher = Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "..", "examples", "Launcher", "bin", "Debug", "net10.0", "Launcher.dll");
-            var info = new ProcessStartInfo("dotnet", "\"" + launcher + "\" --data \"" + Path.Combine(Path.GetTempPath(), "door-launcher-" + Guid.NewGuid().ToString("N")) + "\"")
+            var info = new ProcessStartInfo("dotnet", "\"" + launcher + "\" --data \"" + data + "\"")
             {
                 RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
             };
+            info.Environment["DOOR_SERVER"] = server;
             using (var process = Process.Start(info))
             {
                 var output = process.StandardError.ReadToEndAsync();
                 process.StandardOutput.ReadToEndAsync();
-                process.StandardInput.WriteLine(command);
-                process.StandardInput.WriteLine("quit");
-                Assert.True(process.WaitForExit(60000));
+                foreach (var command in commands) process.StandardInput.WriteLine(command);
+                bool exited = process.WaitForExit(60000);
+                if (!exited) process.Kill(true);
+                Assert.True(exited);
                 return output.Result;
             }
         }
@@ -128,13 +143,14 @@ namespace DoorAndroid.Tests
         [Fact]
         public void Job18_InstallActivityHandsThePackageToTheInstaller()
         {
-            var log = RunLauncher("start InstallActivity name=kaka.apk");
+            var server = System.Environment.GetEnvironmentVariable("DOOR_SERVER");
+            var log = RunLauncher(server, NewDataFolder(), "start InstallActivity name=kaka.apk", "quit");
             var start = log.Split('\n').Single(l => l.StartsWith("[outside]"));
             Assert.Contains("act=android.intent.action.VIEW", start);
             Assert.Contains("/sdcard/download/kaka.apk", start);
             Assert.Contains("typ=application/vnd.android.package-archive", start);
 
-            Assert.DoesNotContain("[outside]", RunLauncher("start InstallActivity name=../x.apk"));
+            Assert.DoesNotContain("[outside]", RunLauncher(server, NewDataFolder(), "start InstallActivity name=../x.apk", "quit"));
         }
     }
 }

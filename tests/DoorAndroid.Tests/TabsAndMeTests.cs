@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
 using System.Threading;
 using StandIn;
 using Xunit;
@@ -80,24 +83,37 @@ namespace DoorAndroid.Tests
         [Fact]
         public void Job7_PersonalInfoIsMasked()
         {
-            var profile = new UserManager(Mobile, Password);
-            profile.SetEmail("user1@mail.example");
-            profile.SetName("张三丰");
-            profile.SetID("440301199001011234");
-            profile.Save();
             LogIn();
             Device.Click("我的");
             Device.Click("个人信息");
             See("txtPW_phone \"138****0001\" [disabled]");
             var screen = Device.Screen();
             Assert.Contains("txtPW_email \"use***********mple\" [disabled]", screen);
-            Assert.Contains("txtPW_name \"张三丰\" [disabled]", screen);
+            Assert.Contains("txtPW_name \"张三\" [disabled]", screen);
             Assert.Contains("txtPW_id \"4403***********234\" [disabled]", screen);
             Device.Click("ModifyConfirmBtn");
             See("buttonlogout");
             var um = ((Home)Device.Top).GetUserManager();
             Assert.Equal("user1@mail.example", um.Email);
             Assert.Equal("440301199001011234", um.IdNumber);
+            Assert.Equal("张三", um.UserName);
+
+            // A user registered with only an e-mail has no name or ID number to download.
+            var form = new Dictionary<string, string> { ["mobile"] = "13900000007", ["email"] = "only@mail.example", ["password"] = "abcdef", ["uuid"] = "1000000007" };
+            new HttpClient().PostAsync(Environment.GetEnvironmentVariable("DOOR_SERVER") + "/api/user/reg", new FormUrlEncodedContent(form)).Result.EnsureSuccessStatusCode();
+            Device.Reset();
+            Start(typeof(Login));
+            Device.Type("ed_username", "13900000007");
+            Device.Type("ed_password", "abcdef");
+            Device.Click("btn_login");
+            See("\"首页\"");
+            Device.Click("我的");
+            Device.Click("个人信息");
+            See("txtPW_email \"onl**********mple\" [disabled]");
+            Device.Click("ModifyConfirmBtn");
+            See("buttonlogout");
+            Assert.Equal("only@mail.example", ((Home)Device.Top).GetUserManager().Email);
+            Assert.DoesNotContain(Device.Log, l => l.Contains("FATAL EXCEPTION"));
         }
 
         [Fact]
