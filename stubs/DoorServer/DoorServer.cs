@@ -45,6 +45,9 @@ namespace StandIn
         /// <summary>Where the mail with the password-reset code goes, one line each.</summary>
         public TextWriter Output { get; set; } = Console.Out;
 
+        /// <summary>While reset, each request waits here before it is served, as over a slow network.</summary>
+        public ManualResetEventSlim Answering { get; } = new ManualResetEventSlim(true);
+
         /// <summary>The prefix given to Start, or null when stopped.</summary>
         public string Url { get; private set; }
 
@@ -216,6 +219,7 @@ namespace StandIn
 
         void Serve(HttpListenerContext ctx)
         {
+            Answering.Wait();
             int status = 200;
             bool challenge = false;
             string type = "application/json; charset=utf-8";

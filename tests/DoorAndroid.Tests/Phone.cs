@@ -52,6 +52,17 @@ namespace DoorAndroid.Tests
             Assert.True(Device.WaitFor(() => Device.Toasts.Contains(text), 5000), "no toast " + text + " in: " + string.Join(" | ", Device.Toasts));
         }
 
+        /// <summary>Clicks while the server holds its answers; true when the UI thread was free before the answer came.</summary>
+        protected static bool ClickWhileServerWaits(string target)
+        {
+            Server.Answering.Reset();
+            var click = System.Threading.Tasks.Task.Run(() => Device.Click(target));
+            bool free = click.Wait(3000);
+            Server.Answering.Set();
+            click.Wait();
+            return free;
+        }
+
         /// <summary>`#N` of the first view whose screen line holds the mark.</summary>
         protected static string NumberOf(string mark)
         {
