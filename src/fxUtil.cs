@@ -368,12 +368,12 @@ namespace DoorAndroid
                 string[] srcArray = src.Split('.');
                 string[] dstArray = dst.Split('.');
 
-                // Parts are compared in order and the first that differs decides. Throws if dst
-                // has fewer parts than src or a part is not an integer.
-                for (int index = 0; index < srcArray.Length; index ++)
+                // Parts are compared in order and the first that differs decides; a missing part
+                // counts as 0. Throws if a part is not an integer.
+                for (int index = 0; index < Math.Max(srcArray.Length, dstArray.Length); index ++)
                 {
-                    int partial_src = int.Parse(srcArray[index]);
-                    int partial_dst = int.Parse(dstArray[index]);
+                    int partial_src = index < srcArray.Length ? int.Parse(srcArray[index]) : 0;
+                    int partial_dst = index < dstArray.Length ? int.Parse(dstArray[index]) : 0;
 
                     if (partial_src > partial_dst)
                     {
@@ -384,7 +384,7 @@ namespace DoorAndroid
                         return -1;
                     }
                 }
-                return srcArray.Length < dstArray.Length ? -1 : 0;
+                return 0;
             }
         }
 

@@ -61,6 +61,8 @@ namespace DoorAndroid.Tests
             Assert.Equal(-1, fxUtil.CompareVersion("1.1", "1.2"));
             Assert.Equal(1, fxUtil.CompareVersion("2.0", "1.9"));
             Assert.Equal(0, fxUtil.CompareVersion("1.0", "1.0"));
+            Assert.Equal(1, fxUtil.CompareVersion("1.0.1", "1.0"));
+            Assert.Equal(0, fxUtil.CompareVersion("1.0", "1.0.0"));
             Assert.Matches("^[0-9]{10}$", fxUtil.NewGUID());
             var then = DateTime.Now.AddSeconds(-1);
             Assert.True(fxUtil.IsLongPress(ref then));
