@@ -43,7 +43,7 @@ namespace DoorAndroid {
 		public override void OnDestroy ()
 		{
 			base.OnDestroy ();
-
+			serviceIsDestroy = true;
 
 			Log.Debug (TAG, "OnDestroy");
 		}
@@ -64,6 +64,7 @@ namespace DoorAndroid {
 
 					if(rate >= (service.lastRate + 1)) {
 						service.lastRate = rate;
+						service.progress = rate;
 						if (service.callback != null) {
 							service.callback.OnBackResult(rate);
 						}
@@ -97,27 +98,35 @@ namespace DoorAndroid {
 			this.service = service;
 		}
 			
+		// A failure reaches the callback as the rate -1.
 		async void StartDownloadHelper (object sender, EventArgs e)
 		{
-			string url = (e as DownloadUrlArgs).Url;
+			try {
+				string url = (e as DownloadUrlArgs).Url;
 
-			if(string.IsNullOrEmpty(url))
-				throw new ArgumentNullException("StartDownloadHelper url error");
+				if(string.IsNullOrEmpty(url))
+					throw new ArgumentNullException("StartDownloadHelper url error");
 
-			var progressReporter = new Progress<DownloadBytesProgress>();
-			progressReporter.ProgressChanged += (s, args) => { 
+				var progressReporter = new Progress<DownloadBytesProgress>();
+				progressReporter.ProgressChanged += (s, args) => { 
 
-				int percent = (int) (100f * args.PercentComplete);
+					int percent = (int) (100f * args.PercentComplete);
 
-				Message msg = service.mHandler.ObtainMessage ();
-				msg.What = 1;
-				msg.Arg1 = percent;
-				service.mHandler.SendMessage (msg);
-			};
+					Message msg = service.mHandler.ObtainMessage ();
+					msg.What = 1;
+					msg.Arg1 = percent;
+					service.mHandler.SendMessage (msg);
+				};
 
-			var bytesDownloaded = await DownloadHelper.CreateDownloadTask (url, progressReporter);
+				var bytesDownloaded = await DownloadHelper.CreateDownloadTask (url, progressReporter, isCanceled);
 
-			Log.Debug (TAG, "Downloaded " + bytesDownloaded + " bytes");
+				Log.Debug (TAG, "Downloaded " + bytesDownloaded + " bytes");
+			} catch (Exception ex) {
+				Log.Warn (TAG, "Download failed: " + ex.Message);
+				if (service.callback != null) {
+					service.callback.OnBackResult(-1);
+				}
+			}
 		}
 
 		public void startDownload(string url) {
@@ -125,6 +134,7 @@ namespace DoorAndroid {
 
 			service.canceled = false;
 			service.lastRate = 0;
+			service.progress = 0;
 			downloadAPK (url);
 		}
 

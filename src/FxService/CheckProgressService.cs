@@ -31,7 +31,7 @@ namespace DoorAndroid.FxService
 		{
 			base.OnStart (intent, startId);
 			Android.Util.Log.Debug ("DoorDroid", "[CheckProgressService]Check Service start");
-			string um = intent.GetStringExtra ("um");
+			string um = intent == null ? null : intent.GetStringExtra ("um");
 			if (!string.IsNullOrEmpty (um)) {
 				_um = new UserManager ();
 				_um.Restore (um);
@@ -50,6 +50,10 @@ namespace DoorAndroid.FxService
         public void CheckProgress()
         {
 
+            if (_timer != null)
+            {
+                _timer.Dispose();
+            }
             // Timer callbacks run on a thread-pool thread, not the UI thread, which is why the
             // toast is posted through Application.SynchronizationContext.
             _timer = new System.Threading.Timer((o) =>
@@ -80,7 +84,7 @@ namespace DoorAndroid.FxService
                         {
                             JsonObject json = fxUtil.ParseResponseStr(ret);
                             // A missing or non-boolean "success" throws here, and the
-                            // SystemException catch below logs it.
+                            // catch below logs it.
                             if (json != null && (bool)json["success"])
                             {
                                 JsonValue data = json["data"];
@@ -174,7 +178,7 @@ namespace DoorAndroid.FxService
                                 }
                             }
                         }
-                        catch (SystemException e)
+                        catch (Exception e)
                         {
                             Log.Error("DoorDroid", "[CheckProgressService]STATUS:" + e.Message);
                         }

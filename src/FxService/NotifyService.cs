@@ -50,6 +50,7 @@ namespace DoorAndroid.FxService
                     if (hasNewNotifies)
                     {
                         var intentEvent = new Intent(NotifiesUpdatedAction);
+                        intentEvent.PutExtra("um", intent.GetStringExtra("um"));
                         SendOrderedBroadcast(intentEvent, null);
                     }
                 }

@@ -10,7 +10,7 @@ namespace DoorAndroid.Helper
 		public static readonly string FileName = "kaka.apk";
 		public static readonly int BufferSize = 4096;
 
-		public static async Task<int> CreateDownloadTask (string urlToDownload, IProgress<DownloadBytesProgress> progessReporter) 
+		public static async Task<int> CreateDownloadTask (string urlToDownload, IProgress<DownloadBytesProgress> progessReporter, Func<bool> isCanceled) 
 		{
 			var count = 0;
 			int total_bytes = 0;
@@ -20,6 +20,7 @@ namespace DoorAndroid.Helper
 			string sdPath = Android.OS.Environment.ExternalStorageDirectory + "/download/";
 			string filePath = Path.Combine(sdPath, FileName);
 
+			using (wc)
 			using (Stream input = await wc.OpenReadTaskAsync (urlToDownload))
 			{
 				using (Stream output = new FileStream (filePath, FileMode.Create))
@@ -27,7 +28,7 @@ namespace DoorAndroid.Helper
 					var buffer = new byte[BufferSize];
 					total_bytes = int.Parse (wc.ResponseHeaders[HttpResponseHeader.ContentLength]);
 
-					while (true)
+					while (!isCanceled ())
 					{
 
 						var bytes =  await input.ReadAsync (buffer, 0, buffer.Length);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -13,11 +14,13 @@ namespace DoorAndroid.Tests
 {
     public class ServiceTests : Phone
     {
-        class Connection : Java.Lang.Object, IServiceConnection
+        class Connection : Java.Lang.Object, IServiceConnection, ICallbackResult
         {
             public IBinder Binder;
+            public readonly List<int> Results = new List<int>();
             public void OnServiceConnected(ComponentName name, IBinder service) { Binder = service; }
             public void OnServiceDisconnected(ComponentName name) { }
+            public void OnBackResult(object result) { lock (Results) Results.Add((int)result); }
         }
 
         static Connection Bind(string action)
@@ -66,8 +69,9 @@ namespace DoorAndroid.Tests
             service.UserName = Mobile;
             service.Password = Password;
             service.CommunityId = "1";
-            Application.Context.StartService(new Intent("com.telvilin.NotifyService"));
+            Application.Context.StartService(new Intent("com.telvilin.NotifyService").PutExtra("um", new UserManager(Mobile, Password).ToString()));
             Assert.True(Device.WaitFor(() => Device.Log.Any(l => l.Contains("NotificationReceiverOnReceive")), 5000));
+            Assert.True(Device.WaitFor(() => Device.Notifications.Contains("新通知: 咔咔开门新通知"), 5000));
             Assert.Equal(new[] { 2, 1, 0 }, service.GetNotifies().Select(n => n.Count));
             Application.Context.UnbindService(connection);
         }
@@ -88,11 +92,28 @@ namespace DoorAndroid.Tests
             Start(typeof(CheckProgressService));
             Assert.True(Device.WaitFor(() => Device.Log.Any(l => l.Contains("User mobile empty")), 5000));
             Assert.DoesNotContain(Device.Log, l => l.Contains("stopped"));
+
+            Device.Reset();
+            Start(typeof(CheckProgressService), "um", new UserManager("13800000002", "wrong").ToString());
+            Assert.True(Device.WaitFor(() => Device.Log.Any(l => l.Contains("STATUS:")), 5000));
         }
 
         [Fact]
         public void Job17_LoginDownloadsAHigherVersion()
         {
+            var connection = Bind("com.telvilin.DownloadService");
+            var binder = (DownloadServiceBinder)connection.Binder;
+            binder.addCallback(connection);
+            binder.startDownload("");
+            Assert.Equal(new[] { -1 }, connection.Results);
+            Server.Answering.Reset();
+            binder.startDownload(System.Environment.GetEnvironmentVariable("DOOR_SERVER") + "/api/lock/droidVersion");
+            binder.Cancel();
+            Server.Answering.Set();
+            Assert.True(Device.WaitFor(() => Device.Log.Any(l => l.Contains("Downloaded 0 bytes")), 5000));
+            Assert.Equal(new[] { -1 }, connection.Results);
+            Application.Context.UnbindService(connection);
+
             var seed = Path.Combine(Path.GetTempPath(), "door-seed-" + Guid.NewGuid().ToString("N") + ".json");
             File.WriteAllText(seed, File.ReadAllText(DoorServer.DefaultSeed).Replace("\"version\": \"1.0\"", "\"version\": \"1.1\""));
             var server = new DoorServer(seed, Package);
