@@ -55,7 +55,7 @@ namespace DoorAndroid {
 
             if (savedInstanceState != null)
             {
-                string data = Intent.GetStringExtra("um");
+                string data = savedInstanceState.GetString("um");
                 if (string.IsNullOrEmpty(data))
                 {
                     Android.Util.Log.Error("DoorDroid", "[Locker]fail create");
@@ -179,6 +179,8 @@ namespace DoorAndroid {
                                 var area_adapter = LoadJsonData(str);
                                 RunOnUiThread(() =>
                                 {
+                                    Intent.PutExtra("login_index_res", str);
+                                    IsNeedReload = false;
                                     loadingBar.ClearAnimation();
                                     loadingBar.Visibility = ViewStates.Gone;
                                     _spinner_area.Adapter = area_adapter;
@@ -233,13 +235,13 @@ namespace DoorAndroid {
                             loadingBar.Visibility = ViewStates.Gone;
                         }
                     }
-                }, @"http://www.doorlock.example", 60500);
+                }, @"https://www.doorlock.example", 60500);
         }
 
         void Load()
         {
             _retry = 0;
-            string login_res = Intent.GetStringExtra("login_index_res");
+            string login_res = IsNeedReload ? null : Intent.GetStringExtra("login_index_res");
             if (string.IsNullOrEmpty(login_res))
             {
                 Login();
@@ -274,6 +276,10 @@ namespace DoorAndroid {
             {
                 Android.Util.Log.Warn("DoorDroid", "[Locker]Load data error:" + e.Message);
             }
+            RunOnUiThread(() =>
+            {
+                Toast.MakeText(this, "网络连接失败，请检查网络是否连接", ToastLength.Short).Show();
+            });
             return null;
         }
 
@@ -1073,8 +1079,12 @@ namespace DoorAndroid {
                     {
 
                         Android.Util.Log.Error("DoorDroid", "[Locker]OPEN DOOR ERR:" + e.Message);
+                        RunOnUiThread(() =>
+                        {
+                            Toast.MakeText(this, "打开失败", ToastLength.Short).Show();
+                        });
                     }
-                }, @"http://www.doorlock.example", 30500);
+                }, @"https://www.doorlock.example", 30500);
         }
 
         void FailOpen(int id)
@@ -1084,57 +1094,65 @@ namespace DoorAndroid {
             alertDlg.SetNeutralButton("确定", (sender, e) =>
             {
                 Android.Util.Log.Debug("DoorDroid", "[Locker]FailOpen:sure");
-                try
-                {
-                    var res = fxUtil.DoRestful(_um.UserMobile, _um.Password, "/api/user/pay",
-                        new Dictionary<string, string>() { { "id", id.ToString() } },
-                        RestSharp.Method.POST, 30500);
-                    if (string.IsNullOrEmpty(res))
+                fxUtil.DoRestfulAsync(_um.UserMobile, _um.Password, "/api/user/pay",
+                    new Dictionary<string, string>() { { "id", id.ToString() } },
+                    RestSharp.Method.POST,
+                    (response, handle) => RunOnUiThread(() =>
                     {
-                        RunOnUiThread(() =>
+                        try
                         {
-                            Toast.MakeText(this, "激活失败:返回错误", ToastLength.Short).Show();
-                        });
-                    }
-                    else
-                    {
-                        var dicJson = fxUtil.ParseResponseStr(res);
-                        if ((bool)dicJson["success"] == false)
-                        {
-                            JsonValue msg = dicJson["message"] ?? "";
-                            RunOnUiThread(() =>
+                            var res = response.Content;
+                            if (string.IsNullOrEmpty(res))
                             {
-                                Toast.MakeText(this, "扣费失败:" + (string)msg, ToastLength.Short).Show();
-                            });
-                        }
-                        else
-                        {
-                            Android.Util.Log.Debug("DoorDroid", "[Locker]Pay:SUCCESS");
-                            RunOnUiThread(() =>
-                            {
-                                Toast.MakeText(this, "激活成功", ToastLength.Short).Show();
-                            });
-                            IsNeedReload = true;
-                            new Handler().PostDelayed(() =>
+                                RunOnUiThread(() =>
                                 {
-                                    string login_res = fxUtil.DoRestful(_um.UserMobile, _um.Password, "/api/lock/auth", null, RestSharp.Method.GET, 30500);
-                                    if (!string.IsNullOrEmpty(login_res))
+                                    Toast.MakeText(this, "激活失败:返回错误", ToastLength.Short).Show();
+                                });
+                            }
+                            else
+                            {
+                                var dicJson = fxUtil.ParseResponseStr(res);
+                                if ((bool)dicJson["success"] == false)
+                                {
+                                    JsonValue msg = dicJson["message"] ?? "";
+                                    RunOnUiThread(() =>
                                     {
-                                        this.Intent.PutExtra("login_index_res", login_res);
-                                        Login(login_res);
-                                    }
-                                }, 100);
+                                        Toast.MakeText(this, "扣费失败:" + (string)msg, ToastLength.Short).Show();
+                                    });
+                                }
+                                else
+                                {
+                                    Android.Util.Log.Debug("DoorDroid", "[Locker]Pay:SUCCESS");
+                                    RunOnUiThread(() =>
+                                    {
+                                        Toast.MakeText(this, "激活成功", ToastLength.Short).Show();
+                                    });
+                                    IsNeedReload = true;
+                                    new Handler().PostDelayed(() =>
+                                        {
+                                            fxUtil.DoRestfulAsync(_um.UserMobile, _um.Password, "/api/lock/auth", null, RestSharp.Method.GET,
+                                                (response2, handle2) => RunOnUiThread(() =>
+                                                {
+                                                    string login_res = response2.Content;
+                                                    if (!string.IsNullOrEmpty(login_res))
+                                                    {
+                                                        this.Intent.PutExtra("login_index_res", login_res);
+                                                        Login(login_res);
+                                                    }
+                                                }));
+                                        }, 100);
+                                }
+                            }
                         }
-                    }
-                }
-                catch (SystemException ex)
-                {
-                    Android.Util.Log.Warn("DoorDroid", "[Locker]FailOpen:" + ex.Message);
-                    RunOnUiThread(() =>
-                    {
-                        Toast.MakeText(this, "扣费失败:" + ex.Message, ToastLength.Short).Show();
-                    });
-                }
+                        catch (SystemException ex)
+                        {
+                            Android.Util.Log.Warn("DoorDroid", "[Locker]FailOpen:" + ex.Message);
+                            RunOnUiThread(() =>
+                            {
+                                Toast.MakeText(this, "扣费失败:" + ex.Message, ToastLength.Short).Show();
+                            });
+                        }
+                    }));
             });
             alertDlg.SetNegativeButton("取消", (sender, e) =>
             {
@@ -1195,9 +1213,10 @@ namespace DoorAndroid {
             base.OnStop();
             Android.Util.Log.Debug("DoorDroid", "[Locker]OnStop");
 
-            if (isBound)
+            if (doorServiceConnection != null)
             {
                 ApplicationContext.UnbindService(doorServiceConnection);
+                doorServiceConnection = null;
                 isBound = false;
             }
         }

@@ -92,9 +92,18 @@ namespace DoorAndroid.Tests
             System.Threading.Thread.Sleep(600);
             Device.Click(ButtonBefore("东大门"));
             See("激活全部门锁");
-            Device.Click("确定");
+            Assert.True(ClickWhileServerWaits("确定"));
             Toast("激活成功");
             Assert.True(Server.IsPaid(Mobile));
+            Assert.True(Device.WaitFor(() => Device.Screen().Contains("bg=kuso_btn_left_normal"), 5000));
+
+            // paid on another phone: the gate opens, and the reload shows it enabled
+            Server.Reset();
+            LogIn();
+            fxUtil.DoRestful(Mobile, Password, "/api/user/pay", new System.Collections.Generic.Dictionary<string, string> { { "id", "101" } }, RestSharp.Method.POST);
+            System.Threading.Thread.Sleep(600);
+            Device.Click(ButtonBefore("东大门"));
+            Toast("打开东大门成功");
             Assert.True(Device.WaitFor(() => Device.Screen().Contains("bg=kuso_btn_left_normal"), 5000));
         }
 
