@@ -28,7 +28,7 @@ namespace DoorAndroid
             SetContentView(Resource.Layout.notify);
             if(null != savedInstanceState)
             {
-                string str_um = this.Intent.GetStringExtra("um");
+                string str_um = savedInstanceState.GetString("um");
                 if(String.IsNullOrEmpty(str_um)) {
                     Log.Error("DoorDroid", "[NotifyActivity]fail create");
                     throw new ApplicationException("BOOM");
@@ -88,7 +88,6 @@ namespace DoorAndroid
                                     else
                                     {
                                         Log.Error("DoorDroid","[NotifyActivity]WARN Parse Json in notifys:Error Json Type:"+type);
-                                        break;
                                     }
                                     if(-1 != res)
                                         items.Add(new Tuple<int,string,int>(res,type,item["count"]));
@@ -132,14 +131,14 @@ namespace DoorAndroid
                     }
                 }
                 catch(KeyNotFoundException ex) {
-                    Alert("网络堵塞");
+                    RunOnUiThread(() => Alert("网络堵塞"));
                     Log.Warn("NOTIFY X kn",ex.Message);
                 }
                 catch(SystemException ex) {
-                    Alert("网络堵塞");
+                    RunOnUiThread(() => Alert("网络堵塞"));
                     Log.Error("NOTIFY X ex",ex.Message);
                 }
-            },"http://www.brasanex.com",30500);
+            },"https://www.brasanex.com",30500);
         }
         private void OpenNotify(int id, string type)
         {

@@ -90,11 +90,13 @@ namespace DoorAndroid
                 }
                 catch(KeyNotFoundException ex)  {
                     Log.Error("NOTIFY LIST KEY NOT",ex.Message);
+                    RunOnUiThread(() => Toast.MakeText(this,"网络堵塞",ToastLength.Short).Show());
                 }
                 catch(SystemException ex) {
                     Log.Error("NOTIFY LIST EX ",ex.Message);
+                    RunOnUiThread(() => Toast.MakeText(this,"网络堵塞",ToastLength.Short).Show());
                 }
-            },"http://www.brasanex.com",30500);
+            },"https://www.brasanex.com",30500);
         }
     
         protected override void OnSaveInstanceState (Bundle outState)

@@ -27,7 +27,7 @@ namespace DoorAndroid
             SetContentView(Resource.Layout.oftenlist);
             if(null != savedInstanceState)
             {
-                string str_um = this.Intent.GetStringExtra("um");
+                string str_um = savedInstanceState.GetString("um");
                 if(String.IsNullOrEmpty(str_um)) {
                     Log.Error("DoorDroid", "[OFTEN]fail create");
                     throw new ApplicationException("BOOM");
@@ -45,12 +45,12 @@ namespace DoorAndroid
             if( 1.0f < _um.Version ) {
                 throw new DoorException(ERR.VERSION);
             }
-            if(null != loadingConstract)
-                loadingConstract.Visibility = ViewStates.Visible;
             if(string.IsNullOrEmpty(_um.CommunityId)) {
                 Log.Error("DoorDroid","[OFTEN]community id empty");
                 return;
             }
+            if(null != loadingConstract)
+                loadingConstract.Visibility = ViewStates.Visible;
             var username = _um.UserMobile;
             var userpasswd = _um.Password;
             var reqStr = "/api/lock/contact";
@@ -78,14 +78,15 @@ namespace DoorAndroid
                                     txt_communityname.Text = communityname;
 
                                     var lv_debit = FindViewById<ListView>(Resource.Id.lv_often);
-                                    lv_debit.ItemClick += delegate(object sender, AdapterView.ItemClickEventArgs e) {
-                                        View v = e.View;
-                                        if(null != v.Tag) {
-                                            Log.Debug("CLICK ITEM",v.Tag.ToString());
-                                            fxUtil.Pre2CallPhoneNumber(this,v.Tag.ToString());
+                                    if(null == lv_debit.Adapter)
+                                        lv_debit.ItemClick += delegate(object sender, AdapterView.ItemClickEventArgs e) {
+                                            View v = e.View;
+                                            if(null != v.Tag) {
+                                                Log.Debug("CLICK ITEM",v.Tag.ToString());
+                                                fxUtil.Pre2CallPhoneNumber(this,v.Tag.ToString());
 
-                                        }
-                                    };
+                                            }
+                                        };
                                     lv_debit.Adapter = new ContactAdapter(this,items);
                                     if(null != loadingConstract)
                                         loadingConstract.Visibility = ViewStates.Invisible;
@@ -98,15 +99,15 @@ namespace DoorAndroid
                 }
                 catch(KeyNotFoundException ex)
                 {
-                    Toast.MakeText(this,ex.Message,ToastLength.Short).Show();
+                    RunOnUiThread(() => Toast.MakeText(this,ex.Message,ToastLength.Short).Show());
                     Log.Warn("OFTEN KEY NOT FOUND", ex.Message);
                 }
                 catch(System.SystemException ex)
                 {
-                    Toast.MakeText(this,"OFTEN:"+ex.Message,ToastLength.Long).Show();
+                    RunOnUiThread(() => Toast.MakeText(this,"OFTEN:"+ex.Message,ToastLength.Long).Show());
                     Log.Error("OFTEN",ex.Message);
                 }
-            },"http://www.brasanex.com",30500);
+            },"https://www.brasanex.com",30500);
         }
 
         protected override void OnPause()
