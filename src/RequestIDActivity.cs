@@ -59,30 +59,32 @@ namespace DoorAndroid
 										return;
 								}
 						
-								// Synchronous call on the click handler; the button handler waits
-								// for the response, up to the given timeout.
-								var res = fxUtil.DoRestful (mobile, passwd, "/api/lock/Check", new Dictionary<string, string>{ { "IdNumber", id } }, Method.POST, 30500);
-								if (!string.IsNullOrEmpty (res)) {
-										try {
-												var json = fxUtil.ParseResponseStr (res);
-												// Success shows a toast and returns, skipping the
-												// retry toast below.
-												if (json ["success"]) {
-														RunOnUiThread (() => {
-																Toast.MakeText (this, "申请成功", ToastLength.Short).Show ();	
-														});
-														return;
+								// The check runs asynchronously; its answer is handled on the UI
+								// thread when it arrives.
+								fxUtil.DoRestfulAsync (mobile, passwd, "/api/lock/Check", new Dictionary<string, string>{ { "IdNumber", id } }, Method.POST, (r, h) => RunOnUiThread (() => {
+										var res = r.Content;
+										if (!string.IsNullOrEmpty (res)) {
+												try {
+														var json = fxUtil.ParseResponseStr (res);
+														// Success shows a toast and returns, skipping the
+														// retry toast below.
+														if (json ["success"]) {
+																RunOnUiThread (() => {
+																		Toast.MakeText (this, "申请成功", ToastLength.Short).Show ();	
+																});
+																return;
+														}
+												} catch (SystemException se) {
+														// A parse failure falls through to the retry toast,
+														// like an empty response.
+														Log.Error ("DoorDroid", TAG + se.Message);	
 												}
-										} catch (SystemException se) {
-												// A parse failure falls through to the retry toast,
-												// like an empty response.
-												Log.Error ("DoorDroid", TAG + se.Message);	
 										}
-								}
-								// Fail！
-								RunOnUiThread (() => {
-										Toast.MakeText (this, "请稍候重试", ToastLength.Short).Show ();	
-								});
+										// Fail！
+										RunOnUiThread (() => {
+												Toast.MakeText (this, "请稍候重试", ToastLength.Short).Show ();	
+										});
+								}));
 						};
 				}
 

@@ -116,7 +116,7 @@ namespace DoorAndroid.Tests
             Device.Click("btn_request");
             Toast("请输入有效ID值");
             Device.Type("ed_id", "440301198503033456");
-            Device.Click("btn_request");
+            Assert.True(ClickWhileServerWaits("btn_request"));
             Toast("申请成功");
             Device.Type("ed_id", "123");
             Device.Click("btn_request");
