@@ -59,44 +59,51 @@ namespace DoorAndroid
 										return;
 								}
 
-								// Blocking call made in the click handler; the second call below
-								// runs only after this one succeeds.
-								var res = fxUtil.DoRestful(_um.UserMobile, _um.Password, "/api/lock/Check", new Dictionary<string, string>{{"IdNumber", id}}, Method.POST, 30500);
-								if (!string.IsNullOrEmpty(res))
-								{	try{
-									
-										var json_check = fxUtil.ParseResponseStr(res);
-										if (json_check["success"]) 
-										{
-											// Home receives this raw response as "login_index_res"
-											// together with the serialized user.
-											var res_auth = fxUtil.DoRestful (_um.UserMobile, _um.Password, "/api/lock/auth", null, Method.GET, 30500);
-											if (!string.IsNullOrEmpty (res_auth)) {
-												var json = fxUtil.ParseResponseStr (res_auth);
-												// Without a "data" field nothing happens and no
-												// message is shown.
-												if (json ["data"] != null) {
-													var intent = new Intent (this, typeof (Home));
-													intent.PutExtra ("um", _um.ToString ());
-													intent.PutExtra ("login_index_res", res_auth);
-													this.StartActivity (intent);
+								// The check runs asynchronously, its answer handled on the UI thread;
+								// the second call below runs only after this one succeeds.
+								fxUtil.DoRestfulAsync(_um.UserMobile, _um.Password, "/api/lock/Check", new Dictionary<string, string>{{"IdNumber", id}}, Method.POST, (r, h) => RunOnUiThread (() => {
+									var res = r.Content;
+									if (!string.IsNullOrEmpty(res))
+									{	try{
+										
+											var json_check = fxUtil.ParseResponseStr(res);
+											if (json_check["success"]) 
+											{
+												// Home receives this raw response as "login_index_res"
+												// together with the serialized user.
+												fxUtil.DoRestfulAsync (_um.UserMobile, _um.Password, "/api/lock/auth", null, Method.GET, (r_auth, h_auth) => RunOnUiThread (() => {
+													var res_auth = r_auth.Content;
+													if (!string.IsNullOrEmpty (res_auth)) {
+														try {
+															var json = fxUtil.ParseResponseStr (res_auth);
+															// With a null "data" nothing happens and no
+															// message is shown.
+															if (json ["data"] != null) {
+																var intent = new Intent (this, typeof (Home));
+																intent.PutExtra ("um", _um.ToString ());
+																intent.PutExtra ("login_index_res", res_auth);
+																this.StartActivity (intent);
+															}
+														}
+														catch(System.SystemException) { Toast.MakeText(this, "请稍候重试", ToastLength.Short).Show(); }
+													}
+												}));
+											}
+											else {
+													
+												if (json_check["message"] != null)
+												{
+													RunOnUiThread (() => {
+														// The explicit cast yields the message text; ??
+														// guards against a null result.
+														Toast.MakeText (this, (string)json_check["message"] ?? "", ToastLength.Short).Show();
+													});
 												}
 											}
 										}
-										else {
-												
-											if (json_check["message"] != null)
-											{
-												RunOnUiThread (() => {
-													// The explicit cast yields the message text; ??
-													// guards against a null result.
-													Toast.MakeText (this, (string)json_check["message"] ?? "", ToastLength.Short).Show();
-												});
-											}
-										}
+										catch(System.SystemException) { Toast.MakeText(this, "请稍候重试", ToastLength.Short).Show(); }
 									}
-									catch(System.SystemException) {}
-								}
+								}));
 						};
 						
 				}

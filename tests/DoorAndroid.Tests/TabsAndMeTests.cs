@@ -161,7 +161,7 @@ namespace DoorAndroid.Tests
             Device.Click("btn_check");
             Assert.True(Device.WaitFor(() => Device.Toasts.Count == 2, 5000));
             Device.Type("ed_id", "440301198503033456");
-            Device.Click("btn_check");
+            Assert.True(ClickWhileServerWaits("btn_check"));
             See("spinner_area");
             Assert.True(Device.WaitFor(() => Device.Screen().Contains("\"东大门\""), 5000));
             Device.Pick("spinner_area", 2);
