@@ -46,6 +46,7 @@ namespace DoorAndroid
                 res = bundle.GetString("um");
                 _um = new UserManager();
                 _um.Restore(res);
+                SetData(_um.UserMobile, _um.Password);
 
             } else {
 
@@ -114,7 +115,7 @@ namespace DoorAndroid
                 {
                     if (!string.IsNullOrEmpty(_cur_provice))
                     {
-                        DistrictNode root = list_nodes.Where((itor) => itor.Name == _cur_provice).FirstOrDefault();
+                        DistrictNode root = rootNodes.Where((itor) => itor.Name == _cur_provice).FirstOrDefault();
                         List<string> city_list = list_nodes.Where((itor) => root.ID == itor.ParentID).Select((itor) => itor.Name).ToList();
                         ClickCitys(city_list);
                     }
@@ -123,7 +124,8 @@ namespace DoorAndroid
                 {
                     if (!string.IsNullOrEmpty(_cur_city))
                     {
-                        DistrictNode root = list_nodes.Where((itor) => itor.Name == _cur_city).FirstOrDefault();
+                        DistrictNode provice = rootNodes.Where((itor) => itor.Name == _cur_provice).FirstOrDefault();
+                        DistrictNode root = list_nodes.Where((itor) => itor.Name == _cur_city && itor.ParentID == provice.ID).FirstOrDefault();
                         List<Tuple<string, int>> town_list = list_nodes.Where((itor) => root.ID == itor.ParentID).Select((itor) => new Tuple<string, int>(itor.Name, itor.ID)).ToList();
                         ClickTowns(town_list);
                     }
@@ -150,6 +152,9 @@ namespace DoorAndroid
             catch (SystemException se)
             {
                 Log.Error(APP.TAG, TAG + se.Message);
+                RunOnUiThread(() => {
+                    Toast.MakeText(this, "请稍候重试", ToastLength.Short).Show();
+                });
             }
         }
 
@@ -234,7 +239,10 @@ namespace DoorAndroid
                     SetCommunityText(COMMUNITY);
                     _cur_community = "";
                     _cur_community_id = "";
-                    _community_res = fxUtil.DoRestful(_um.UserMobile, _um.Password, API.COMMUNITYS, new Dictionary<string,string>{{"id",town_list[e.Which].Item2.ToString()}}, Method.POST);
+                    _community_res = "";
+                    fxUtil.DoRestfulAsync(_um.UserMobile, _um.Password, API.COMMUNITYS, new Dictionary<string,string>{{"id",town_list[e.Which].Item2.ToString()}}, Method.POST, (r, h) => RunOnUiThread(() => {
+                        _community_res = r.Content;
+                    }));
                 })
                 .Create()
                 .Show();
@@ -264,42 +272,54 @@ namespace DoorAndroid
                 return;
             }
 
-            string req_review_res = fxUtil.DoRestful(_um.UserMobile, _um.Password, API.REVIEWINFO, new Dictionary<string, string> { { "CommunityId", _cur_community_id } }, Method.POST);
-            if (string.IsNullOrEmpty(req_review_res))
+            fxUtil.DoRestfulAsync(_um.UserMobile, _um.Password, API.REVIEWINFO, new Dictionary<string, string> { { "CommunityId", _cur_community_id } }, Method.POST, (r, h) => RunOnUiThread(() =>
             {
-                Toast.MakeText(this, "请稍候再试", ToastLength.Short).Show();
-                return;
-            }
-            try
-            {
-                JsonObject req_review_json = fxUtil.ParseResponseStr(req_review_res);
-                if ((bool)req_review_json["success"])
+                string req_review_res = r.Content;
+                if (string.IsNullOrEmpty(req_review_res))
                 {
-                    string req_check_res = fxUtil.DoRestful(_um.UserMobile, _um.Password, API.INDEX);
-                    if (!string.IsNullOrEmpty(req_check_res))
+                    Toast.MakeText(this, "请稍候再试", ToastLength.Short).Show();
+                    return;
+                }
+                try
+                {
+                    JsonObject req_review_json = fxUtil.ParseResponseStr(req_review_res);
+                    if ((bool)req_review_json["success"])
                     {
-                        JsonObject req_check_json = fxUtil.ParseResponseStr(req_check_res);
-                        if (req_check_json["data"] != null)
+                        fxUtil.DoRestfulAsync(_um.UserMobile, _um.Password, API.INDEX, null, Method.GET, (r_check, h_check) => RunOnUiThread(() =>
                         {
-                            Intent i = new Intent(this, typeof(Home));
-                            i.PutExtra("um", _um.ToString());
-                            i.PutExtra("login_index_res", req_check_res);
-                            this.StartActivity(i);
-                        }
-                        
+                            string req_check_res = r_check.Content;
+                            if (!string.IsNullOrEmpty(req_check_res))
+                            {
+                                try
+                                {
+                                    JsonObject req_check_json = fxUtil.ParseResponseStr(req_check_res);
+                                    if (req_check_json["data"] != null)
+                                    {
+                                        Intent i = new Intent(this, typeof(Home));
+                                        i.PutExtra("um", _um.ToString());
+                                        i.PutExtra("login_index_res", req_check_res);
+                                        this.StartActivity(i);
+                                    }
+                                }
+                                catch(SystemException)
+                                {
+                                    Toast.MakeText(this, "请稍候再试", ToastLength.Short).Show();
+                                }
+                            }
+                        }));
+                    }
+                    else
+                    {
+                        RunOnUiThread(() => {
+                            Toast.MakeText(this, (string)req_review_json["message"] ?? "", ToastLength.Short).Show();
+                        });
                     }
                 }
-                else
+                catch(SystemException)
                 {
-                    RunOnUiThread(() => {
-                        Toast.MakeText(this, (string)req_review_json["message"] ?? "", ToastLength.Short).Show();
-                    });
+                    Toast.MakeText(this, "请稍候再试", ToastLength.Short).Show();
                 }
-            }
-            catch(SystemException)
-            {
-
-            }
+            }));
         }
     }
 }

@@ -75,7 +75,7 @@ namespace DoorAndroid.Tests
         }
 
         /// <summary>Clicks until the dialog the button opens (once the server has answered) is up.</summary>
-        static void Choose(string button, string title, string item)
+        static void Choose(string button, string title, string item, bool serverWaits = false)
         {
             Assert.True(Device.WaitFor(() => Device.Screen().Contains(button), 5000));
             for (int i = 0; i < 50 && !Device.Screen().Contains("TextView \"" + title + "\""); i++)
@@ -83,7 +83,8 @@ namespace DoorAndroid.Tests
                 Device.Click(button);
                 Thread.Sleep(100);
             }
-            Device.Click(item);
+            if (serverWaits) Assert.True(ClickWhileServerWaits(item));
+            else Device.Click(item);
         }
 
         [Fact]
@@ -100,9 +101,9 @@ namespace DoorAndroid.Tests
             Choose("btn_address_provice", "省份", "北京市");
             Assert.Contains("btn_address_village \"小区\"", Device.Screen());
             Choose("btn_address_city", "城市", "市辖区");
-            Choose("btn_address_town", "区/县", "朝阳区");
+            Choose("btn_address_town", "区/县", "朝阳区", true);
             Choose("btn_address_village", "小区", "望京家园");
-            Device.Click("btn_address_followth");
+            Assert.True(ClickWhileServerWaits("btn_address_followth"));
             See("spinner_area");
             Assert.True(Device.WaitFor(() => Device.Screen().Contains("\"东大门\""), 5000));
             Device.Pick("spinner_area", 2);
