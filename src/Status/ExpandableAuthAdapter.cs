@@ -14,6 +14,7 @@ namespace DoorAndroid.Status
             private readonly Activity _context;
             private readonly List<NewGroupData> _produce;
             private List<Tuple<string, string, string>> _deleteList = new List<Tuple<string, string, string>>();
+            private Dictionary<Button, EventHandler> _addClicks = new Dictionary<Button, EventHandler>();
             private string _username;
             private string _password;
 
@@ -121,17 +122,21 @@ namespace DoorAndroid.Status
                         var value = input.Text;
                         if (_password == value)
                         {
-                            if (deleteChild(id))
+                            // deleteChild waits for the server, so it runs off the UI thread.
+                            new System.Threading.Thread(() =>
                             {
-                                afterAction();
-                            }
-                            else
-                            {
-                                _context.RunOnUiThread(() =>
+                                if (deleteChild(id))
                                 {
-                                    Toast.MakeText(_context, "删除失败", ToastLength.Short).Show();
-                                });
-                            }
+                                    _context.RunOnUiThread(afterAction);
+                                }
+                                else
+                                {
+                                    _context.RunOnUiThread(() =>
+                                    {
+                                        Toast.MakeText(_context, "删除失败", ToastLength.Short).Show();
+                                    });
+                                }
+                            }).Start();
                         }
                         else
                         {
@@ -241,7 +246,8 @@ namespace DoorAndroid.Status
                             };
                         }
 
-                        addButton.Click += (sender, e) =>
+                        if (_addClicks.ContainsKey(addButton)) { addButton.Click -= _addClicks[addButton]; }
+                        addButton.Click += _addClicks[addButton] = (sender, e) =>
                         {
                             if (txt_content.Text != produceItem.Name) { return; }
                             if (!DoorAndroid.fxUtil.IsLongPress(ref old_datetime, 500))
@@ -266,96 +272,99 @@ namespace DoorAndroid.Status
                             {
 
                                 item3 = "";
-                                string resp = DoorAndroid.fxUtil.DoRestful(_username, _password,
+                                DoorAndroid.fxUtil.DoRestfulAsync(_username, _password,
                                     "/api/user/addChild", new Dictionary<string,string>() { { "id", houseid } },
-                                    RestSharp.Method.POST, 30500);
-                                if (string.IsNullOrEmpty(resp))
+                                    RestSharp.Method.POST, (r, h) => _context.RunOnUiThread(() =>
                                 {
-                                    Toast.MakeText(_context, "添加子ID失败.", ToastLength.Short).Show();
-                                    Log.Warn("Addchild", "Error.");
-                                    return;
-                                }
-
-                                try
-                                {
-                                    var jResp = DoorAndroid.fxUtil.ParseResponseStr(resp);
-                                    if (!(bool)jResp["success"])
+                                    string resp = r.Content;
+                                    if (string.IsNullOrEmpty(resp))
                                     {
-                                        JsonValue jErrorMessage = jResp["message"] ?? "";
-                                        Toast.MakeText(_context, "添加子ID失败 " + (string)jErrorMessage, ToastLength.Short).Show();
+                                        Toast.MakeText(_context, "添加子ID失败.", ToastLength.Short).Show();
+                                        Log.Warn("Addchild", "Error.");
                                         return;
                                     }
-                                    newid = DoorAndroid.fxUtil
-                                        .RemoveDQ(((object)jResp["data"]["cid"]).ToString());
-                                    item3 = DoorAndroid.fxUtil
-                                        .RemoveDQ(((object)jResp["data"]["id"]).ToString());
-                                }
-                                catch (SystemException se)
-                                {
-                                    Log.Warn("Addchild", se.Message);
-                                    return;
-                                }
-                            }
-                            item = new Tuple<string, string, string>(newname, newid, item3);
 
-                            items.Add(item); // new added item
-                            //add new row to current linearlayout
-                            LinearLayout row = new LinearLayout(_context);
-                            row.Orientation = Orientation.Horizontal;
-                            ViewGroup.LayoutParams rowLP = new ViewGroup.LayoutParams(
-                                ViewGroup.LayoutParams.MatchParent,
-                                 ViewGroup.LayoutParams.WrapContent
-                                        );
-                            LinearLayout.LayoutParams rowParams = new LinearLayout.LayoutParams(rowLP);
-                            rowParams.SetMargins(8, 8, 8, 8);
-                            row.LayoutParameters = rowParams;
-
-                            TextView item_child1_view = new TextView(_context)
-                            {
-                                Text = newname,
-                            };
-                            item_child1_view.Gravity = GravityFlags.CenterVertical;
-                            item_child1_view.LayoutParameters = new LinearLayout.LayoutParams(
-                                ViewGroup.LayoutParams.WrapContent,
-                                ViewGroup.LayoutParams.MatchParent
-                                );
-
-                            row.AddView(item_child1_view);
-
-                            TextView item_child2_view = new TextView(_context)
-                            {
-                                Text = newid
-                            };
-                            item_child2_view.LayoutParameters = new LinearLayout.LayoutParams(
-                                ViewGroup.LayoutParams.WrapContent,
-                                ViewGroup.LayoutParams.MatchParent,
-                                1f
-                                );
-                            item_child2_view.Gravity = GravityFlags.CenterVertical;
-                            row.AddView(item_child2_view);
-
-                            Button item_child_button = new Button(_context)
-                            {
-                                Text = "删除",
-                            };
-                            item_child_button.SetBackgroundResource(Resource.Drawable.press_button_backgroud);
-                            item_child_button.SetTextColor(Color.Red);
-                            row.AddView(item_child_button);
-
-                            root.AddView(row);
-
-                            item_child_button.Click += (sender2, e2) =>
-                            {
-                                Action act = () =>
-                                {
-                                    _context.RunOnUiThread(() =>
+                                    try
                                     {
-                                        root.RemoveView(row);
-                                    });
-                                    items.Remove(item);
-                                };
-                                deletedButton_clickEvent(item3, act);
-                            };
+                                        var jResp = DoorAndroid.fxUtil.ParseResponseStr(resp);
+                                        if (!(bool)jResp["success"])
+                                        {
+                                            JsonValue jErrorMessage = jResp["message"] ?? "";
+                                            Toast.MakeText(_context, "添加子ID失败 " + (string)jErrorMessage, ToastLength.Short).Show();
+                                            return;
+                                        }
+                                        newid = DoorAndroid.fxUtil
+                                            .RemoveDQ(((object)jResp["data"]["cid"]).ToString());
+                                        item3 = DoorAndroid.fxUtil
+                                            .RemoveDQ(((object)jResp["data"]["id"]).ToString());
+                                    }
+                                    catch (SystemException se)
+                                    {
+                                        Log.Warn("Addchild", se.Message);
+                                        return;
+                                    }
+                                    item = new Tuple<string, string, string>(newname, newid, item3);
+
+                                    items.Add(item); // new added item
+                                    //add new row to current linearlayout
+                                    LinearLayout row = new LinearLayout(_context);
+                                    row.Orientation = Orientation.Horizontal;
+                                    ViewGroup.LayoutParams rowLP = new ViewGroup.LayoutParams(
+                                        ViewGroup.LayoutParams.MatchParent,
+                                         ViewGroup.LayoutParams.WrapContent
+                                                );
+                                    LinearLayout.LayoutParams rowParams = new LinearLayout.LayoutParams(rowLP);
+                                    rowParams.SetMargins(8, 8, 8, 8);
+                                    row.LayoutParameters = rowParams;
+
+                                    TextView item_child1_view = new TextView(_context)
+                                    {
+                                        Text = newname,
+                                    };
+                                    item_child1_view.Gravity = GravityFlags.CenterVertical;
+                                    item_child1_view.LayoutParameters = new LinearLayout.LayoutParams(
+                                        ViewGroup.LayoutParams.WrapContent,
+                                        ViewGroup.LayoutParams.MatchParent
+                                        );
+
+                                    row.AddView(item_child1_view);
+
+                                    TextView item_child2_view = new TextView(_context)
+                                    {
+                                        Text = newid
+                                    };
+                                    item_child2_view.LayoutParameters = new LinearLayout.LayoutParams(
+                                        ViewGroup.LayoutParams.WrapContent,
+                                        ViewGroup.LayoutParams.MatchParent,
+                                        1f
+                                        );
+                                    item_child2_view.Gravity = GravityFlags.CenterVertical;
+                                    row.AddView(item_child2_view);
+
+                                    Button item_child_button = new Button(_context)
+                                    {
+                                        Text = "删除",
+                                    };
+                                    item_child_button.SetBackgroundResource(Resource.Drawable.press_button_backgroud);
+                                    item_child_button.SetTextColor(Color.Red);
+                                    row.AddView(item_child_button);
+
+                                    root.AddView(row);
+
+                                    item_child_button.Click += (sender2, e2) =>
+                                    {
+                                        Action act = () =>
+                                        {
+                                            _context.RunOnUiThread(() =>
+                                            {
+                                                root.RemoveView(row);
+                                            });
+                                            items.Remove(item);
+                                        };
+                                        deletedButton_clickEvent(item3, act);
+                                    };
+                                }));
+                            }
                         };
                     }
                 }

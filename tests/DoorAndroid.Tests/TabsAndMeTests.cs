@@ -128,7 +128,7 @@ namespace DoorAndroid.Tests
             for (int i = 3; i <= 5; i++)
             {
                 Thread.Sleep(600);
-                Device.Click("button_add");
+                Assert.True(ClickWhileServerWaits("button_add"));
                 See("\"A101-" + i + "\"");
             }
             Thread.Sleep(600);
@@ -143,7 +143,7 @@ namespace DoorAndroid.Tests
             Device.Click(NumberOf("\"删除\""));
             See("删除子ID权限");
             Device.Type("#3", Password);
-            Device.Click("确定");
+            Assert.True(ClickWhileServerWaits("确定"));
             Assert.True(Device.WaitFor(() => !Device.Screen().Contains("\"A101-1\""), 5000));
             Assert.DoesNotContain("A101-1", Server.SubIdsOf("101"));
         }
