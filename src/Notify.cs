@@ -88,6 +88,7 @@ namespace DoorAndroid
                                     else
                                     {
                                         Log.Error("DoorDroid","[NotifyActivity]WARN Parse Json in notifys:Error Json Type:"+type);
+                                        continue;
                                     }
                                     if(-1 != res)
                                         items.Add(new Tuple<int,string,int>(res,type,item["count"]));
