@@ -81,40 +81,42 @@ namespace DoorAndroid
                 
                 var method = Method.POST;
 
-                var response = fxUtil.DoRestful(username, password, address, dict, method, 30500);
-
-                try
+                fxUtil.DoRestfulAsync(username, password, address, dict, method, (r, h) => RunOnUiThread(() =>
                 {
-                    if (!string.IsNullOrEmpty(response))
+                    var response = r.Content;
+                    try
                     {
-                        Log.Debug("MD PW", response);
-                        JsonObject retObj = fxUtil.ParseResponseStr(response);
-                        if (null != retObj)
+                        if (!string.IsNullOrEmpty(response))
                         {
-                            if (!(bool)retObj["success"])
+                            Log.Debug("MD PW", response);
+                            JsonObject retObj = fxUtil.ParseResponseStr(response);
+                            if (null != retObj)
                             {
-                                Toast.MakeText(this, "更新失败:" + (string)retObj["message"], ToastLength.Short).Show();
-                            }
-                            else
-                            {
-                                Toast.MakeText(this, "更新成功", ToastLength.Short).Show();
-                                var intent = new Intent(this, typeof(Login));
-                                intent.AddFlags(ActivityFlags.ReorderToFront);
-                                StartActivity(intent);
+                                if (!(bool)retObj["success"])
+                                {
+                                    Toast.MakeText(this, "更新失败:" + (string)retObj["message"], ToastLength.Short).Show();
+                                }
+                                else
+                                {
+                                    Toast.MakeText(this, "更新成功", ToastLength.Short).Show();
+                                    var intent = new Intent(this, typeof(Login));
+                                    intent.AddFlags(ActivityFlags.ReorderToFront);
+                                    StartActivity(intent);
+                                }
                             }
                         }
-                    }
-                    else
-                    {
+                        else
+                        {
                         
-                        Log.Error("MD PASSWD", "修改数据返回出错");
+                            Log.Error("MD PASSWD", "修改数据返回出错");
+                        }
                     }
-                }
-                catch (KeyNotFoundException ex)
-                {
-                    Toast.MakeText(this, "MODIFY:"+ex.Message, ToastLength.Short).Show();
-                    Log.Error("MODIFY PASSWORD", ex.Message);
-                }
+                    catch (KeyNotFoundException ex)
+                    {
+                        Toast.MakeText(this, "MODIFY:"+ex.Message, ToastLength.Short).Show();
+                        Log.Error("MODIFY PASSWORD", ex.Message);
+                    }
+                }));
             };
 
             btn_cancel.Click += delegate

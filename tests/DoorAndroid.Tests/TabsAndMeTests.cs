@@ -69,7 +69,7 @@ namespace DoorAndroid.Tests
             Assert.True(Device.WaitFor(() => Device.Toasts.Any(t => t.StartsWith("更新失败:")), 5000));
             Device.Type("modify_password_old_pwd", Password);
             Thread.Sleep(600);
-            Device.Click("modify_password_ok");
+            Assert.True(ClickWhileServerWaits("modify_password_ok"));
             Toast("更新成功");
             See("btn_login");
             Assert.Equal("abcdef", Server.PasswordOf(Mobile));
