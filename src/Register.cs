@@ -140,7 +140,7 @@ namespace DoorAndroid
 
                                     is_email_passed = true;
                                 }
-                                else if (!string.IsNullOrEmpty(str_email))
+                                else
                                 {
                                     RunOnUiThread(() =>
                                     {
@@ -152,6 +152,10 @@ namespace DoorAndroid
                             catch (KeyNotFoundException ex)
                             {
                                 Log.Warn("DoorDroid", "[Register]JSON" + ex.Message);
+                            }
+                            catch (SystemException ex)
+                            {
+                                Log.Warn("DoorDroid", TAG + ex.Message);
                             }
                         }
                     };
@@ -236,7 +240,7 @@ namespace DoorAndroid
 
                         var username = "";
                         var password = "";
-                        var uri = new Uri("/api/user/reg");
+                        var uri = "/api/user/reg";
 
                         Dictionary<string, string> dict = new Dictionary<string, string>();
                         dict.Add("mobile", _mobile);
@@ -244,41 +248,43 @@ namespace DoorAndroid
                         dict.Add("password", _password);
                         dict.Add("uuid", guid);
 
-                        // 先用同步方式试试
-                        var response = fxUtil.DoRestful(username, password, uri, dict, Method.POST, 30500);
-                        JsonObject retObj = fxUtil.ParseResponseStr(response);
-
-                        try
+                        fxUtil.DoRestfulAsync(username, password, uri, dict, Method.POST, (r, h) => RunOnUiThread(() =>
                         {
-                            if ((bool)retObj["success"])
+                            var response = r.Content;
+                            try
                             {
-                                Toast.MakeText(this, _mobile + "注册成功", ToastLength.Short).Show();
-                                Option option = OptionManager.GetOption("VerifyUser");
-                                if (null == option)
+                                JsonObject retObj = fxUtil.ParseResponseStr(response);
+                                if ((bool)retObj["success"])
                                 {
-                                    option = new Option();
-                                    option.KEY = "VerifyUser";
-                                    option.Content = _mobile + ":" + _email;
-                                    OptionManager.SaveOption(option);
+                                    Toast.MakeText(this, _mobile + "注册成功", ToastLength.Short).Show();
+                                    Option option = OptionManager.GetOption("VerifyUser");
+                                    if (null == option)
+                                    {
+                                        option = new Option();
+                                        option.KEY = "VerifyUser";
+                                        option.Content = _mobile + ":" + _email;
+                                        OptionManager.SaveOption(option);
+                                    }
+                                    else
+                                    {
+                                        option.Content += "," + _mobile + ":" + _email;
+                                        OptionManager.SaveOption(option);
+                                    }
+                                    var intent = new Intent(this, typeof(Login));
+                                    intent.AddFlags(ActivityFlags.ReorderToFront);
+                                    StartActivity(intent);
                                 }
                                 else
                                 {
-                                    option.Content += "," + _mobile + ":" + _email;
-                                    OptionManager.SaveOption(option);
+                                    throw new RegException("注册返回失败");
                                 }
-                                var intent = new Intent(this, typeof(Login));
-                                intent.AddFlags(ActivityFlags.ReorderToFront);
-                                StartActivity(intent);
                             }
-                            else
+                            catch (Exception ex)
                             {
-                                throw new RegException("注册返回失败");
+                                Log.Warn("DoorDroid", "[Register]REG" + ex.Message);
+                                Toast.MakeText(this, "注册失败", ToastLength.Short).Show();
                             }
-                        }
-                        catch (SystemException ex)
-                        {
-                            Log.Warn("DoorDroid", "[Register]REG" + ex.Message);
-                        }
+                        }));
                     }
                 }
                 else

@@ -32,11 +32,16 @@ namespace DoorAndroid.Tests
             Device.Click("btreg");
             Toast("重复输入密码不正确");
             Device.Type("edrepeatpawd", "abcdef");
-            Device.Click("btreg");
+            Assert.True(ClickWhileServerWaits("btreg"));
             Toast("13900000009注册成功");
             See("btn_login");
             Assert.Equal("13900000009:new@mail.example", OptionManager.GetOption("VerifyUser").Content);
             Assert.Equal(10, OptionManager.GetOption("UUID").Content.Length);
+            // Back on the filled form, the same registration again is refused, and says so.
+            Device.Back();
+            Device.Click("btreg");
+            Toast("注册失败");
+            Start(typeof(Login));
 
             Device.Type("ed_username", "13900000009");
             Device.Type("ed_password", "abcdef");
