@@ -32,32 +32,33 @@ namespace DoorAndroid
 					return;
 				}
 
-				var result = fxUtil.DoRestful (email, "", "/api/lock/sendCodeEmail", new Dictionary<string, string> {
+				fxUtil.DoRestfulAsync (email, "", "/api/lock/sendCodeEmail", new Dictionary<string, string> {
 					{ "email", email }
-				}, RestSharp.Method.POST, 30500); 
+				}, RestSharp.Method.POST, (r, h) => RunOnUiThread (() => {
+					var result = r.Content;
+					if (!string.IsNullOrEmpty(result)) {
+						try {
+							JsonValue res_json = fxUtil.ParseResponseStr(result);
 
-				if (!string.IsNullOrEmpty(result)) {
-					try {
-						JsonValue res_json = fxUtil.ParseResponseStr(result);
+							string msg = "发送验证码成功，请登录查收";
 
-						string msg = "发送验证码成功，请登录查收";
+							if((bool)res_json["success"] == false) {
+								msg = (string)res_json["message"];
+							}
 
-						if((bool)res_json["success"] == false) {
-							msg = (string)res_json["message"];
+							RunOnUiThread (() => { 
+								Toast.MakeText(this, msg ?? "", ToastLength.Short).Show();
+							});
+
+						} catch(SystemException ex) {
+							Log.Error("DoorDroid", TAG + ex.Message);
 						}
-
+					} else {
 						RunOnUiThread (() => { 
-							Toast.MakeText(this, msg ?? "", ToastLength.Short).Show();
+							Toast.MakeText(this, "请稍候重试", ToastLength.Short).Show();
 						});
-
-					} catch(SystemException ex) {
-						Log.Error("DoorDroid", TAG + ex.Message);
 					}
-				} else {
-					RunOnUiThread (() => { 
-						Toast.MakeText(this, "请稍候重试", ToastLength.Short).Show();
-					});
-				}
+				}));
 			};
 
 			// verify_code
@@ -76,34 +77,35 @@ namespace DoorAndroid
 
 				var email = ed_email.Text;
 
-				var result = fxUtil.DoRestful (email, "", "/api/lock/verifyEmail", new Dictionary<string, string> {
+				fxUtil.DoRestfulAsync (email, "", "/api/lock/verifyEmail", new Dictionary<string, string> {
 					{ "Code", verifyCode },
 					{ "email", ed_email.Text }
-				}, RestSharp.Method.POST, 30500); 
+				}, RestSharp.Method.POST, (r, h) => RunOnUiThread (() => {
+					var result = r.Content;
+					if (!string.IsNullOrEmpty(result)) {
+						try {
+							JsonValue res_json = fxUtil.ParseResponseStr(result);
+							if((bool)res_json["success"] == true) {
+								var intent = new Android.Content.Intent(this, typeof (NewModifyPasswordActivity));
+								intent.PutExtra("Code", verifyCode);
+								intent.PutExtra("email", ed_email.Text);
+								StartActivity (intent);
 
-				if (!string.IsNullOrEmpty(result)) {
-					try {
-						JsonValue res_json = fxUtil.ParseResponseStr(result);
-						if((bool)res_json["success"] == true) {
-							var intent = new Android.Content.Intent(this, typeof (NewModifyPasswordActivity));
-							intent.PutExtra("Code", verifyCode);
-							intent.PutExtra("email", ed_email.Text);
-							StartActivity (intent);
-
-						} else {
-							RunOnUiThread (() => { 
-								Toast.MakeText(this, (string)res_json["message"] ?? "", ToastLength.Short).Show();
-							});
-						}
+							} else {
+								RunOnUiThread (() => { 
+									Toast.MakeText(this, (string)res_json["message"] ?? "", ToastLength.Short).Show();
+								});
+							}
 					
-					} catch(SystemException ex) {
-						Log.Error("DoorDroid", TAG + ex.Message);
+						} catch(SystemException ex) {
+							Log.Error("DoorDroid", TAG + ex.Message);
+						}
+					} else {
+						RunOnUiThread (() => { 
+							Toast.MakeText(this, "请稍候重试", ToastLength.Short).Show();
+						});
 					}
-				} else {
-					RunOnUiThread (() => { 
-						Toast.MakeText(this, "请稍候重试", ToastLength.Short).Show();
-					});
-				}
+				}));
 			};
 		}
 	}

@@ -55,26 +55,28 @@ namespace DoorAndroid
 					return;
 				}
 
-				string result = fxUtil.DoRestful ("", "", "/api/lock/newPassword", new Dictionary<string, string> {
+				fxUtil.DoRestfulAsync ("", "", "/api/lock/newPassword", new Dictionary<string, string> {
 					{ "Code", _code },
 					{ "Password", ed_password1.Text },
 					{ "email", _email }
-				}, RestSharp.Method.POST, 30500); 
+				}, RestSharp.Method.POST, (r, h) => RunOnUiThread (() => {
+					string result = r.Content;
+					try {
+						JsonValue res_json = fxUtil.ParseResponseStr (result);
 
-				try {
-					JsonValue res_json = fxUtil.ParseResponseStr (result);
-
-					if ((bool)res_json ["success"] == true) {
-						base.StartActivity (typeof(Login));
-					} else {
-						JsonValue msg = res_json ["message"];
-						RunOnUiThread (() => {
-							Toast.MakeText (this, (string)msg ?? "", ToastLength.Short).Show ();
-						});
+						if ((bool)res_json ["success"] == true) {
+							base.StartActivity (typeof(Login));
+						} else {
+							JsonValue msg = res_json ["message"];
+							RunOnUiThread (() => {
+								Toast.MakeText (this, (string)msg ?? "", ToastLength.Short).Show ();
+							});
+						}
+					} catch (SystemException ex) {
+						Log.Error ("DoorDroid", TAG + ex.Message);
+						Toast.MakeText (this, "请稍候重试", ToastLength.Short).Show ();
 					}
-				} catch (SystemException ex) {
-					Log.Error ("DoorDroid", TAG + ex.Message);
-				}
+				}));
 			};
 		}
 

@@ -60,21 +60,21 @@ namespace DoorAndroid.Tests
             Device.Click("btnSend");
             Assert.True(Device.WaitFor(() => Device.Toasts.Count == 2, 5000));
             Device.Type("EditEmail", "user1@mail.example");
-            Device.Click("btnSend");
+            Assert.True(ClickWhileServerWaits("btnSend"));
             Toast("发送验证码成功，请登录查收");
             var code = Server.CodeOf("user1@mail.example");
             Device.Type("EditTextVerifyCode", code == "000000" ? "111111" : "000000");
             Device.Click("btnVerify");
             Assert.True(Device.WaitFor(() => Device.Toasts.Count == 4, 5000));
             Device.Type("EditTextVerifyCode", code);
-            Device.Click("btnVerify");
+            Assert.True(ClickWhileServerWaits("btnVerify"));
             See("EditPassword1");
             Device.Type("EditPassword1", "newpass");
             Device.Type("EditPassword2", "newpas");
             Device.Click("btnSend");
             Toast("两次输入不相等");
             Device.Type("EditPassword2", "newpass");
-            Device.Click("btnSend");
+            Assert.True(ClickWhileServerWaits("btnSend"));
             See("btn_login");
             LogIn(Mobile, "newpass");
         }
