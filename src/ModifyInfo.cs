@@ -52,6 +52,14 @@ namespace DoorAndroid
                 IdNumber = _um.IdNumber;
                 Password = _um.Password;
             }
+            else
+            {
+                UserMobile = savedInstanceState.GetString("UserMobile");
+                Email = savedInstanceState.GetString("Email");
+                UserName = savedInstanceState.GetString("UserName");
+                IdNumber = savedInstanceState.GetString("IdNumber");
+                Password = savedInstanceState.GetString("Password");
+            }
             var txt_phone = FindViewById<EditText>(Resource.Id.txtPW_phone);
             var txt_email = FindViewById<EditText>(Resource.Id.txtPW_email);
             var txt_name = FindViewById<EditText>(Resource.Id.txtPW_name);
