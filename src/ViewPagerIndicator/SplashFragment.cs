@@ -55,6 +55,8 @@ namespace ViewPagerIndicator
     public class SplashFragment : Android.Support.V4.App.Fragment
     {
         private const string KEY_CONTENT = "SplashFragment:Content";
+        private const string KEY_BG = "SplashFragment:Background";
+        private const string KEY_GO = "SplashFragment:Go";
 
         private int bg_rsid;
         private int go_rsid;
@@ -77,10 +79,12 @@ namespace ViewPagerIndicator
 
         public override View OnCreateView (LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            // Only the text is restored from saved state. The drawable ids are set solely by the
-            // three-argument constructor.
+            // The text and the drawable ids are restored from saved state, as a fragment recreated
+            // through the no-argument constructor has none of them.
             if ((savedInstanceState != null) && savedInstanceState.ContainsKey (KEY_CONTENT)) {
                 mContent = savedInstanceState.GetString (KEY_CONTENT);
+                bg_rsid = int.Parse (savedInstanceState.GetString (KEY_BG));
+                go_rsid = int.Parse (savedInstanceState.GetString (KEY_GO));
             }
 
             var iv = new ImageView(this.Activity);
@@ -124,6 +128,8 @@ namespace ViewPagerIndicator
         {
             base.OnSaveInstanceState (outState);
             outState.PutString (KEY_CONTENT, mContent);
+            outState.PutString (KEY_BG, bg_rsid.ToString ());
+            outState.PutString (KEY_GO, go_rsid.ToString ());
         }	        
     }
 }
