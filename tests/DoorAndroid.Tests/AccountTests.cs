@@ -32,11 +32,16 @@ namespace DoorAndroid.Tests
             Device.Click("btreg");
             Toast("重复输入密码不正确");
             Device.Type("edrepeatpawd", "abcdef");
-            Device.Click("btreg");
+            Assert.True(ClickWhileServerWaits("btreg"));
             Toast("13900000009注册成功");
             See("btn_login");
             Assert.Equal("13900000009:new@mail.example", OptionManager.GetOption("VerifyUser").Content);
             Assert.Equal(10, OptionManager.GetOption("UUID").Content.Length);
+            // Back on the filled form, the same registration again is refused, and says so.
+            Device.Back();
+            Device.Click("btreg");
+            Toast("注册失败");
+            Start(typeof(Login));
 
             Device.Type("ed_username", "13900000009");
             Device.Type("ed_password", "abcdef");
@@ -55,21 +60,21 @@ namespace DoorAndroid.Tests
             Device.Click("btnSend");
             Assert.True(Device.WaitFor(() => Device.Toasts.Count == 2, 5000));
             Device.Type("EditEmail", "user1@mail.example");
-            Device.Click("btnSend");
+            Assert.True(ClickWhileServerWaits("btnSend"));
             Toast("发送验证码成功，请登录查收");
             var code = Server.CodeOf("user1@mail.example");
             Device.Type("EditTextVerifyCode", code == "000000" ? "111111" : "000000");
             Device.Click("btnVerify");
             Assert.True(Device.WaitFor(() => Device.Toasts.Count == 4, 5000));
             Device.Type("EditTextVerifyCode", code);
-            Device.Click("btnVerify");
+            Assert.True(ClickWhileServerWaits("btnVerify"));
             See("EditPassword1");
             Device.Type("EditPassword1", "newpass");
             Device.Type("EditPassword2", "newpas");
             Device.Click("btnSend");
             Toast("两次输入不相等");
             Device.Type("EditPassword2", "newpass");
-            Device.Click("btnSend");
+            Assert.True(ClickWhileServerWaits("btnSend"));
             See("btn_login");
             LogIn(Mobile, "newpass");
         }
