@@ -83,8 +83,8 @@ namespace ViewPagerIndicator
             // through the no-argument constructor has none of them.
             if ((savedInstanceState != null) && savedInstanceState.ContainsKey (KEY_CONTENT)) {
                 mContent = savedInstanceState.GetString (KEY_CONTENT);
-                bg_rsid = int.Parse (savedInstanceState.GetString (KEY_BG));
-                go_rsid = int.Parse (savedInstanceState.GetString (KEY_GO));
+                bg_rsid = savedInstanceState.GetInt (KEY_BG);
+                go_rsid = savedInstanceState.GetInt (KEY_GO);
             }
 
             var iv = new ImageView(this.Activity);
@@ -128,8 +128,8 @@ namespace ViewPagerIndicator
         {
             base.OnSaveInstanceState (outState);
             outState.PutString (KEY_CONTENT, mContent);
-            outState.PutString (KEY_BG, bg_rsid.ToString ());
-            outState.PutString (KEY_GO, go_rsid.ToString ());
+            outState.PutInt (KEY_BG, bg_rsid);
+            outState.PutInt (KEY_GO, go_rsid);
         }	        
     }
 }

@@ -141,6 +141,10 @@ namespace Android.OS
             lock (_map) return _map.TryGetValue(key, out var v) ? v : null;
         }
 
+        public void PutInt(string key, int value) { PutString(key, value.ToString()); }
+
+        public int GetInt(string key) { return int.TryParse(GetString(key), out var v) ? v : 0; }
+
         public bool ContainsKey(string key) { lock (_map) return _map.ContainsKey(key); }
 
         internal Bundle Copy()
