@@ -21,7 +21,7 @@ namespace DoorAndroid
             SetContentView (Resource.Layout.melist);
             if(null != savedInstanceState)
             {
-                string str_um = this.Intent.GetStringExtra("um");
+                string str_um = savedInstanceState.GetString("um");
                 if(String.IsNullOrEmpty(str_um)) {
                     Log.Error("DoorDroid", "[ME]fail create");
                     throw new ApplicationException("BOOM");
