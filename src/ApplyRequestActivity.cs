@@ -6,6 +6,7 @@ using Android.Widget;
 using RestSharp;
 using Android.Views;
 using System.Collections.Generic;
+using DoorAndroid.Config;
 
 namespace DoorAndroid
 {
@@ -61,7 +62,7 @@ namespace DoorAndroid
 
 								// The check runs asynchronously, its answer handled on the UI thread;
 								// the second call below runs only after this one succeeds.
-								fxUtil.DoRestfulAsync(_um.UserMobile, _um.Password, "/api/lock/Check", new Dictionary<string, string>{{"IdNumber", id}}, Method.POST, (r, h) => RunOnUiThread (() => {
+								fxUtil.DoRestfulAsync(_um.UserMobile, _um.Password, API.REVIEWINFO, new Dictionary<string, string>{{"IdNumber", id}}, Method.POST, (r, h) => RunOnUiThread (() => {
 									var res = r.Content;
 									if (!string.IsNullOrEmpty(res))
 									{	try{
@@ -71,7 +72,7 @@ namespace DoorAndroid
 											{
 												// Home receives this raw response as "login_index_res"
 												// together with the serialized user.
-												fxUtil.DoRestfulAsync (_um.UserMobile, _um.Password, "/api/lock/auth", null, Method.GET, (r_auth, h_auth) => RunOnUiThread (() => {
+												fxUtil.DoRestfulAsync (_um.UserMobile, _um.Password, API.INDEX, null, Method.GET, (r_auth, h_auth) => RunOnUiThread (() => {
 													var res_auth = r_auth.Content;
 													if (!string.IsNullOrEmpty (res_auth)) {
 														try {

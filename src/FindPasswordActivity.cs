@@ -4,6 +4,7 @@ using System.Json;
 using Android.OS;
 using Android.Widget;
 using Android.Util;
+using DoorAndroid.Config;
 
 namespace DoorAndroid
 {
@@ -32,7 +33,7 @@ namespace DoorAndroid
 					return;
 				}
 
-				fxUtil.DoRestfulAsync (email, "", "/api/lock/sendCodeEmail", new Dictionary<string, string> {
+				fxUtil.DoRestfulAsync (email, "", API.SENDCODEEMAIL, new Dictionary<string, string> {
 					{ "email", email }
 				}, RestSharp.Method.POST, (r, h) => RunOnUiThread (() => {
 					var result = r.Content;
@@ -77,7 +78,7 @@ namespace DoorAndroid
 
 				var email = ed_email.Text;
 
-				fxUtil.DoRestfulAsync (email, "", "/api/lock/verifyEmail", new Dictionary<string, string> {
+				fxUtil.DoRestfulAsync (email, "", API.VERIFYEMAIL, new Dictionary<string, string> {
 					{ "Code", verifyCode },
 					{ "email", ed_email.Text }
 				}, RestSharp.Method.POST, (r, h) => RunOnUiThread (() => {

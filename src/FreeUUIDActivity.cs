@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Json;
 using Android.Widget;
 using Android.OS;
+using DoorAndroid.Config;
 
 namespace DoorAndroid
 {
@@ -43,7 +44,7 @@ namespace DoorAndroid
 		private string doRestful(string email)
 		{
 			var result = fxUtil.DoRestful (_mobile, _password, 
-				"/api/lock/unlockMobile", new Dictionary<string, string> {
+				API.UNLOCKMOBILE, new Dictionary<string, string> {
 					{ "email", email }
 				}, 
 				RestSharp.Method.POST, 30500);

@@ -14,6 +14,7 @@ namespace DoorAndroid {
     using Android.Widget;
     using Android.Text;
     using DoorAndroid.FxService;
+    using DoorAndroid.Config;
 
     [Activity]
     public class Locker : Activity
@@ -149,7 +150,7 @@ namespace DoorAndroid {
         void Login()
         {
             fxUtil.DoRestfulAsync(
-                _um.UserMobile, _um.Password, "/api/lock/auth",
+                _um.UserMobile, _um.Password, API.INDEX,
                 null, RestSharp.Method.GET,
                 (response, handle2) =>
                 {
@@ -1023,7 +1024,7 @@ namespace DoorAndroid {
 
         void OnOpen(int id,string name, bool auth)
         {
-            fxUtil.DoRestfulAsync(_um.UserMobile, _um.Password, "/api/lock/open",
+            fxUtil.DoRestfulAsync(_um.UserMobile, _um.Password, API.OPENDOOR,
                 new Dictionary<string, string>(){{"id",id.ToString()}}, 
                 RestSharp.Method.GET, 
                 (response, handle)=>{
@@ -1094,7 +1095,7 @@ namespace DoorAndroid {
             alertDlg.SetNeutralButton("确定", (sender, e) =>
             {
                 Android.Util.Log.Debug("DoorDroid", "[Locker]FailOpen:sure");
-                fxUtil.DoRestfulAsync(_um.UserMobile, _um.Password, "/api/user/pay",
+                fxUtil.DoRestfulAsync(_um.UserMobile, _um.Password, API.PAY,
                     new Dictionary<string, string>() { { "id", id.ToString() } },
                     RestSharp.Method.POST,
                     (response, handle) => RunOnUiThread(() =>
@@ -1130,7 +1131,7 @@ namespace DoorAndroid {
                                     IsNeedReload = true;
                                     new Handler().PostDelayed(() =>
                                         {
-                                            fxUtil.DoRestfulAsync(_um.UserMobile, _um.Password, "/api/lock/auth", null, RestSharp.Method.GET,
+                                            fxUtil.DoRestfulAsync(_um.UserMobile, _um.Password, API.INDEX, null, RestSharp.Method.GET,
                                                 (response2, handle2) => RunOnUiThread(() =>
                                                 {
                                                     string login_res = response2.Content;

@@ -11,6 +11,7 @@ using System.Json;
 using JsonObject = System.Json.JsonObject;
 using RestSharp;
 using Android.Util;
+using DoorAndroid.Config;
 
 namespace DoorAndroid
 {
@@ -73,7 +74,7 @@ namespace DoorAndroid
                 string username = _username;
                 string password = _password;
 
-                var address = "/api/user/updatePassword";
+                var address = API.PASSWORD;
                 var dict = new Dictionary<string, string>();
                 dict.Add("oldPassword", p1);
                 dict.Add("newPassword", p2);

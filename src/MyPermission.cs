@@ -8,6 +8,7 @@ using Android.Graphics.Drawables;
 using Android.Widget;
 using Android.Content;
 using DoorAndroid.Status;
+using DoorAndroid.Config;
 
 namespace DoorAndroid
 {
@@ -54,7 +55,7 @@ namespace DoorAndroid
 			param.Add ("mobile", UserMobile);
 			// Asynchronous: the list is filled only when OnAuthorityResponse runs, so it stays
 			// empty until then.
-			fxUtil.DoRestfulAsync (UserMobile, Password, "/api/user/authority", param, Method.POST, OnAuthorityResponse, "https://www.brasanex.com", 30500);
+			fxUtil.DoRestfulAsync (UserMobile, Password, API.AUTHORITY, param, Method.POST, OnAuthorityResponse, "https://www.brasanex.com", 30500);
 		}
 
 		void OnAuthorityResponse (IRestResponse response, RestRequestAsyncHandle handler)

@@ -7,6 +7,7 @@ using Android.App;
 using Android.OS;
 using Android.Widget;
 using Android.Util;
+using DoorAndroid.Config;
 
 namespace DoorAndroid
 {
@@ -55,7 +56,7 @@ namespace DoorAndroid
 					return;
 				}
 
-				fxUtil.DoRestfulAsync ("", "", "/api/lock/newPassword", new Dictionary<string, string> {
+				fxUtil.DoRestfulAsync ("", "", API.NEWPASSWORD, new Dictionary<string, string> {
 					{ "Code", _code },
 					{ "Password", ed_password1.Text },
 					{ "email", _email }

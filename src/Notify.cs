@@ -11,6 +11,7 @@ using Android.Content;
 using Android.Graphics;
 using Android.Runtime;
 using Android.Util;
+using DoorAndroid.Config;
 
 namespace DoorAndroid
 {
@@ -50,7 +51,7 @@ namespace DoorAndroid
             }
             var username = _um.UserMobile;
             var userpasswd = _um.Password;
-            var notifyStr = "/api/lock/communityNotice";
+            var notifyStr = API.NOTIFYS;
             var paramDict = new Dictionary<string,string> { {"communityId",cid} };
             fxUtil.DoRestfulAsync(username,userpasswd,notifyStr,paramDict,Method.GET,delegate(IRestResponse response, RestRequestAsyncHandle handle) {
                 try {

@@ -10,6 +10,7 @@ using Android.Widget;
 using Android.OS;
 using RestSharp;
 using Android.Util;
+using DoorAndroid.Config;
 
 namespace DoorAndroid
 {
@@ -49,7 +50,7 @@ namespace DoorAndroid
             // notifyListItrem
             var username = UserMobile;
             var userpasswd = Password;
-            var notifyItemURL = "/api/lock/communityNoticeInfo";
+            var notifyItemURL = API.PERNOTIFY;
             var paramDict = new Dictionary<string,string> { {"id",extraID},{"communityId", CommunityId}};
             fxUtil.DoRestfulAsync(username,userpasswd,notifyItemURL,paramDict,Method.GET,delegate(IRestResponse response, RestRequestAsyncHandle handle) {
                 try  {

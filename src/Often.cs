@@ -11,6 +11,7 @@ using Android.Content;
 using Android.Graphics;
 using Android.Runtime;
 using Android.Util;
+using DoorAndroid.Config;
 
 namespace DoorAndroid
 {
@@ -53,7 +54,7 @@ namespace DoorAndroid
                 loadingConstract.Visibility = ViewStates.Visible;
             var username = _um.UserMobile;
             var userpasswd = _um.Password;
-            var reqStr = "/api/lock/contact";
+            var reqStr = API.CONTACT;
             var paramDict = new Dictionary<string,string> {{"communityId",_um.CommunityId}};
             fxUtil.DoRestfulAsync(username, userpasswd, reqStr, paramDict, Method.GET,delegate(IRestResponse response, RestRequestAsyncHandle handle) {
                 try {

@@ -13,6 +13,7 @@ using JsonObject = System.Json.JsonObject;
 using RestSharp;
 using DoorAndroid.BL.Managers;
 using Android.Telephony;
+using DoorAndroid.Config;
 
 namespace DoorAndroid
 {
@@ -59,7 +60,7 @@ namespace DoorAndroid
                     string username = "";
                     string password = "";
 
-                    var address = "/api/user/checkMobile";
+                    var address = API.CHECKMOBILE;
                     var dict = new Dictionary<string, string>();
                     dict.Add("mobile", ed_phone_num.Text);
                     var method = Method.POST;
@@ -119,7 +120,7 @@ namespace DoorAndroid
                     string username = "";
                     string password = "";
 
-                    var address = "/api/user/checkEmail";
+                    var address = API.CHECKEMAIL;
                     var dict = new Dictionary<string, string>();
                     dict.Add("email", ed_email.Text);
                     var method = Method.POST;
@@ -240,7 +241,7 @@ namespace DoorAndroid
 
                         var username = "";
                         var password = "";
-                        var uri = "/api/user/reg";
+                        var uri = API.REG;
 
                         Dictionary<string, string> dict = new Dictionary<string, string>();
                         dict.Add("mobile", _mobile);

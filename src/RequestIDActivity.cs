@@ -10,6 +10,7 @@ using RestSharp;
 using Android.Util;
 using System.Collections.Generic;
 using System;
+using DoorAndroid.Config;
 
 namespace DoorAndroid
 {
@@ -61,7 +62,7 @@ namespace DoorAndroid
 						
 								// The check runs asynchronously; its answer is handled on the UI
 								// thread when it arrives.
-								fxUtil.DoRestfulAsync (mobile, passwd, "/api/lock/Check", new Dictionary<string, string>{ { "IdNumber", id } }, Method.POST, (r, h) => RunOnUiThread (() => {
+								fxUtil.DoRestfulAsync (mobile, passwd, API.REVIEWINFO, new Dictionary<string, string>{ { "IdNumber", id } }, Method.POST, (r, h) => RunOnUiThread (() => {
 										var res = r.Content;
 										if (!string.IsNullOrEmpty (res)) {
 												try {

@@ -10,6 +10,7 @@ using JsonObject = System.Json.JsonObject;
 using System.Threading;
 using DoorAndroid;
 using Android.Widget;
+using DoorAndroid.Config;
 namespace DoorAndroid.FxService
 {
 	[Service]
@@ -69,7 +70,7 @@ namespace DoorAndroid.FxService
                 {
                     string test1 = "";
                     string test2 = "";
-                    string test3 = "/api/lock/progress";
+                    string test3 = API.PROGRESS;
                     Dictionary<string, string> dic = new Dictionary<string, string>();
                     dic.Add("mobile", _userMobile);
                     string ret = fxUtil.DoRestful(test1, test2, test3, dic, Method.GET, 30500);
@@ -111,7 +112,7 @@ namespace DoorAndroid.FxService
                                                 Locker.IsNeedReload = true;
 
                                                 //getInfo
-                                                string ret2 = fxUtil.DoRestful(_um.UserMobile, _um.Password, "/api/user/info", null, Method.GET, 30500);
+                                                string ret2 = fxUtil.DoRestful(_um.UserMobile, _um.Password, API.DOWNINFO, null, Method.GET, 30500);
                                                 if (string.IsNullOrEmpty(ret2))
                                                 {
                                                     Log.Warn("DoorDroid", "[CheckProgressService]Download Info timeout");

@@ -6,6 +6,7 @@ using Android.Widget;
 using Android.Graphics;
 using Android.Util;
 using System.Json;
+using DoorAndroid.Config;
 
 namespace DoorAndroid.Status
 {
@@ -81,7 +82,7 @@ namespace DoorAndroid.Status
             private bool deleteChild(string id)
             {
                 string resp = DoorAndroid.fxUtil.DoRestful(_username, _password,
-                    "/api/user/deleteChild", new Dictionary<string, string>() { { "id", id } },
+                    API.DELETECHILD, new Dictionary<string, string>() { { "id", id } },
                     RestSharp.Method.POST, 30500);
                 if (string.IsNullOrEmpty(resp))
                 {
@@ -273,7 +274,7 @@ namespace DoorAndroid.Status
 
                                 item3 = "";
                                 DoorAndroid.fxUtil.DoRestfulAsync(_username, _password,
-                                    "/api/user/addChild", new Dictionary<string,string>() { { "id", houseid } },
+                                    API.ADDCHILD, new Dictionary<string,string>() { { "id", houseid } },
                                     RestSharp.Method.POST, (r, h) => _context.RunOnUiThread(() =>
                                 {
                                     string resp = r.Content;
