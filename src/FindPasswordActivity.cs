@@ -52,7 +52,7 @@ namespace DoorAndroid
 							});
 
 						} catch(SystemException ex) {
-							Log.Error("DoorDroid", TAG + ex.Message);
+							Log.Error(APP.TAG, TAG + ex.Message);
 						}
 					} else {
 						RunOnUiThread (() => { 
@@ -99,7 +99,7 @@ namespace DoorAndroid
 							}
 					
 						} catch(SystemException ex) {
-							Log.Error("DoorDroid", TAG + ex.Message);
+							Log.Error(APP.TAG, TAG + ex.Message);
 						}
 					} else {
 						RunOnUiThread (() => { 

@@ -10,6 +10,7 @@ using Android.Widget;
 using Android.OS;
 using DoorAndroid.BL;
 using DoorAndroid.BL.Managers;
+using DoorAndroid.Config;
 
 namespace DoorAndroid
 {
@@ -114,16 +115,16 @@ namespace DoorAndroid
             if ("true" == flag)
             {
                 Intent.PutExtra("login", "false");
-                Log.Debug("DoorDroid", "[HOMEActivity]onResume need?" + Locker.IsNeedReload);
-                Log.Debug("DoorDroid", "[HOMEActivity]set need true");
+                Log.Debug(APP.TAG, TAG + "onResume need?" + Locker.IsNeedReload);
+                Log.Debug(APP.TAG, TAG + "set need true");
                 Locker.IsNeedReload = true;
             }
 
             flag = Intent.GetStringExtra("switch") ?? "Data not available";
             if ("notify" == flag)
             {
-                Log.Debug("DoorDroid", "[HOMEActivity]then switch");
-                Log.Debug("DoorDroid", "[HOMEActivity]set need true");
+                Log.Debug(APP.TAG, TAG + "then switch");
+                Log.Debug(APP.TAG, TAG + "set need true");
                 Intent.PutExtra("switch", "");
                 Locker.IsNeedReload = true;
                 if (TabWidget.GetChildAt(2).Enabled)

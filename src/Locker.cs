@@ -59,7 +59,7 @@ namespace DoorAndroid {
                 string data = savedInstanceState.GetString("um");
                 if (string.IsNullOrEmpty(data))
                 {
-                    Android.Util.Log.Error("DoorDroid", "[Locker]fail create");
+                    Log.Error(APP.TAG, TAG + "fail create");
                     throw new ApplicationException("BOOM");
                 }
 
@@ -97,7 +97,7 @@ namespace DoorAndroid {
         protected override void OnResume()
         {
             base.OnResume();
-            Android.Util.Log.Debug("DoorDroid", "[Locker]onresume");
+            Log.Debug(APP.TAG, TAG + "onresume");
             _um = (Parent as Home).GetUserManager();
             Load();
         }
@@ -107,7 +107,7 @@ namespace DoorAndroid {
             try
             {
                 var str = data;
-                Android.Util.Log.Debug("DoorDroid", "[Locker]Login return:" + str);
+                Log.Debug(APP.TAG, TAG + "Login return:" + str);
                 var dicJson = fxUtil.ParseResponseStr(str);
                 if (dicJson.ContainsKey("success") && (bool)dicJson["success"])
                 {
@@ -131,14 +131,14 @@ namespace DoorAndroid {
                         loadingBar.ClearAnimation();
                         loadingBar.Visibility = ViewStates.Gone;
                         _spinner_area.Adapter = area_adapter;
-                        Android.Util.Log.Debug("DoorDroid", "[Locker]comm.. index:" + _um.CommunityIndex);
+                        Log.Debug(APP.TAG, TAG + "comm.. index:" + _um.CommunityIndex);
                         _spinner_area.SetSelection(_um.CommunityIndex);
                     });
                 }
             }
             catch (SystemException e)
             {
-                Android.Util.Log.Error("DoorDroid", "[Locker]LOGIN:" + e.Message);
+                Log.Error(APP.TAG, TAG + "LOGIN:" + e.Message);
                 if (loadingBar.Visibility == ViewStates.Visible)
                 {
                     loadingBar.ClearAnimation();
@@ -159,7 +159,7 @@ namespace DoorAndroid {
                         if (response != null && !string.IsNullOrEmpty(response.Content))
                         {
                             var str = response.Content;
-                            Android.Util.Log.Debug("DoorDroid", "[Locker]Login return:" + str);
+                            Log.Debug(APP.TAG, TAG + "Login return:" + str);
                             var dicJson = fxUtil.ParseResponseStr(str);
                             if (dicJson.ContainsKey("success") && (bool)dicJson["success"])
                             {
@@ -185,7 +185,7 @@ namespace DoorAndroid {
                                     loadingBar.ClearAnimation();
                                     loadingBar.Visibility = ViewStates.Gone;
                                     _spinner_area.Adapter = area_adapter;
-                                    Android.Util.Log.Debug("DoorDroid", "[Locker]comm.. index:" + _um.CommunityIndex);
+                                    Log.Debug(APP.TAG, TAG + "comm.. index:" + _um.CommunityIndex);
                                     _spinner_area.SetSelection(_um.CommunityIndex);
                                 });
                                 return;
@@ -224,12 +224,12 @@ namespace DoorAndroid {
 
                         _retry++;
                         Login();
-                        Android.Util.Log.Debug("DoorDroid", "[Locker]Index Retry:" + _retry.ToString());
-                        Android.Util.Log.Warn("DoorDroid", "[Locker]LOGIN DOOR:" + e.ErrorCode.ToString("X"));
+                        Log.Debug(APP.TAG, TAG + "Index Retry:" + _retry.ToString());
+                        Log.Warn(APP.TAG, TAG + "LOGIN DOOR:" + e.ErrorCode.ToString("X"));
                     }
                     catch (SystemException e)
                     {
-                        Android.Util.Log.Error("DoorDroid", "[Locker]LOGIN:" + e.Message);
+                        Log.Error(APP.TAG, TAG + "LOGIN:" + e.Message);
                         if (loadingBar.Visibility == ViewStates.Visible)
                         {
                             loadingBar.ClearAnimation();
@@ -271,11 +271,11 @@ namespace DoorAndroid {
             }
             catch (KeyNotFoundException e)
             {
-                Android.Util.Log.Warn("DoorDroid", "[Locker]JSONG format error，KEY not found:" + e.Message);
+                Log.Warn(APP.TAG, TAG + "JSONG format error，KEY not found:" + e.Message);
             }
             catch (Exception e)
             {
-                Android.Util.Log.Warn("DoorDroid", "[Locker]Load data error:" + e.Message);
+                Log.Warn(APP.TAG, TAG + "Load data error:" + e.Message);
             }
             RunOnUiThread(() =>
             {
@@ -433,7 +433,7 @@ namespace DoorAndroid {
                     btn_main.SetBackgroundDrawable(Resources.GetDrawable(press_rsid));
                     btn_main.Enabled = false;
                 }
-                Android.Util.Log.Debug("DoorDroid","[Locker]BUTTON:" + id);
+                Log.Debug(APP.TAG,TAG + "BUTTON:" + id);
 
                 ClickDoorButton(id, content, auth);
 
@@ -741,13 +741,13 @@ namespace DoorAndroid {
         void CreateButtenEvent(Button button, Door door, int normal_rsid, int press_rsid) {
             button.Click += (sender, e) =>
             {
-                Android.Util.Log.Debug("DoorDroid", "[Locker]Open Door:" + door.Id + ":" + door.Enable + ":" + door.Content);
+                Log.Debug(APP.TAG, TAG + "Open Door:" + door.Id + ":" + door.Enable + ":" + door.Content);
                 if (door.Enable)
                 {
                     button.SetBackgroundDrawable(Resources.GetDrawable(press_rsid));
                     button.Enabled = false;
                 }
-                Android.Util.Log.Debug("DoorDroid","[Locker]BUTTON:" + door.Id);
+                Log.Debug(APP.TAG,TAG + "BUTTON:" + door.Id);
 
                 ClickDoorButton(door.Id, door.Content, door.Enable);
 
@@ -773,7 +773,7 @@ namespace DoorAndroid {
             switch (doors.Count)
             {
                 case 0:
-                    Android.Util.Log.Error("DoorDroid", "[Locker]doors count zero");
+                    Log.Error(APP.TAG, TAG + "doors count zero");
                     return;
                 case 1:
                     LayoutOne(doors[0], layout2);
@@ -841,13 +841,13 @@ namespace DoorAndroid {
 
                 button.Click += (sender, e) =>
                 {
-                    Android.Util.Log.Debug("Open Door", door.Id + ":" + door.Enable + ":" + door.Content);
+                    Log.Debug("Open Door", door.Id + ":" + door.Enable + ":" + door.Content);
                     if (door.Enable)
                     {
                         button.SetBackgroundDrawable(Resources.GetDrawable(Resource.Drawable.kuso_btn_right_press));
                         button.Enabled = false;
                     }
-                    Android.Util.Log.Debug("BUTTON", door.Id.ToString());
+                    Log.Debug("BUTTON", door.Id.ToString());
 
                     ClickDoorButton(door.Id, door.Content, door.Enable);
 
@@ -901,7 +901,7 @@ namespace DoorAndroid {
 
             if (string.IsNullOrEmpty(_current_area))
             {
-                Android.Util.Log.Warn("DoorDroid", "[Locker]current area is empty");
+                Log.Warn(APP.TAG, TAG + "current area is empty");
                 return;
             }
 
@@ -909,7 +909,7 @@ namespace DoorAndroid {
             var adapterData = fxUtil.GetDoorsList(_areas, _current_area, cellText);
             if (adapterData == null)
             {
-                Android.Util.Log.Error("DoorDroid", "[Locker]door data Get error");
+                Log.Error(APP.TAG, TAG + "door data Get error");
                 throw new ApplicationException("door data Get error");
             }
 
@@ -1031,13 +1031,13 @@ namespace DoorAndroid {
                     string failMsg = "";
                     try
                     {
-                        Android.Util.Log.Debug("OPEN res", response.Content);
+                        Log.Debug("OPEN res", response.Content);
                         var dicJson = fxUtil.ParseResponseStr(response.Content);
                         if ((bool)dicJson["success"] == true)
                         {
                             if (!auth)
                             {
-                                Android.Util.Log.Debug("DoorDroid", "[Locker]reload door status");
+                                Log.Debug(APP.TAG, TAG + "reload door status");
                                 IsNeedReload = true;
                                 new Handler().PostDelayed(Load, 1000);
                             }
@@ -1054,7 +1054,7 @@ namespace DoorAndroid {
                     }
                     catch (DoorException e)
                     {
-                        Android.Util.Log.Warn("Locker", e.Message);
+                        Log.Warn("Locker", e.Message);
                         if (!auth)
                         {
                             if (failMsg.Contains("请联系"))
@@ -1079,7 +1079,7 @@ namespace DoorAndroid {
                     catch (SystemException e)
                     {
 
-                        Android.Util.Log.Error("DoorDroid", "[Locker]OPEN DOOR ERR:" + e.Message);
+                        Log.Error(APP.TAG, TAG + "OPEN DOOR ERR:" + e.Message);
                         RunOnUiThread(() =>
                         {
                             Toast.MakeText(this, "打开失败", ToastLength.Short).Show();
@@ -1094,7 +1094,7 @@ namespace DoorAndroid {
             alertDlg.SetMessage("激活全部门锁需要一次性支付20元,是否同意从下个月的物业管理费中收取,点击确定后自动激活.");
             alertDlg.SetNeutralButton("确定", (sender, e) =>
             {
-                Android.Util.Log.Debug("DoorDroid", "[Locker]FailOpen:sure");
+                Log.Debug(APP.TAG, TAG + "FailOpen:sure");
                 fxUtil.DoRestfulAsync(_um.UserMobile, _um.Password, API.PAY,
                     new Dictionary<string, string>() { { "id", id.ToString() } },
                     RestSharp.Method.POST,
@@ -1123,7 +1123,7 @@ namespace DoorAndroid {
                                 }
                                 else
                                 {
-                                    Android.Util.Log.Debug("DoorDroid", "[Locker]Pay:SUCCESS");
+                                    Log.Debug(APP.TAG, TAG + "Pay:SUCCESS");
                                     RunOnUiThread(() =>
                                     {
                                         Toast.MakeText(this, "激活成功", ToastLength.Short).Show();
@@ -1147,7 +1147,7 @@ namespace DoorAndroid {
                         }
                         catch (SystemException ex)
                         {
-                            Android.Util.Log.Warn("DoorDroid", "[Locker]FailOpen:" + ex.Message);
+                            Log.Warn(APP.TAG, TAG + "FailOpen:" + ex.Message);
                             RunOnUiThread(() =>
                             {
                                 Toast.MakeText(this, "扣费失败:" + ex.Message, ToastLength.Short).Show();
@@ -1157,7 +1157,7 @@ namespace DoorAndroid {
             });
             alertDlg.SetNegativeButton("取消", (sender, e) =>
             {
-                Android.Util.Log.Debug("DoorDroid", "[Locker]FailOpen:cancel");
+                Log.Debug(APP.TAG, TAG + "FailOpen:cancel");
             });
 
             RunOnUiThread(() =>
@@ -1169,7 +1169,7 @@ namespace DoorAndroid {
 
         protected override void OnPause()
         {
-            Android.Util.Log.Debug("DoorDroid", "[Locker]pause");
+            Log.Debug(APP.TAG, TAG + "pause");
             (Parent as Home).UpdateUserManager(_um);
             base.OnPause();
         }
@@ -1201,7 +1201,7 @@ namespace DoorAndroid {
         protected override void OnStart()
         {
             base.OnStart();
-            Android.Util.Log.Debug("DoorDroid", "[Locker]OnStart");
+            Log.Debug(APP.TAG, TAG + "OnStart");
             notifyServiceIntent = new Android.Content.Intent("com.telvilin.DoorNotifyService");
             doorServiceConnection = new DoorServiceConnection(this);
             this.ApplicationContext.BindService(notifyServiceIntent, doorServiceConnection, Bind.AutoCreate);
@@ -1212,7 +1212,7 @@ namespace DoorAndroid {
         protected override void OnStop()
         {
             base.OnStop();
-            Android.Util.Log.Debug("DoorDroid", "[Locker]OnStop");
+            Log.Debug(APP.TAG, TAG + "OnStop");
 
             if (doorServiceConnection != null)
             {
@@ -1232,7 +1232,7 @@ namespace DoorAndroid {
             }
             else
             {
-                Log.Debug("DoorDroid", "[Locker]alarm already set");
+                Log.Debug(APP.TAG, TAG + "alarm already set");
             }
         }
 
@@ -1248,7 +1248,7 @@ namespace DoorAndroid {
                 int client_count = binder.GetNotifyService().GetCount();
                 if (client_count > 0)
                 {
-                    Android.Util.Log.Debug("DoorDroid", "[Locker]count from notify:" + client_count);
+                    Log.Debug(APP.TAG, TAG + "count from notify:" + client_count);
                 }
             };
             if (isBound)
@@ -1266,20 +1266,20 @@ namespace DoorAndroid {
 
             public DoorServiceConnection(Locker activity)
             {
-                Android.Util.Log.Debug("DoorDroid", "[DoorServiceConnection]DoorServiceConnection ctor");
+                Log.Debug(APP.TAG, TAG + "DoorServiceConnection ctor");
                 this.activity = activity;
             }
 
             public void OnServiceConnected(ComponentName name, IBinder service)
             {
-                Android.Util.Log.Debug("DoorDroid", "[DoorServiceConnection]DoorServiceConnection OnServiceConnected");
+                Log.Debug(APP.TAG, TAG + "DoorServiceConnection OnServiceConnected");
                 activity.mUmMessenger = new Messenger(service);
                 activity.isBound = true;
             }
 
             public void OnServiceDisconnected(ComponentName name)
             {
-                Android.Util.Log.Debug("DoorDroid", "[DoorServiceConnection]DoorServiceConnection OnServiceDisconnected");
+                Log.Debug(APP.TAG, TAG + "DoorServiceConnection OnServiceDisconnected");
                 activity.mUmMessenger.Dispose();
                 activity.mUmMessenger = null;
                 activity.isBound = false;
@@ -1319,7 +1319,7 @@ namespace DoorAndroid {
                 switch (msg.What)
                 {
                     case SET_COMMUNITYID:
-                        Android.Util.Log.Debug("DoorDroid", "[IncommingHandler]receive init community from service");
+                        Log.Debug(APP.TAG, TAG + "receive init community from service");
                         string countstr = msg.Data.GetString("notify_count");
                         if (!string.IsNullOrEmpty(countstr))
                         {
@@ -1330,7 +1330,7 @@ namespace DoorAndroid {
                         break;
                     case CHANGE_COMMUNITYID:
                         {
-                            Android.Util.Log.Debug("DoorDroid", "[IncommingHandler]receive change community from service");
+                            Log.Debug(APP.TAG, TAG + "receive change community from service");
                             string countstr2 = msg.Data.GetString("notify_count");
 
                             if (!string.IsNullOrEmpty(countstr2))

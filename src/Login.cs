@@ -69,7 +69,7 @@ namespace DoorAndroid
                 }
                 catch (SystemException ex)
                 {
-                    Log.Warn("DoorDroid", TAG + ex.Message);
+                    Log.Warn(APP.TAG, TAG + ex.Message);
                     Toast.MakeText(this, "网络连接失败，请检查网络是否连接", ToastLength.Short).Show();
                 }
             };
@@ -99,7 +99,7 @@ namespace DoorAndroid
                 JsonObject json = fxUtil.ParseResponseStr(fxUtil.DoRestful(um.UserMobile, um.Password, API.DOWNINFO));
                 if (!(bool)json["success"])
                 {
-                    Log.Warn("DoorDroid", TAG + "Download Info failed");
+                    Log.Warn(APP.TAG, TAG + "Download Info failed");
                     return;
                 }
                 JsonValue data = json["data"];
@@ -113,12 +113,12 @@ namespace DoorAndroid
                 }
                 catch (ArgumentException e)
                 {
-                    Log.Debug("DoorDroid", TAG + "Login response download data:" + e.Message);
+                    Log.Debug(APP.TAG, TAG + "Login response download data:" + e.Message);
                 }
             }
             catch (SystemException ex)
             {
-                Log.Warn("DoorDroid", TAG + "Download Info " + ex.Message);
+                Log.Warn(APP.TAG, TAG + "Download Info " + ex.Message);
             }
         }
 
@@ -135,7 +135,7 @@ namespace DoorAndroid
             }
             catch (SystemException ex)
             {
-                Log.Warn("DoorDroid", TAG + "Version check " + ex.Message);
+                Log.Warn(APP.TAG, TAG + "Version check " + ex.Message);
             }
         }
 

@@ -5,6 +5,7 @@ using ViewPagerIndicator;
 using Android.OS;
 using DoorAndroid.BL;
 using DoorAndroid.BL.Managers;
+using DoorAndroid.Config;
 
 namespace DoorAndroid
 {
@@ -21,7 +22,7 @@ namespace DoorAndroid
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
-            Log.Debug("DoorDroid", TAG + "start");
+            Log.Debug(APP.TAG, TAG + "start");
 
             try
             {
@@ -46,7 +47,7 @@ namespace DoorAndroid
                         // That is a SystemException, so the catch below logs it and nothing is
                         // started.
                         int tipCount = int.Parse(tipsOption.Content);
-                        Log.Debug("DoorDroid", TAG + "count:" + tipCount);
+                        Log.Debug(APP.TAG, TAG + "count:" + tipCount);
                         if (tipCount > 0)
                         {
                             tipCount--;
@@ -58,12 +59,12 @@ namespace DoorAndroid
                             this.StartActivity(typeof(Login));
                     }
                     else
-                        Log.Warn("DoorDroid", TAG + "tips content empty");
+                        Log.Warn(APP.TAG, TAG + "tips content empty");
                 }
             }
             catch (SystemException ex)
             {
-                Log.Error ("DoorDroid", TAG + ex.Message);
+                Log.Error (APP.TAG, TAG + ex.Message);
             }
 
 		}

@@ -7,6 +7,7 @@ using Android.Widget;
 using Android.OS;
 using Android.Util;
 using System.Collections.Generic;
+using DoorAndroid.Config;
 
 namespace DoorAndroid
 {
@@ -23,7 +24,7 @@ namespace DoorAndroid
             {
                 string str_um = savedInstanceState.GetString("um");
                 if(String.IsNullOrEmpty(str_um)) {
-                    Log.Error("DoorDroid", "[ME]fail create");
+                    Log.Error(APP.TAG, TAG + "fail create");
                     throw new ApplicationException("BOOM");
                 }
                 _um = new UserManager();
@@ -158,7 +159,7 @@ namespace DoorAndroid
                         if(!String.IsNullOrEmpty(idnumber)){
                             _um.SetID(idnumber);
                         }
-                        Log.Debug("DoorDroid","[ME] name: "+_um.UserName + " IdNo. "+_um.IdNumber);
+                        Log.Debug(APP.TAG,TAG + " name: "+_um.UserName + " IdNo. "+_um.IdNumber);
                         var home = this.Parent as Home;
                         home.UpdateUserManager(_um);
                         break;

@@ -11,6 +11,7 @@ using Android;
 using Android.Text;
 using Android.Util;
 using Android.Runtime;
+using DoorAndroid.Config;
 
 namespace DoorAndroid
 {
@@ -41,7 +42,7 @@ namespace DoorAndroid
                 // form um
                 string str_um = this.Intent.GetStringExtra("um");
                 if(String.IsNullOrEmpty(str_um)) {
-                    Log.Error("DoorDroid", "[MODIFYINFO]fail create");
+                    Log.Error(APP.TAG, TAG + "fail create");
                     throw new ApplicationException("BOOM");
                 }
                 _um = new UserManager();

@@ -74,7 +74,7 @@ namespace DoorAndroid
 							});
 						}
 					} catch (SystemException ex) {
-						Log.Error ("DoorDroid", TAG + ex.Message);
+						Log.Error (APP.TAG, TAG + ex.Message);
 						Toast.MakeText (this, "请稍候重试", ToastLength.Short).Show ();
 					}
 				}));

@@ -31,7 +31,7 @@ namespace DoorAndroid
             {
                 string str_um = savedInstanceState.GetString("um");
                 if(String.IsNullOrEmpty(str_um)) {
-                    Log.Error("DoorDroid", "[NotifyActivity]fail create");
+                    Log.Error(APP.TAG, TAG + "fail create");
                     throw new ApplicationException("BOOM");
                 }
                 _um = new UserManager();
@@ -44,9 +44,9 @@ namespace DoorAndroid
         }
         private void Load(string cid)
         {
-            Log.Debug("DoorDroid","[NotifyActivity]Request" + cid);
+            Log.Debug(APP.TAG,TAG + "Request" + cid);
             if(string.IsNullOrEmpty(cid)) {
-                Log.Warn("DoorDroid","[NotifyActivity]community id empty");
+                Log.Warn(APP.TAG,TAG + "community id empty");
                 return;
             }
             var username = _um.UserMobile;
@@ -88,7 +88,7 @@ namespace DoorAndroid
                                     }
                                     else
                                     {
-                                        Log.Error("DoorDroid","[NotifyActivity]WARN Parse Json in notifys:Error Json Type:"+type);
+                                        Log.Error(APP.TAG,TAG + "WARN Parse Json in notifys:Error Json Type:"+type);
                                         continue;
                                     }
                                     if(-1 != res)

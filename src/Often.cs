@@ -30,7 +30,7 @@ namespace DoorAndroid
             {
                 string str_um = savedInstanceState.GetString("um");
                 if(String.IsNullOrEmpty(str_um)) {
-                    Log.Error("DoorDroid", "[OFTEN]fail create");
+                    Log.Error(APP.TAG, TAG + "fail create");
                     throw new ApplicationException("BOOM");
                 }
                 _um = new UserManager();
@@ -47,7 +47,7 @@ namespace DoorAndroid
                 throw new DoorException(ERR.VERSION);
             }
             if(string.IsNullOrEmpty(_um.CommunityId)) {
-                Log.Error("DoorDroid","[OFTEN]community id empty");
+                Log.Error(APP.TAG,TAG + "community id empty");
                 return;
             }
             if(null != loadingConstract)
@@ -66,7 +66,7 @@ namespace DoorAndroid
                             {
                                 var data = json["data"];
                                 var communityname = data["communityName"];
-                                Log.Debug("DoorDroid","[OFTEN]CONTACTS"+communityname.ToString());
+                                Log.Debug(APP.TAG,TAG + "CONTACTS"+communityname.ToString());
                                 var items = new List<Tuple<string,string,int>>();
                                 foreach(JsonValue item in data["information"])
                                 {

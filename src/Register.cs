@@ -91,11 +91,11 @@ namespace DoorAndroid
                             }
                             catch (KeyNotFoundException ex)
                             {
-                                Log.Warn("DoorDroid", "[Register]JSON" + ex.Message);
+                                Log.Warn(APP.TAG, TAG + "JSON" + ex.Message);
                             }
                             catch (SystemException ex)
                             {
-                                Log.Warn("DoorDroid", TAG + ex.Message);
+                                Log.Warn(APP.TAG, TAG + ex.Message);
                             }
                         }
                     };
@@ -152,11 +152,11 @@ namespace DoorAndroid
                             }
                             catch (KeyNotFoundException ex)
                             {
-                                Log.Warn("DoorDroid", "[Register]JSON" + ex.Message);
+                                Log.Warn(APP.TAG, TAG + "JSON" + ex.Message);
                             }
                             catch (SystemException ex)
                             {
-                                Log.Warn("DoorDroid", TAG + ex.Message);
+                                Log.Warn(APP.TAG, TAG + ex.Message);
                             }
                         }
                     };
@@ -282,7 +282,7 @@ namespace DoorAndroid
                             }
                             catch (Exception ex)
                             {
-                                Log.Warn("DoorDroid", "[Register]REG" + ex.Message);
+                                Log.Warn(APP.TAG, TAG + "REG" + ex.Message);
                                 Toast.MakeText(this, "注册失败", ToastLength.Short).Show();
                             }
                         }));

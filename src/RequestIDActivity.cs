@@ -78,7 +78,7 @@ namespace DoorAndroid
 												} catch (SystemException se) {
 														// A parse failure falls through to the retry toast,
 														// like an empty response.
-														Log.Error ("DoorDroid", TAG + se.Message);	
+														Log.Error (APP.TAG, TAG + se.Message);	
 												}
 										}
 										// Fail！

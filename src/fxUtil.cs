@@ -120,12 +120,12 @@ namespace DoorAndroid
                 }
                 else
                 {
-                    Android.Util.Log.Warn("GET DOORS", "Empyt cell");
+                    Log.Warn("GET DOORS", "Empyt cell");
                 }
             }
             else
             {
-                Android.Util.Log.Warn("GET DOORS", "Empty area");
+                Log.Warn("GET DOORS", "Empty area");
             }
 
             return null;
@@ -173,12 +173,12 @@ namespace DoorAndroid
                 }
                 else
                 {
-                    Android.Util.Log.Warn("GET DOORS", "Empyt cell");
+                    Log.Warn("GET DOORS", "Empyt cell");
                 }
             }
             else
             {
-                Android.Util.Log.Warn("GET DOORS", "Empty area");
+                Log.Warn("GET DOORS", "Empty area");
             }
 
             return null;

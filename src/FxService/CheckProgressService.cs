@@ -31,7 +31,7 @@ namespace DoorAndroid.FxService
 		public override void OnStart (Intent intent, int startId)
 		{
 			base.OnStart (intent, startId);
-			Android.Util.Log.Debug ("DoorDroid", "[CheckProgressService]Check Service start");
+			Log.Debug (APP.TAG, TAG + "Check Service start");
 			string um = intent == null ? null : intent.GetStringExtra ("um");
 			if (!string.IsNullOrEmpty (um)) {
 				_um = new UserManager ();
@@ -46,7 +46,7 @@ namespace DoorAndroid.FxService
 			base.OnDestroy ();
 			// StopSelf below leads here, which ends the polling timer.
 			_timer.Dispose ();
-            Log.Debug("DoorDroid", "[CheckProgressService]Check Service stopped");
+            Log.Debug(APP.TAG, TAG + "Check Service stopped");
 		}
         public void CheckProgress()
         {
@@ -59,11 +59,11 @@ namespace DoorAndroid.FxService
             // toast is posted through Application.SynchronizationContext.
             _timer = new System.Threading.Timer((o) =>
             {
-                Log.Debug("DoorDroid", "[CheckProgressService]Check from simple service");
+                Log.Debug(APP.TAG, TAG + "Check from simple service");
                 // No request is sent while the mobile number is empty; the tick only logs.
                 if (string.IsNullOrEmpty(_userMobile))
                 {
-                    Log.Warn("DoorDroid", "[CheckProgressService]User mobile empty");
+                    Log.Warn(APP.TAG, TAG + "User mobile empty");
                     return;
                 }
                 try
@@ -77,7 +77,7 @@ namespace DoorAndroid.FxService
                     // An empty reply is treated as a timeout, and nothing else happens this tick.
                     if (string.IsNullOrEmpty(ret))
                     {
-                        Log.Warn("DoorDroid", "[CheckProgressService] progress time out");
+                        Log.Warn(APP.TAG, TAG + " progress time out");
                     }
                     else
                     {
@@ -108,14 +108,14 @@ namespace DoorAndroid.FxService
                                                 // download, so they stay set even if the download
                                                 // below throws.
                                                 _um.SetIsContainVerifyPassed(true);
-                                                Log.Debug("DoorDroid", "[CheckProgressService]set need true");
+                                                Log.Debug(APP.TAG, TAG + "set need true");
                                                 Locker.IsNeedReload = true;
 
                                                 //getInfo
                                                 string ret2 = fxUtil.DoRestful(_um.UserMobile, _um.Password, API.DOWNINFO, null, Method.GET, 30500);
                                                 if (string.IsNullOrEmpty(ret2))
                                                 {
-                                                    Log.Warn("DoorDroid", "[CheckProgressService]Download Info timeout");
+                                                    Log.Warn(APP.TAG, TAG + "Download Info timeout");
                                                     // Throwing here leaves the unit loop, so the
                                                     // remaining units are not processed this tick.
                                                     throw new DoorException(ERR.INDEX);
@@ -138,7 +138,7 @@ namespace DoorAndroid.FxService
                                                     }
                                                     catch (ArgumentException e)
                                                     {
-                                                        Log.Debug("DoorDroid", "[CheckProgressService]Login response download data:" + e.Message);
+                                                        Log.Debug(APP.TAG, TAG + "Login response download data:" + e.Message);
                                                     }
                                                 }
                                                 else
@@ -181,13 +181,13 @@ namespace DoorAndroid.FxService
                         }
                         catch (Exception e)
                         {
-                            Log.Error("DoorDroid", "[CheckProgressService]STATUS:" + e.Message);
+                            Log.Error(APP.TAG, TAG + "STATUS:" + e.Message);
                         }
                     }
                 }
                 catch (SystemException ee)
                 {
-                    Log.Warn("DoorDroid", TAG + ee.Message);
+                    Log.Warn(APP.TAG, TAG + ee.Message);
                 }
                 // The tip is shown at most once per tick, after all units have been processed.
                 if (!string.IsNullOrEmpty(showTips))
@@ -207,7 +207,7 @@ namespace DoorAndroid.FxService
         /// </summary>
         public override IBinder OnBind(Intent intent)
         {
-            Log.Error("DoorDroid", "[CheckProgressService]NotImplemented");
+            Log.Error(APP.TAG, TAG + "NotImplemented");
             return null;
         }
     }

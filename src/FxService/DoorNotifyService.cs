@@ -6,6 +6,7 @@ using Android.OS;
 using RestSharp;
 using Android.Util;
 using System.Json;
+using DoorAndroid.Config;
 
 namespace DoorAndroid.FxService
 {
@@ -55,19 +56,19 @@ namespace DoorAndroid.FxService
                 // The reply messenger is stored before the message is handled, so replies go to
                 // whichever client last sent a message with ReplyTo set.
                 if (msg.ReplyTo != null) {
-                    Android.Util.Log.Debug ("DoorDroid", TAG + "set reply messenger");
+                    Log.Debug (APP.TAG, TAG + "set reply messenger");
                     event_setReplyMessenger(this, new SetMessengerArgs(msg.ReplyTo));
                 }
                 switch (msg.What) {
                 // 更改服务中相关params
                 case MSG_CHANGE_COMMUNITY:
                 {
-                    Android.Util.Log.Debug ("DoorDroid", TAG + "get change community msg");
+                    Log.Debug (APP.TAG, TAG + "get change community msg");
                     string mobile = msg.Data.GetString ("UserMobile");
                     string psw = msg.Data.GetString ("Password");
                     var communityId = msg.Data.GetString ("CommunityId");
                     string u = msg.Data.GetString ("um");
-                    Android.Util.Log.Debug("DoorDroid", TAG + "mobile:" + mobile +
+                    Log.Debug(APP.TAG, TAG + "mobile:" + mobile +
 								           " communityid:" + communityId);
 
                         if(event_setCommunityParams != null) 
@@ -103,7 +104,7 @@ namespace DoorAndroid.FxService
         private static string um;
         public DoorNotifyService ()
         {
-            Android.Util.Log.Debug ("DoorDroid", TAG + "DoorNotifyService ctor");
+            Log.Debug (APP.TAG, TAG + "DoorNotifyService ctor");
             inMessenger = new Messenger (new IncomingHandler (SetCommunity, SetReplyMessenger));
         }
 
@@ -131,7 +132,7 @@ namespace DoorAndroid.FxService
                         count += allNotifies[i].Count;
                 }
 
-                Log.Debug("DoorDroid", TAG + "get count from SetCommunity event");
+                Log.Debug(APP.TAG, TAG + "get count from SetCommunity event");
                 AllNTCount = count;
                 if(replyMessenger != null){
                     Message msg = Message.Obtain ();
@@ -148,7 +149,7 @@ namespace DoorAndroid.FxService
 
         protected override void OnHandleIntent(Android.Content.Intent intent)
         {
-            Log.Debug ("DoorDroid", TAG + "OnHandleIntent");
+            Log.Debug (APP.TAG, TAG + "OnHandleIntent");
 
             // Does nothing until mobile, password and community id are all non-empty. um may be
             // empty.
@@ -167,7 +168,7 @@ namespace DoorAndroid.FxService
 
                     // A zero total sends no broadcast or reply and leaves AllNTCount unchanged.
                     if (count > 0) {
-                        Log.Debug ("DoorDroid", TAG + "get count from handle:" + count);
+                        Log.Debug (APP.TAG, TAG + "get count from handle:" + count);
                         AllNTCount = count;
                         Intent intentUpdate = new Intent (NotifiesUpdatedAction);
                         // Limits delivery of the broadcast to receivers in this app's package.
@@ -194,7 +195,7 @@ namespace DoorAndroid.FxService
         // in its data bundle.
         public override IBinder OnBind(Android.Content.Intent intent)
         {
-            Android.Util.Log.Debug ("DoorDroid", TAG + "DoorNotifyService OnBind");
+            Log.Debug (APP.TAG, TAG + "DoorNotifyService OnBind");
             return inMessenger.Binder;
         }
         
@@ -208,7 +209,7 @@ namespace DoorAndroid.FxService
 
         // Null until OnHandleIntent has fetched a list.
         public List<FxNotify> GetNotifies(){
-            Log.Debug("DoorDroid", TAG + "GetNotifies");
+            Log.Debug(APP.TAG, TAG + "GetNotifies");
             return notifies;
         }
 

@@ -8,6 +8,7 @@ using Android.Views;
 using Android.Widget;
 using Android.OS;
 using System.Json;
+using DoorAndroid.Config;
 
 namespace DoorAndroid.FxService
 {
@@ -29,7 +30,7 @@ namespace DoorAndroid.FxService
 
         protected override void OnHandleIntent(Intent intent)
         {
-            Log.Debug("DoorDroid", TAG + "OnHandleIntent");
+            Log.Debug(APP.TAG, TAG + "OnHandleIntent");
 
             if (!String.IsNullOrEmpty(UserName) && !String.IsNullOrEmpty(Password) &&
             !String.IsNullOrEmpty(CommunityId))
@@ -60,14 +61,14 @@ namespace DoorAndroid.FxService
 
         public override IBinder OnBind(Intent intent)
         {
-            Log.Debug("DoorDroid", TAG + "OnBind");
+            Log.Debug(APP.TAG, TAG + "OnBind");
             binder = new NotifyServiceBinder(this);
             return binder;
         }
 
         public List<FxNotify> GetNotifies()
         {
-            Log.Debug("DoorDroid", TAG + "GetNotifies");
+            Log.Debug(APP.TAG, TAG + "GetNotifies");
             return notifies;
         }
     }
@@ -100,7 +101,7 @@ namespace DoorAndroid.FxService
         private const string TAG = "NotificationReceiver";
         public override void OnReceive(Context context, Intent intent)
         {
-            Log.Debug("DoorDroid", "NotificationReceiverOnReceive new notify");
+            Log.Debug(APP.TAG, TAG + "OnReceive new notify");
 
             var nmanager = (NotificationManager)context.GetSystemService(Context.NotificationService);
 

@@ -55,7 +55,7 @@ namespace DoorAndroid.FxService
             }
             catch (SystemException e)
             {
-                Log.Warn("DoorDroid", TAG + "UpdateNotifies:" + e.Message);
+                Log.Warn(APP.TAG, TAG + "UpdateNotifies:" + e.Message);
                 return null;
             }
         }

@@ -9,6 +9,7 @@ using Android.Widget;
 using Android.Support.V4.App;
 using Android.Graphics;
 using DoorAndroid;
+using DoorAndroid.Config;
 
 namespace ViewPagerIndicator
 {
@@ -43,7 +44,7 @@ namespace ViewPagerIndicator
         /// notification.
         /// </summary>
         public void SetCount(int count) {
-            Android.Util.Log.Debug ("DoorDroid", TAG + "Setting count to " + count);
+            Android.Util.Log.Debug (APP.TAG, TAG + "Setting count to " + count);
             if (count > 0 && count <= 3) {
                 mCount = count;
                 // Tells the pager to read Count again and rebuild its pages.
