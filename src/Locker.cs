@@ -443,7 +443,7 @@ namespace DoorAndroid {
                     {
                         btn_main.Enabled = true;
                         btn_main.SetBackgroundDrawable(Resources.GetDrawable(Resource.Drawable.kuso_btn_left_normal));
-                    }, 1000);
+                    }, APP.DOORDELAY);
                 }
             };
 
@@ -757,7 +757,7 @@ namespace DoorAndroid {
                     {
                         button.Enabled = true;
                         button.SetBackgroundDrawable(Resources.GetDrawable(normal_rsid));
-                    }, 1000);
+                    }, APP.DOORDELAY);
                 }
             };
         }
@@ -857,7 +857,7 @@ namespace DoorAndroid {
                         {
                             button.Enabled = true;
                             button.SetBackgroundDrawable(Resources.GetDrawable(Resource.Drawable.kuso_btn_right_normal));
-                        }, 1000);
+                        }, APP.DOORDELAY);
                     }
                 };
 
@@ -977,7 +977,7 @@ namespace DoorAndroid {
                 {
                     foreach (var itor in _openedIdPerSec)
                     {
-                        if ((now_time - itor.Item1).Ticks / 10000000 < 60)
+                        if ((now_time - itor.Item1).Ticks / TimeSpan.TicksPerSecond < APP.LIMITCLICKDOOR)
                         {
                             lstIdPerSec.Add(itor);
                         }
@@ -1091,7 +1091,7 @@ namespace DoorAndroid {
         void FailOpen(int id)
         {
             var alertDlg = new AlertDialog.Builder(this);
-            alertDlg.SetMessage("激活全部门锁需要一次性支付20元,是否同意从下个月的物业管理费中收取,点击确定后自动激活.");
+            alertDlg.SetMessage(APP.COSTTIPS);
             alertDlg.SetNeutralButton("确定", (sender, e) =>
             {
                 Log.Debug(APP.TAG, TAG + "FailOpen:sure");
@@ -1178,7 +1178,7 @@ namespace DoorAndroid {
         {
             if (Keycode.Back == keyCode)
             {
-                Intent intent = new Intent("android.intent.action.MAIN");
+                Intent intent = new Intent(Intent.ActionMain);
                 intent.AddFlags(ActivityFlags.NewTask);
                 intent.AddCategory(Intent.CategoryHome);
                 StartActivity(intent);

@@ -29,12 +29,12 @@ namespace DoorAndroid
                 // TIPS holds how many more launches show the intro. First launch saves "1" and
                 // shows it, the second lowers it to "0" and shows it again, and later launches go
                 // to Login.
-                Option tipsOption = OptionManager.GetOption("TIPS");
+                Option tipsOption = OptionManager.GetOption(APP.TIPS);
                 if (tipsOption == null)
                 {
                     tipsOption = new Option();
-                    tipsOption.KEY = "TIPS";
-                    tipsOption.Content = 1+"";
+                    tipsOption.KEY = APP.TIPS;
+                    tipsOption.Content = APP.CNTTIPS+"";
                     OptionManager.SaveOption(tipsOption);
                     this.StartActivity(typeof(CirclePageSnap));
                 }

@@ -219,11 +219,11 @@ namespace DoorAndroid
                             string deviceId = m_telephonyManager.DeviceId;
                             if (null == deviceId)
                             {
-                                Option option = OptionManager.GetOption("UUID");
+                                Option option = OptionManager.GetOption(USER.UUID);
                                 if (null == option)
                                 {
                                     option = new Option();
-                                    option.KEY = "UUID";
+                                    option.KEY = USER.UUID;
                                     option.Content = fxUtil.NewGUID();
                                     OptionManager.SaveOption(option);
                                 }
@@ -258,11 +258,11 @@ namespace DoorAndroid
                                 if ((bool)retObj["success"])
                                 {
                                     Toast.MakeText(this, _mobile + "注册成功", ToastLength.Short).Show();
-                                    Option option = OptionManager.GetOption("VerifyUser");
+                                    Option option = OptionManager.GetOption(USER.OPKVERIFYUSER);
                                     if (null == option)
                                     {
                                         option = new Option();
-                                        option.KEY = "VerifyUser";
+                                        option.KEY = USER.OPKVERIFYUSER;
                                         option.Content = _mobile + ":" + _email;
                                         OptionManager.SaveOption(option);
                                     }

@@ -3,6 +3,7 @@ using Android.Content;
 using DoorAndroid.BL;
 using DoorAndroid.BL.Managers;
 using DotNet.Utilities;
+using DoorAndroid.Config;
 
 namespace DoorAndroid
 {
@@ -269,7 +270,7 @@ namespace DoorAndroid
             if (!String.IsNullOrEmpty(_userMobile))
             {
                 // Needs _userMobile set first because it forms the key.
-                Option op = OptionManager.GetOption(_userMobile + "TMP");
+                Option op = OptionManager.GetOption(_userMobile + USER.TMP);
                 if (op != null)
                 {
                     string content = op.Content;
@@ -335,7 +336,7 @@ namespace DoorAndroid
             if (!String.IsNullOrEmpty(_userMobile))
             {
                 string objString = SerializeHelper.ToBinary(this);
-                string mobileKey = _userMobile + "TMP";
+                string mobileKey = _userMobile + USER.TMP;
                 Option op = OptionManager.GetOption(mobileKey);
                 if(op == null)
                 {

@@ -338,8 +338,7 @@ namespace DoorAndroid
         {
             DateTime now = DateTime.Now;
             TimeSpan ts = now - dt;
-            // One tick is 100 ns, so 10000 ticks make one millisecond.
-            long milisec = ts.Ticks / (10000);
+            long milisec = ts.Ticks / TimeSpan.TicksPerMillisecond;
             dt = now;
             if (milisec > diff)
             {

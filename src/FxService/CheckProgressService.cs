@@ -101,7 +101,7 @@ namespace DoorAndroid.FxService
                                         if (_um != null && !_um.IsContainVerifyPassed)
                                         {
 
-                                            if (fxUtil.RemoveDQ(myunit["state"].ToString()) == "物业审核通过")
+                                            if (fxUtil.RemoveDQ(myunit["state"].ToString()) == WEBSITE.PROGRESSPASS)
                                             {
                                                 showTips = "审核通过";
                                                 // The flag and IsNeedReload are set before the
@@ -161,7 +161,7 @@ namespace DoorAndroid.FxService
                                         // Every state other than the one compared here counts as
                                         // finished, approved or not. Matching pending tasks are
                                         // dropped by community id and unit name.
-                                        if (fxUtil.RemoveDQ((string)myunit["state"]) != "审核中")
+                                        if (fxUtil.RemoveDQ((string)myunit["state"]) != WEBSITE.PROGRESSUNKNOW)
                                         {
                                             if (BaseTaskManager<CPTaskManager>.Instance.Contains(community["id"].ToString(), (string)myunit["name"]))
                                             {

@@ -94,7 +94,7 @@ namespace DoorAndroid.FxService
         public string Name { get; set; }
         public int Count { get; set; }
     }
-    [IntentFilter(new string[] { "NotifiesUpdated" }, Priority = -1000)]
+    [IntentFilter(new string[] { NotifyService.NotifiesUpdatedAction }, Priority = -1000)]
     [BroadcastReceiver]
     public class NotificationReceiver : BroadcastReceiver
     {

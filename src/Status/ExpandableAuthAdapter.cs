@@ -255,11 +255,11 @@ namespace DoorAndroid.Status
                             {
                                 return;
                             }
-                            if (items.Count + 1 > 5)
+                            if (items.Count + 1 > APP.MAXCHILDCOUNT)
                             {
                                 Toast.MakeText(
                                     _context,
-                                    "您最多能添加" + 5 + "个子ID",
+                                    "您最多能添加" + APP.MAXCHILDCOUNT + "个子ID",
                                     ToastLength.Short
                                     ).Show();
                                 return;
