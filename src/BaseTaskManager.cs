@@ -14,8 +14,7 @@ namespace DoorAndroid
             {
                 if (instance == null)
                 {
-                    // For a class T, default(T) is null, so new T() is always the branch taken.
-                    instance = instance = default(T) == null ? new T() : default(T);
+                    instance = new T();
                 }
                 return instance;
             }

@@ -25,8 +25,7 @@ namespace DoorAndroid
         public DoorException(ERR ErrorCode, string ErrorMessage)
             : base(ErrorMessage)
         {
-            int code = (int)ErrorCode;
-            this._errorCode = code;
+            this._errorCode = (int)ErrorCode;
         }
 
         public DoorException(int ErrorCode, string ErrorMessage)

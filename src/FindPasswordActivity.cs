@@ -5,12 +5,14 @@ using Android.OS;
 using Android.Widget;
 using Android.Util;
 using DoorAndroid.Config;
+using Android.App;
+using Android.Content;
 
 namespace DoorAndroid
 {
-	[global::Android.App.ActivityAttribute (Label="FindPasswordActivity"
+	[Activity (Label="FindPasswordActivity"
 		, Theme="@android:style/Theme.NoTitleBar")]
-	public class FindPasswordActivity : global::Android.App.Activity
+	public class FindPasswordActivity : Activity
 	{
 		const string TAG = "[FindPasswordActivity]";
 
@@ -87,7 +89,7 @@ namespace DoorAndroid
 						try {
 							JsonValue res_json = fxUtil.ParseResponseStr(result);
 							if((bool)res_json["success"] == true) {
-								var intent = new Android.Content.Intent(this, typeof (NewModifyPasswordActivity));
+								var intent = new Intent(this, typeof (NewModifyPasswordActivity));
 								intent.PutExtra("Code", verifyCode);
 								intent.PutExtra("email", ed_email.Text);
 								StartActivity (intent);

@@ -4,11 +4,12 @@ using System.Json;
 using Android.Widget;
 using Android.OS;
 using DoorAndroid.Config;
+using Android.App;
 
 namespace DoorAndroid
 {
-	[global::Android.App.ActivityAttribute (Label="FreeUUIDActivity")]
-	public class FreeUUIDActivity : global::Android.App.Activity
+	[Activity (Label="FreeUUIDActivity")]
+	public class FreeUUIDActivity : Activity
 	{
 		private string _note = "您在新手机登录咔咔开门，我们已发送解绑链接到您的注册邮箱user***@mail.example请您登录邮箱解绑手机";
 		private string _mobile;

@@ -14,16 +14,16 @@ namespace DoorAndroid
     {
         private Activity context;
 
-        public GradientBackground_Adapter(Activity context, IList<Tuple<string, string, int>> objects) : base(context, (global::Android.Resource.Id.Text1), objects)
+        public GradientBackground_Adapter(Activity context, IList<Tuple<string, string, int>> objects) : base(context, Android.Resource.Id.Text1, objects)
         {
             this.context = context;
         }
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            var view = context.LayoutInflater.Inflate(global::Android.Resource.Layout.SimpleListItem1, (ViewGroup)null);
+            var view = context.LayoutInflater.Inflate(Android.Resource.Layout.SimpleListItem1, null);
             var t = base.GetItem(position);
-            view.FindViewById<TextView>(global::Android.Resource.Id.Text1).Text = t.Item1;
+            view.FindViewById<TextView>(Android.Resource.Id.Text1).Text = t.Item1;
             return view;
         }
     }

@@ -50,7 +50,7 @@ namespace DoorAndroid
             List<Tuple<string, string>> extra = new List<Tuple<string, string>>();
             extra.Add(new Tuple<string, string>("um", str_um));
             if (!string.IsNullOrEmpty(str_res)) extra.Add(new Tuple<string, string>("login_index_res", str_res));
-            CreateTab((typeof(Locker)), "HOME", "", Resource.Layout.Tab_item_home, 0, extra);
+            CreateTab(typeof(Locker), "HOME", "", Resource.Layout.Tab_item_home, 0, extra);
             List<Tuple<string, string>> extra2 = new List<Tuple<string, string>>();
             extra2.Add(new Tuple<string, string>("um", str_um));
             CreateTab(typeof(Often), "OFTEN", "", Resource.Layout.Tab_item_often, 0, extra2);
@@ -178,7 +178,7 @@ namespace DoorAndroid
             }
 
             var spec = this.TabHost.NewTabSpec(tag);
-            View view = Android.Views.LayoutInflater.From(this).Inflate(layoutId, null);
+            View view = LayoutInflater.From(this).Inflate(layoutId, null);
             spec.SetIndicator(view);
             spec.SetContent(intent);
             this.TabHost.AddTab(spec);

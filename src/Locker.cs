@@ -106,9 +106,8 @@ namespace DoorAndroid {
         {
             try
             {
-                var str = data;
-                Log.Debug(APP.TAG, TAG + "Login return:" + str);
-                var dicJson = fxUtil.ParseResponseStr(str);
+                Log.Debug(APP.TAG, TAG + "Login return:" + data);
+                var dicJson = fxUtil.ParseResponseStr(data);
                 if (dicJson.ContainsKey("success") && (bool)dicJson["success"])
                 {
                     Action action = () =>
@@ -125,7 +124,7 @@ namespace DoorAndroid {
                     };
                     RunOnUiThread(action);
 
-                    var area_adapter = LoadJsonData(str);
+                    var area_adapter = LoadJsonData(data);
                     RunOnUiThread(() =>
                     {
                         loadingBar.ClearAnimation();
@@ -253,7 +252,7 @@ namespace DoorAndroid {
             }
         }
 
-        Android.Widget.ArrayAdapter<string> LoadJsonData(string data)
+        ArrayAdapter<string> LoadJsonData(string data)
         {
             try
             {
@@ -265,7 +264,7 @@ namespace DoorAndroid {
                 }
 
                 var adapterData = fxUtil.GetAreas(_areas);
-                var area_adapter = new Android.Widget.ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, adapterData);
+                var area_adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, adapterData);
                 area_adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
                 return area_adapter;
             }
@@ -363,7 +362,7 @@ namespace DoorAndroid {
 
             if (_spinner_cell != null)
             {
-                var cell_adapter = new Android.Widget.ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, adapterData);
+                var cell_adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, adapterData);
                 cell_adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
                 _spinner_cell.Adapter = cell_adapter;
 
@@ -1202,7 +1201,7 @@ namespace DoorAndroid {
         {
             base.OnStart();
             Log.Debug(APP.TAG, TAG + "OnStart");
-            notifyServiceIntent = new Android.Content.Intent("com.telvilin.DoorNotifyService");
+            notifyServiceIntent = new Intent("com.telvilin.DoorNotifyService");
             doorServiceConnection = new DoorServiceConnection(this);
             this.ApplicationContext.BindService(notifyServiceIntent, doorServiceConnection, Bind.AutoCreate);
 

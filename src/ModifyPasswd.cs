@@ -25,7 +25,7 @@ namespace DoorAndroid
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
-            old_datetime = System.DateTime.Now;
+            old_datetime = DateTime.Now;
             base.OnCreate(savedInstanceState);
             SetContentView(Resource.Layout.ModifyPassword);
             _username = Intent.GetStringExtra("username");
@@ -67,22 +67,12 @@ namespace DoorAndroid
                     return;
                 }
                 
-                string p1 = ed_old_password.Text;
-                string p2 = ed_new_password.Text;
-                string p3 = ed_repeat_password.Text;
-                
-                string username = _username;
-                string password = _password;
-
-                var address = API.PASSWORD;
                 var dict = new Dictionary<string, string>();
-                dict.Add("oldPassword", p1);
-                dict.Add("newPassword", p2);
-                dict.Add("newPassword2", p3);
-                
-                var method = Method.POST;
+                dict.Add("oldPassword", ed_old_password.Text);
+                dict.Add("newPassword", ed_new_password.Text);
+                dict.Add("newPassword2", ed_repeat_password.Text);
 
-                fxUtil.DoRestfulAsync(username, password, address, dict, method, (r, h) => RunOnUiThread(() =>
+                fxUtil.DoRestfulAsync(_username, _password, API.PASSWORD, dict, Method.POST, (r, h) => RunOnUiThread(() =>
                 {
                     var response = r.Content;
                     try

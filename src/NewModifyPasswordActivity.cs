@@ -13,7 +13,7 @@ namespace DoorAndroid
 {
 	[Activity (Label = "NewModifyPasswordActivity"
 		, Theme = "@android:style/Theme.NoTitleBar")]
-	public class NewModifyPasswordActivity : Android.App.Activity
+	public class NewModifyPasswordActivity : Activity
 	{
 		const string TAG = "[NewModifyPasswordActivity]";
 

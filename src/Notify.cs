@@ -49,11 +49,8 @@ namespace DoorAndroid
                 Log.Warn(APP.TAG,TAG + "community id empty");
                 return;
             }
-            var username = _um.UserMobile;
-            var userpasswd = _um.Password;
-            var notifyStr = API.NOTIFYS;
             var paramDict = new Dictionary<string,string> { {"communityId",cid} };
-            fxUtil.DoRestfulAsync(username,userpasswd,notifyStr,paramDict,Method.GET,delegate(IRestResponse response, RestRequestAsyncHandle handle) {
+            fxUtil.DoRestfulAsync(_um.UserMobile,_um.Password,API.NOTIFYS,paramDict,Method.GET,delegate(IRestResponse response, RestRequestAsyncHandle handle) {
                 try {
                     JsonObject json = null;
                     var items = new List<Tuple<int,string,int>>();
@@ -72,7 +69,7 @@ namespace DoorAndroid
                                 foreach(JsonValue item in category) {
                                     int res = -1;
                                     string type = fxUtil.RemoveDQ(item["name"].ToString());
-                                    int id = System.Int32.Parse(fxUtil.RemoveDQ(item["id"].ToString()));
+                                    int id = Int32.Parse(fxUtil.RemoveDQ(item["id"].ToString()));
                                     map_id.Add(type,id);
                                     if("停水通知" == type)
                                     {
@@ -93,7 +90,7 @@ namespace DoorAndroid
                                     }
                                     if(-1 != res)
                                         items.Add(new Tuple<int,string,int>(res,type,item["count"]));
-                                    var count = System.Int32.Parse(fxUtil.RemoveDQ(item["count"].ToString()));
+                                    var count = Int32.Parse(fxUtil.RemoveDQ(item["count"].ToString()));
                                     if(count > 0)
                                         newNotifyCnt += count;
                                 }

@@ -48,11 +48,8 @@ namespace DoorAndroid
         private void ShowNotifyItems()
         {
             // notifyListItrem
-            var username = UserMobile;
-            var userpasswd = Password;
-            var notifyItemURL = API.PERNOTIFY;
             var paramDict = new Dictionary<string,string> { {"id",extraID},{"communityId", CommunityId}};
-            fxUtil.DoRestfulAsync(username,userpasswd,notifyItemURL,paramDict,Method.GET,delegate(IRestResponse response, RestRequestAsyncHandle handle) {
+            fxUtil.DoRestfulAsync(UserMobile,Password,API.PERNOTIFY,paramDict,Method.GET,delegate(IRestResponse response, RestRequestAsyncHandle handle) {
                 try  {
                     if(null != response && ! String.IsNullOrEmpty(response.Content)) {
                         var json = fxUtil.ParseResponseStr(response.Content);

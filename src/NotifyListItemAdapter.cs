@@ -19,7 +19,7 @@ namespace DoorAndroid
     {
         readonly Activity context;
         
-        public NotifyListItemAdapter(Activity context, IList<Tuple<string,string,string>> objects) : base(context, global::Android.Resource.Id.Text1, objects)
+        public NotifyListItemAdapter(Activity context, IList<Tuple<string,string,string>> objects) : base(context, Android.Resource.Id.Text1, objects)
         {
             this.context = context;
         }

@@ -52,11 +52,8 @@ namespace DoorAndroid
             }
             if(null != loadingConstract)
                 loadingConstract.Visibility = ViewStates.Visible;
-            var username = _um.UserMobile;
-            var userpasswd = _um.Password;
-            var reqStr = API.CONTACT;
             var paramDict = new Dictionary<string,string> {{"communityId",_um.CommunityId}};
-            fxUtil.DoRestfulAsync(username, userpasswd, reqStr, paramDict, Method.GET,delegate(IRestResponse response, RestRequestAsyncHandle handle) {
+            fxUtil.DoRestfulAsync(_um.UserMobile, _um.Password, API.CONTACT, paramDict, Method.GET,delegate(IRestResponse response, RestRequestAsyncHandle handle) {
                 try {
                     if(null != response && ! String.IsNullOrEmpty(response.Content)) {
                         JsonObject json = fxUtil.ParseResponseStr(response.Content);
@@ -103,7 +100,7 @@ namespace DoorAndroid
                     RunOnUiThread(() => Toast.MakeText(this,ex.Message,ToastLength.Short).Show());
                     Log.Warn("OFTEN KEY NOT FOUND", ex.Message);
                 }
-                catch(System.SystemException ex)
+                catch(SystemException ex)
                 {
                     RunOnUiThread(() => Toast.MakeText(this,"OFTEN:"+ex.Message,ToastLength.Long).Show());
                     Log.Error("OFTEN",ex.Message);

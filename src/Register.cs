@@ -57,13 +57,8 @@ namespace DoorAndroid
                         is_phone_passed = false;
                     }
 
-                    string username = "";
-                    string password = "";
-
-                    var address = API.CHECKMOBILE;
                     var dict = new Dictionary<string, string>();
                     dict.Add("mobile", ed_phone_num.Text);
-                    var method = Method.POST;
                     Action<IRestResponse, RestRequestAsyncHandle> handler = delegate(IRestResponse response, RestRequestAsyncHandle handle)
                     {
                         if (null != response)
@@ -99,7 +94,7 @@ namespace DoorAndroid
                             }
                         }
                     };
-                    fxUtil.DoRestfulAsync(username, password, address, dict, method, handler, "http://www.door-service.example", 30500);
+                    fxUtil.DoRestfulAsync("", "", API.CHECKMOBILE, dict, Method.POST, handler, "http://www.door-service.example", 30500);
                 }
                 is_phone_focus_changed = true;
                 inited_mobile = true;
@@ -114,17 +109,11 @@ namespace DoorAndroid
             bool is_email_focus_changed = false;
             ed_email.FocusChange += delegate
             {
-                var str_email = ed_email.Text;
                 if (!is_email_focus_changed && inited_email)
                 {
-                    string username = "";
-                    string password = "";
-
-                    var address = API.CHECKEMAIL;
                     var dict = new Dictionary<string, string>();
                     dict.Add("email", ed_email.Text);
-                    var method = Method.POST;
-                    Action<IRestResponse, RestRequestAsyncHandle> handle2 = delegate(IRestResponse response, RestRequestAsyncHandle handle)
+                    Action<IRestResponse, RestRequestAsyncHandle> handler = delegate(IRestResponse response, RestRequestAsyncHandle handle)
                     {
                         if (null != response)
                         {
@@ -160,7 +149,7 @@ namespace DoorAndroid
                             }
                         }
                     };
-                    fxUtil.DoRestfulAsync(username, password, address, dict, method, handle2, "http://www.door-service.example", 30500);
+                    fxUtil.DoRestfulAsync("", "", API.CHECKEMAIL, dict, Method.POST, handler, "http://www.door-service.example", 30500);
                 }
                 is_email_focus_changed = true;
                 inited_email = true;
@@ -239,17 +228,13 @@ namespace DoorAndroid
                             Toast.MakeText(this, "UUID error", ToastLength.Short).Show();
                         }
 
-                        var username = "";
-                        var password = "";
-                        var uri = API.REG;
-
                         Dictionary<string, string> dict = new Dictionary<string, string>();
                         dict.Add("mobile", _mobile);
                         dict.Add("email", _email);
                         dict.Add("password", _password);
                         dict.Add("uuid", guid);
 
-                        fxUtil.DoRestfulAsync(username, password, uri, dict, Method.POST, (r, h) => RunOnUiThread(() =>
+                        fxUtil.DoRestfulAsync("", "", API.REG, dict, Method.POST, (r, h) => RunOnUiThread(() =>
                         {
                             var response = r.Content;
                             try

@@ -90,7 +90,7 @@ namespace DoorAndroid
         public bool IsLogined
         {
             // The mobile number, not the password, decides the logged-in state.
-            get { return UserMobile != null &&  UserMobile != "" ? true : false;} 
+            get { return UserMobile != null &&  UserMobile != "";} 
         }
 
         public string UserName

@@ -77,19 +77,15 @@ namespace DoorAndroid
             {
                 throw new ArgumentException("null webrequest , please send message before");
             }
-            var resp = _req;
-
             try
             {
-                var http_resp = (HttpWebResponse)resp.GetResponse();
+                var http_resp = (HttpWebResponse)_req.GetResponse();
                 using (StreamReader reader = new StreamReader(http_resp.GetResponseStream()))
                 {
-                    string result;
-
-                    result = reader.ReadToEnd();
+                    string result = reader.ReadToEnd();
                     Log.Debug("RESULT", result);
 
-                    return result.ToString();
+                    return result;
                 }
             }
             catch (Exception ex)
@@ -120,11 +116,10 @@ namespace DoorAndroid
                 var resp = (HttpWebResponse)request.GetResponse();
                 using (StreamReader reader = new StreamReader(resp.GetResponseStream()))
                 {
-                    string result;
-                    result = reader.ReadToEnd();
+                    string result = reader.ReadToEnd();
                     Log.Debug("RESULT", result);
 
-                    return result.ToString();
+                    return result;
                 }
             }
             catch (Exception ex)

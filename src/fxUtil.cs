@@ -213,7 +213,7 @@ namespace DoorAndroid
         {
             // The host is fixed here, unless the DOOR_SERVER setting names another; the request is
             // built from uri's path and query.
-            var client = new RestSharp.RestClient(Server("http://www.appserver.example"));
+            var client = new RestClient(Server("http://www.appserver.example"));
             client.Authenticator = new DigestAuthenticator(name, password);
             client.Timeout = timeout;
             var request = new RestRequest(uri.PathAndQuery);

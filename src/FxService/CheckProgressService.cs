@@ -68,12 +68,9 @@ namespace DoorAndroid.FxService
                 }
                 try
                 {
-                    string test1 = "";
-                    string test2 = "";
-                    string test3 = API.PROGRESS;
                     Dictionary<string, string> dic = new Dictionary<string, string>();
                     dic.Add("mobile", _userMobile);
-                    string ret = fxUtil.DoRestful(test1, test2, test3, dic, Method.GET, 30500);
+                    string ret = fxUtil.DoRestful("", "", API.PROGRESS, dic, Method.GET, 30500);
                     // An empty reply is treated as a timeout, and nothing else happens this tick.
                     if (string.IsNullOrEmpty(ret))
                     {
@@ -112,29 +109,28 @@ namespace DoorAndroid.FxService
                                                 Locker.IsNeedReload = true;
 
                                                 //getInfo
-                                                string ret2 = fxUtil.DoRestful(_um.UserMobile, _um.Password, API.DOWNINFO, null, Method.GET, 30500);
-                                                if (string.IsNullOrEmpty(ret2))
+                                                string infoRet = fxUtil.DoRestful(_um.UserMobile, _um.Password, API.DOWNINFO, null, Method.GET, 30500);
+                                                if (string.IsNullOrEmpty(infoRet))
                                                 {
                                                     Log.Warn(APP.TAG, TAG + "Download Info timeout");
                                                     // Throwing here leaves the unit loop, so the
                                                     // remaining units are not processed this tick.
                                                     throw new DoorException(ERR.INDEX);
                                                 }
-                                                string abc = ret2;
-                                                JsonObject obj = fxUtil.ParseResponseStr(abc);
+                                                JsonObject obj = fxUtil.ParseResponseStr(infoRet);
                                                 // Unlike the progress reply, "success" is checked
                                                 // for presence before the cast.
-                                                if (((JsonValue)obj).ContainsKey("success") && (bool)((JsonValue)obj)["success"])
+                                                if (obj.ContainsKey("success") && (bool)obj["success"])
                                                 {
-                                                    JsonValue ret3 = ((JsonValue)obj)["data"];
+                                                    JsonValue info = obj["data"];
                                                     // If one setter throws ArgumentException, the fields
                                                     // set before it keep their new values.
                                                     try
                                                     {
-                                                        _um.SetEmail((string)ret3["email"]);
-                                                        _um.SetPhone((string)ret3["mobile"]);
-                                                        _um.SetID((string)ret3["idNumber"]);
-                                                        _um.SetName((string)ret3["name"]);
+                                                        _um.SetEmail((string)info["email"]);
+                                                        _um.SetPhone((string)info["mobile"]);
+                                                        _um.SetID((string)info["idNumber"]);
+                                                        _um.SetName((string)info["name"]);
                                                     }
                                                     catch (ArgumentException e)
                                                     {
@@ -146,11 +142,11 @@ namespace DoorAndroid.FxService
                                                     // Both spellings of the message key count as an auth
                                                     // error. With neither key present, nothing is thrown
                                                     // and the loop goes on.
-                                                    if (((JsonValue)obj).ContainsKey("Message"))
+                                                    if (obj.ContainsKey("Message"))
                                                     {
                                                         throw new DoorException(ERR.AUTH);
                                                     }
-                                                    else if (((JsonValue)obj).ContainsKey("message"))
+                                                    else if (obj.ContainsKey("message"))
                                                     {
                                                         throw new DoorException(ERR.AUTH);
                                                     }
@@ -163,12 +159,12 @@ namespace DoorAndroid.FxService
                                         // dropped by community id and unit name.
                                         if (fxUtil.RemoveDQ((string)myunit["state"]) != WEBSITE.PROGRESSUNKNOW)
                                         {
-                                            if (BaseTaskManager<CPTaskManager>.Instance.Contains(community["id"].ToString(), (string)myunit["name"]))
+                                            if (CPTaskManager.Instance.Contains(community["id"].ToString(), (string)myunit["name"]))
                                             {
-                                                BaseTaskManager<CPTaskManager>.Instance.RemoveAll(community["id"].ToString(), (string)myunit["name"]);
+                                                CPTaskManager.Instance.RemoveAll(community["id"].ToString(), (string)myunit["name"]);
                                                 // The service stops only after the last pending task
                                                 // is removed.
-                                                if (BaseTaskManager<CPTaskManager>.Instance.Count == 0)
+                                                if (CPTaskManager.Instance.Count == 0)
                                                 {
                                                     StopSelf();
                                                 }

@@ -147,7 +147,7 @@ namespace DoorAndroid.FxService
             }
         }
 
-        protected override void OnHandleIntent(Android.Content.Intent intent)
+        protected override void OnHandleIntent(Intent intent)
         {
             Log.Debug (APP.TAG, TAG + "OnHandleIntent");
 
@@ -193,7 +193,7 @@ namespace DoorAndroid.FxService
 
         // Clients bind to get the Messenger, then send MSG_CHANGE_COMMUNITY with the credentials
         // in its data bundle.
-        public override IBinder OnBind(Android.Content.Intent intent)
+        public override IBinder OnBind(Intent intent)
         {
             Log.Debug (APP.TAG, TAG + "DoorNotifyService OnBind");
             return inMessenger.Binder;

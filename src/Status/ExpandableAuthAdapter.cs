@@ -81,7 +81,7 @@ namespace DoorAndroid.Status
 
             private bool deleteChild(string id)
             {
-                string resp = DoorAndroid.fxUtil.DoRestful(_username, _password,
+                string resp = fxUtil.DoRestful(_username, _password,
                     API.DELETECHILD, new Dictionary<string, string>() { { "id", id } },
                     RestSharp.Method.POST, 30500);
                 if (string.IsNullOrEmpty(resp))
@@ -95,7 +95,7 @@ namespace DoorAndroid.Status
 
                 try
                 {
-                    var jResp = DoorAndroid.fxUtil.ParseResponseStr(resp);
+                    var jResp = fxUtil.ParseResponseStr(resp);
                     return (bool)jResp["success"];
                 }
                 catch (SystemException e)
@@ -251,7 +251,7 @@ namespace DoorAndroid.Status
                         addButton.Click += _addClicks[addButton] = (sender, e) =>
                         {
                             if (txt_content.Text != produceItem.Name) { return; }
-                            if (!DoorAndroid.fxUtil.IsLongPress(ref old_datetime, 500))
+                            if (!fxUtil.IsLongPress(ref old_datetime, 500))
                             {
                                 return;
                             }
@@ -267,13 +267,13 @@ namespace DoorAndroid.Status
 
                             // display a new row
                             Tuple<string, string, string> item;
-                            string item3; // node id
+                            string nodeid;
                             string newid;
                             string newname = "子ID：";
                             {
 
-                                item3 = "";
-                                DoorAndroid.fxUtil.DoRestfulAsync(_username, _password,
+                                nodeid = "";
+                                fxUtil.DoRestfulAsync(_username, _password,
                                     API.ADDCHILD, new Dictionary<string,string>() { { "id", houseid } },
                                     RestSharp.Method.POST, (r, h) => _context.RunOnUiThread(() =>
                                 {
@@ -287,24 +287,24 @@ namespace DoorAndroid.Status
 
                                     try
                                     {
-                                        var jResp = DoorAndroid.fxUtil.ParseResponseStr(resp);
+                                        var jResp = fxUtil.ParseResponseStr(resp);
                                         if (!(bool)jResp["success"])
                                         {
                                             JsonValue jErrorMessage = jResp["message"] ?? "";
                                             Toast.MakeText(_context, "添加子ID失败 " + (string)jErrorMessage, ToastLength.Short).Show();
                                             return;
                                         }
-                                        newid = DoorAndroid.fxUtil
-                                            .RemoveDQ(((object)jResp["data"]["cid"]).ToString());
-                                        item3 = DoorAndroid.fxUtil
-                                            .RemoveDQ(((object)jResp["data"]["id"]).ToString());
+                                        newid = fxUtil
+                                            .RemoveDQ(jResp["data"]["cid"].ToString());
+                                        nodeid = fxUtil
+                                            .RemoveDQ(jResp["data"]["id"].ToString());
                                     }
                                     catch (SystemException se)
                                     {
                                         Log.Warn("Addchild", se.Message);
                                         return;
                                     }
-                                    item = new Tuple<string, string, string>(newname, newid, item3);
+                                    item = new Tuple<string, string, string>(newname, newid, nodeid);
 
                                     items.Add(item); // new added item
                                     //add new row to current linearlayout
@@ -362,7 +362,7 @@ namespace DoorAndroid.Status
                                             });
                                             items.Remove(item);
                                         };
-                                        deletedButton_clickEvent(item3, act);
+                                        deletedButton_clickEvent(nodeid, act);
                                     };
                                 }));
                             }

@@ -89,11 +89,11 @@ namespace ViewPagerIndicator
             }
 
             var iv = new ImageView(this.Activity);
-            iv.LayoutParameters = new Android.Widget.LinearLayout.LayoutParams(ViewGroup.LayoutParams.FillParent, ViewGroup.LayoutParams.FillParent);
+            iv.LayoutParameters = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.FillParent, ViewGroup.LayoutParams.FillParent);
             iv.SetImageDrawable(Activity.Resources.GetDrawable(bg_rsid));
             var container2 = new FrameLayout(Activity);
             container2.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.FillParent, ViewGroup.LayoutParams.FillParent);
-            var layout2 = new Android.Widget.LinearLayout(Activity);
+            var layout2 = new LinearLayout(Activity);
             layout2.LayoutParameters = new FrameLayout.LayoutParams(ViewGroup.LayoutParams.FillParent, ViewGroup.LayoutParams.FillParent);
             layout2.AddView(iv);
             container2.AddView (layout2);

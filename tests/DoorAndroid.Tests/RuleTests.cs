@@ -75,7 +75,7 @@ namespace DoorAndroid.Tests
         [Fact]
         public void PendingChecksAndErrorCodes()
         {
-            var tasks = BaseTaskManager<CPTaskManager>.Instance;
+            var tasks = CPTaskManager.Instance;
             tasks.Clean();
             tasks.Add(new CPTask { CommunityID = "1", UnitName = "1单元" });
             tasks.Add(new CPTask { CommunityID = "1", UnitName = "1单元" });
@@ -84,7 +84,7 @@ namespace DoorAndroid.Tests
             Assert.False(tasks.Contains("2", "1单元"));
             tasks.RemoveAll("1", "1单元");
             Assert.Equal(1, tasks.Count);
-            Assert.Same(tasks, BaseTaskManager<CPTaskManager>.Instance);
+            Assert.Same(tasks, CPTaskManager.Instance);
             tasks.Clean();
 
             Assert.Equal(0x1008, new DoorException(ERR.AUTH).ErrorCode);

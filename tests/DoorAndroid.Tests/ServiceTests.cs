@@ -79,14 +79,14 @@ namespace DoorAndroid.Tests
         [Fact]
         public void Job16_CheckProgressFindsTheApprovedUnit()
         {
-            BaseTaskManager<CPTaskManager>.Instance.Clean();
-            BaseTaskManager<CPTaskManager>.Instance.Add(new CPTask { CommunityID = "2", UnitName = "1单元" });
+            CPTaskManager.Instance.Clean();
+            CPTaskManager.Instance.Add(new CPTask { CommunityID = "2", UnitName = "1单元" });
             Locker.IsNeedReload = false;
             Start(typeof(CheckProgressService), "um", new UserManager("13800000002", "654321").ToString());
             Toast("审核通过");
             Assert.True(Locker.IsNeedReload);
             Assert.True(Device.WaitFor(() => Device.Log.Any(l => l.Contains("Check Service stopped")), 5000));
-            Assert.Equal(0, BaseTaskManager<CPTaskManager>.Instance.Count);
+            Assert.Equal(0, CPTaskManager.Instance.Count);
 
             Device.Reset();
             Start(typeof(CheckProgressService));
