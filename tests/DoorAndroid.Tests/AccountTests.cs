@@ -9,7 +9,7 @@ namespace DoorAndroid.Tests
     public class AccountTests : Phone
     {
         [Fact]
-        public void Job12_Register()
+        public void Register()
         {
             Start(typeof(Login));
             Device.Click("btn_register");
@@ -50,7 +50,7 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job13_FindPassword()
+        public void FindPassword()
         {
             Start(typeof(Login));
             Device.Click("btn_forget_passwd");
@@ -93,7 +93,7 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job10_SelectAddress()
+        public void SelectAddress()
         {
             Start(typeof(SelectAddressActivity), "um", new UserManager(Mobile, Password).ToString());
             Device.Click("btn_address_followth");
@@ -116,7 +116,7 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job19_RequestId()
+        public void RequestId()
         {
             Start(typeof(RequestIDActivity), "um", new UserManager(Mobile, Password).ToString());
             Device.Click("btn_request");
@@ -130,14 +130,14 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job20_FreeUuidNamesTheEmail()
+        public void FreeUuidNamesTheEmail()
         {
             Start(typeof(FreeUUIDActivity), "email", "user1@mail.example");
             See("txt_note \"您在新手机登录咔咔开门，我们已发送解绑链接到您的注册邮箱user1@mail.example请您登录邮箱解绑手机\"");
         }
 
         [Fact]
-        public void Job21_ProgressDialog()
+        public void ProgressDialog()
         {
             Start(typeof(ProgressDialogScreen));
             See("\"登入中...\"");

@@ -30,7 +30,7 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job22_Helpers()
+        public void Helpers()
         {
             var helper = new SerializeHelper();
             var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");

@@ -8,7 +8,7 @@ namespace DoorAndroid.Tests
     public class LaunchAndLoginTests : Phone
     {
         [Fact]
-        public void Job1_IntroTwiceThenLogin()
+        public void IntroTwiceThenLogin()
         {
             var tips = OptionManager.GetOption("TIPS");
             if (tips != null) OptionManager.DeleteOption(tips.ID);
@@ -32,7 +32,7 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job2_LogInShowsHomeWithTheUsersDoors()
+        public void LogInShowsHomeWithTheUsersDoors()
         {
             Start(typeof(Login));
             Device.Type("ed_username", Mobile);
@@ -66,7 +66,7 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job3_OpenADoorAskForThePasswordAndPay()
+        public void OpenADoorAskForThePasswordAndPay()
         {
             LogIn();
             See("\"1单元门\"");
@@ -108,7 +108,7 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job11_LogOutKeepsTheProfile()
+        public void LogOutKeepsTheProfile()
         {
             LogIn();
             Device.Pick("spinner_area", 1);

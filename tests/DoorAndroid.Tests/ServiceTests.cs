@@ -32,7 +32,7 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job14_NoticePollingNotifiesAndOpensTheNotifyTab()
+        public void NoticePollingNotifiesAndOpensTheNotifyTab()
         {
             LogIn();
             See("iconnotify bg=notice_main_w");
@@ -62,7 +62,7 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job15_NotifyServiceBroadcastsUnreadNotices()
+        public void NotifyServiceBroadcastsUnreadNotices()
         {
             var connection = Bind("com.telvilin.NotifyService");
             var service = ((NotifyServiceBinder)connection.Binder).GetNotifyService();
@@ -77,7 +77,7 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job16_CheckProgressFindsTheApprovedUnit()
+        public void CheckProgressFindsTheApprovedUnit()
         {
             CPTaskManager.Instance.Clean();
             CPTaskManager.Instance.Add(new CPTask { CommunityID = "2", UnitName = "1单元" });
@@ -99,7 +99,7 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job17_LoginDownloadsAHigherVersion()
+        public void LoginDownloadsAHigherVersion()
         {
             var connection = Bind("com.telvilin.DownloadService");
             var binder = (DownloadServiceBinder)connection.Binder;
@@ -161,7 +161,7 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job18_InstallActivityHandsThePackageToTheInstaller()
+        public void InstallActivityHandsThePackageToTheInstaller()
         {
             var server = System.Environment.GetEnvironmentVariable("DOOR_SERVER");
             var log = RunLauncher(server, NewDataFolder(), "start InstallActivity name=kaka.apk", "quit");

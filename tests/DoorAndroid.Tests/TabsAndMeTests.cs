@@ -11,7 +11,7 @@ namespace DoorAndroid.Tests
     public class TabsAndMeTests : Phone
     {
         [Fact]
-        public void Job4_OftenListsContactsAndDials()
+        public void OftenListsContactsAndDials()
         {
             LogIn();
             Device.Click("常用");
@@ -23,7 +23,7 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job5_NoticesWithUnreadCounts()
+        public void NoticesWithUnreadCounts()
         {
             LogIn();
             Device.Click("通知");
@@ -47,7 +47,7 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job6_ChangePassword()
+        public void ChangePassword()
         {
             LogIn();
             Device.Click("我的");
@@ -81,7 +81,7 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job7_PersonalInfoIsMasked()
+        public void PersonalInfoIsMasked()
         {
             LogIn();
             Device.Click("我的");
@@ -117,7 +117,7 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job8_PermissionsAddAndDeleteSubIds()
+        public void PermissionsAddAndDeleteSubIds()
         {
             LogIn();
             Device.Click("我的");
@@ -149,7 +149,7 @@ namespace DoorAndroid.Tests
         }
 
         [Fact]
-        public void Job9_DoorApplicationJoinsACommunity()
+        public void DoorApplicationJoinsACommunity()
         {
             LogIn();
             Device.Click("我的");
