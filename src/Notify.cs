@@ -95,8 +95,8 @@ namespace DoorAndroid
                                         newNotifyCnt += count;
                                 }
                                 RunOnUiThread(delegate() {
-                                    var hi = this.Parent as Home;
-                                    hi.UpdateNotifyIco(newNotifyCnt);
+                                    var home = this.Parent as Home;
+                                    home.UpdateNotifyIco(newNotifyCnt);
                                 });
                                 var listview_notify = FindViewById<ListView>(Resource.Id.notify_listitems);
                                 listview_notify.ItemClick += delegate(object sender, AdapterView.ItemClickEventArgs e) {

@@ -75,9 +75,9 @@ namespace DoorAndroid
                                     var txt_communityname = FindViewById<TextView>(Resource.Id.txt_comName);
                                     txt_communityname.Text = communityname;
 
-                                    var lv_debit = FindViewById<ListView>(Resource.Id.lv_often);
-                                    if(null == lv_debit.Adapter)
-                                        lv_debit.ItemClick += delegate(object sender, AdapterView.ItemClickEventArgs e) {
+                                    var lv_often = FindViewById<ListView>(Resource.Id.lv_often);
+                                    if(null == lv_often.Adapter)
+                                        lv_often.ItemClick += delegate(object sender, AdapterView.ItemClickEventArgs e) {
                                             View v = e.View;
                                             if(null != v.Tag) {
                                                 Log.Debug("CLICK ITEM",v.Tag.ToString());
@@ -85,7 +85,7 @@ namespace DoorAndroid
 
                                             }
                                         };
-                                    lv_debit.Adapter = new ContactAdapter(this,items);
+                                    lv_often.Adapter = new ContactAdapter(this,items);
                                     if(null != loadingConstract)
                                         loadingConstract.Visibility = ViewStates.Invisible;
                                 });

@@ -10,7 +10,7 @@ using DoorAndroid;
 
 namespace ViewPagerIndicator
 { 
-    [Activity(Label = "CirclePageSnap", Theme = "@android:style/Theme.NoTitleBar"),IntentFilterAttribute(new [] {Intent.ActionMain},Categories=new String[]{"com.telvilin.circlepages"})]			
+    [Activity(Label = "CirclePageSnap", Theme = "@android:style/Theme.NoTitleBar"),IntentFilter(new [] {Intent.ActionMain},Categories=new String[]{"com.telvilin.circlepages"})]			
     public class CirclePageSnap : BaseSlashScreenActivity
     {
             protected override void OnCreate(Bundle bundle) {
